@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Grid cell for one difficulty; clicking checks level, attempts and cooldown before opening team
+/// setup.
+/// </summary>
+public class UIDungeonNewDifficultyItem : UIGridItem
+{
+	public tk2dUIItem UIItem;
+	public tk2dSprite Icon;
+	public tk2dSprite Nandu;
+	public tk2dSprite Nantu;
+	
+	private DungeonState _state;
+	private BattleType _type;
+	
+	private void Awake()
+	{
+		UIItem.OnClick += new Action(OnItemClick);
+	}
+	
+	private void OnItemClick()
+	{
+		if (_state != null) {
+			// Rebinds the sprites before checking, so the cell shows the clicked state even if the
+			// check fails.
+			DoSetData(_state);
+			if (_state.dungeonConfig.lv > mySingleton<PlayerInfo>.Instance.level) {
+				mySingleton<MyUIManager>.Instance.UI_TextTint.Show(string.Format(mySingleton<MyLanguageManager>.Instance.GetSysText("dungeon_level_locked"), _state.dungeonConfig.lv));
+				return;
+			}
+			LinkedListNode<DungeonState> linkedListNode = null;
+			LinkedListNode<DungeonState> linkedListNode2 = _state.Chapter.Value.First;
+			int i = _state.dungeonConfig.times;
+			while (linkedListNode2 != null && linkedListNode2.Value.Chapter == _state.Chapter) {
+				if (linkedListNode2.Value.dungeonState != null) {
+					// Only the most recently finished dungeon in the chapter decides the cooldown,
+					// and only nodes that become the newest so far are subtracted from the
+					// attempts.
+					if (linkedListNode == null || linkedListNode.Value.dungeonState == null || linkedListNode.Value.dungeonState.last_finish_time < linkedListNode2.Value.dungeonState.last_finish_time) {
+						linkedListNode = linkedListNode2;
+						if (linkedListNode != null && linkedListNode.Value.dungeonState != null) {
+							i -= linkedListNode.Value.dungeonState.times;
+						}
+					}
+				}
+				linkedListNode2 = linkedListNode2.Next;
+				UnityEngine.Debug.Log("timest:" + i);
+			}
+			// Cooldown has ended once server time reaches that dungeon's finish time plus its cd;
+			// a chapter never played is always open.
+			if (linkedListNode == null || linkedListNode.Value.dungeonState == null || ServerTime.Time >= linkedListNode.Value.dungeonConfig.cd + linkedListNode.Value.dungeonState.last_finish_time) {
+				if (i > 0) {
+					UIEmbattle uIEmbattle = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Embattle) as UIEmbattle;
+					// Battle type number is dungeon type times 100 plus chapter, so type 2 chapter
+					// 3 gives 203.
+					_type = (BattleType)(object)Enum.ToObject(typeof(BattleType), (int)_state.dungeonConfig.type * 100 + _state.dungeonConfig.chapter);
+					if (_type == BattleType.Blue) {
+						(mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Embattle) as UIEmbattle).SetEmbattle(BattleType.Blue, OnEnterBattle);
+					}
+					else {
+						// Every type other than Blue falls back to Kong.
+						_type = BattleType.Kong;
+						(mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Embattle) as UIEmbattle).SetEmbattle(_type, OnEnterBattle);
+					}
+				}
+				else {
+					UnityEngine.Debug.Log(mySingleton<MyLanguageManager>.Instance.GetSysText("dungeon_times_locked"));
+				}
+			}
+			else {
+				mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetSysText("dungeon_time_locked"));
+			}
+		}
+	}
+	
+	private void OnEnterBattle(int[] heroes)
+	{
+		if (_state != null) {
+			mySingleton<MyNetManager>.Instance.dungeonController.EnterDungeonRequest(_state.dungeonConfig.id, _type, heroes);
+		}
+	}
+	
+	protected override void DoSetData(IGridDataHolder data)
+	{
+		_state = (data as DungeonState);
+		if (_state == null) {
+			return;
+		}
+		// Sprite suffix comes from the level: level 40 gives "nan1", "nandu1" and "nantu1".
+		string text = (_state.dungeonConfig.lv / 10 - 3).ToString();
+		Icon.SetSprite("nan" + text);
+		Nandu.SetSprite("nandu" + text);
+		Nantu.SetSprite("nantu" + text);
+	}
+}

@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Material dungeon button that opens only on the weekdays listed in open_week and shows the
+/// chapter's cooldown.
+/// </summary>
+public class UIDungeonSpecItem : MonoBehaviour
+{
+	public DungeonType Type;
+	
+	public int ChapterID;
+	
+	public tk2dUIItem UIItem;
+	
+	public tk2dSprite Image;
+	
+	public UITimerCounter Timer;
+	
+	public GridLayout Drops;
+	
+	private LinkedListNode<DungeonChapter> _dungeonChapter;
+	
+	private void Awake()
+	{
+		_dungeonChapter = mySingleton<MyDungeonManager>.Instance.GetChapter(ChapterID, Type);
+		UIItem.OnClick += new Action(OnItemClick);
+		List<IGridDataHolder> list = new List<IGridDataHolder>();
+		HashSet<int> hashSet = new HashSet<int>();
+		// Gathers at most three distinct positive drop ids across the chapter's dungeons for the
+		// preview grid.
+		for (LinkedListNode<DungeonState> linkedListNode = _dungeonChapter.Value.First; linkedListNode != null && linkedListNode.Value.Chapter == _dungeonChapter; linkedListNode = linkedListNode.Next) {
+			int[] drops = linkedListNode.Value.dungeonConfig.drops;
+			foreach (int num in drops) {
+				if (num > 0 && hashSet.Add(num)) {
+					list.Add(MyGoodsManager.Instance.GetGoodsConfig(num));
+				}
+				if (list.Count >= 3) {
+					break;
+				}
+			}
+			if (list.Count >= 3) {
+				break;
+			}
+		}
+		Drops.SetData(list, null);
+	}
+	
+	private void OnEnable()
+	{
+		Refresh();
+	}
+	
+	public void Refresh()
+	{
+		DungeonState dungeonState = null;
+		if (_dungeonChapter != null && (dungeonState = _dungeonChapter.Value.First.Value) != null) {
+			DateTime dateTime = GameUtility.GetDateTime(ServerTime.Time);
+			int dayOfWeek = (int)dateTime.DayOfWeek;
+			// DayOfWeek counts Sunday as 0, but open_week uses 1 to 7 with Sunday as 7.
+			if (dayOfWeek == 0) {
+				dayOfWeek = 7;
+			}
+			SetAvailable(Array.IndexOf(dungeonState.dungeonConfig.open_week, dayOfWeek) >= 0);
+		}
+		else {
+			SetAvailable(false);
+		}
+		// Cooldown is refreshed even when the chapter is closed today.
+		SetCooldown();
+	}
+	
+	private void SetCooldown()
+	{
+		int num = 0;
+		int num2 = 100;
+		LinkedListNode<DungeonState> linkedListNode = null;
+		LinkedListNode<DungeonState> linkedListNode2 = _dungeonChapter.Value.First;
+		// Same 100-node cap and chapter boundary as the difficulty popup; keeps the most recently
+		// finished dungeon.
+		while (num++ < num2 && linkedListNode2 != null && linkedListNode2.Value.Chapter == _dungeonChapter) {
+			if (linkedListNode2.Value.dungeonState != null) {
+				if (linkedListNode == null || linkedListNode.Value.dungeonState == null || linkedListNode.Value.dungeonState.last_finish_time < linkedListNode2.Value.dungeonState.last_finish_time) {
+					linkedListNode = linkedListNode2;
+				}
+			}
+			linkedListNode2 = linkedListNode2.Next;
+		}
+		linkedListNode2 = _dungeonChapter.Value.First;
+		int timesLeft = linkedListNode2.Value.dungeonConfig.times;
+		int num3 = 0;
+		if (linkedListNode != null && linkedListNode.Value.dungeonState != null) {
+			timesLeft -= linkedListNode.Value.dungeonState.times;
+			// Seconds left equal the finish time plus cd minus the current server time; zero or
+			// less hides the timer.
+			num3 = linkedListNode.Value.dungeonState.last_finish_time + linkedListNode.Value.dungeonConfig.cd - ServerTime.Time;
+		}
+		if (num3 > 0) {
+			Timer.gameObject.SetActive(true);
+			Timer.StartCountDown(num3, 0, OnTimerDown, null);
+		}
+		else {
+			Timer.Stop();
+			Timer.gameObject.SetActive(false);
+		}
+	}
+	
+	private void OnTimerDown(object obj)
+	{
+		// Refreshing when the countdown ends re-enables the button without reopening the panel.
+		Refresh();
+	}
+	
+	private void SetAvailable(bool value)
+	{
+		if (value) {
+			Image.renderer.material.SetFloat("_Sat", 1f);
+			Image.renderer.material.SetFloat("_Val", 1f);
+		}
+		else {
+			// Closed dungeons are drawn desaturated and darkened to 60% through the material's
+			// shader properties.
+			Image.renderer.material.SetFloat("_Sat", 0f);
+			Image.renderer.material.SetFloat("_Val", 0.6f);
+		}
+	}
+	
+	private void OnItemClick()
+	{
+		DungeonState dungeonState = null;
+		if (_dungeonChapter != null && (dungeonState = _dungeonChapter.Value.First.Value) != null) {
+			DateTime dateTime = GameUtility.GetDateTime(ServerTime.Time);
+			int dayOfWeek = (int)dateTime.DayOfWeek;
+			if (dayOfWeek == 0) {
+				dayOfWeek = 7;
+			}
+			// Repeats the weekday check so a click on a closed day does nothing.
+			if (Array.IndexOf(dungeonState.dungeonConfig.open_week, dayOfWeek) >= 0) {
+				UIDungeonDifficulty uIDungeonDifficulty = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_DungeonDifficulty) as UIDungeonDifficulty;
+				uIDungeonDifficulty.SetChapter(_dungeonChapter);
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Panel that only holds its chapter buttons.
+/// </summary>
+public class UINewMaterialDungeon : UIPanelBase
+{
+	public UIDungeonNewItem[] Items;
+}

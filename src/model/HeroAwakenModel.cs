@@ -1,0 +1,97 @@
+using System.IO;
+using proto;
+
+namespace model
+{
+	/// <summary>
+	/// Applies a star upgrade reply: syncs goods, hero and player data in setData, then plays the
+	/// upgrade effect and refreshes the top screen in Update.
+	/// </summary>
+	public class HeroAwakenModel : Model
+	{
+		proto.p_hero last_hero_info;
+		proto.p_hero current_hero_info;
+	
+		HeroInfo heroInfo;
+		int result;
+		GetPlayerInfoModel playerModel;
+		
+		public HeroAwakenModel ()
+		{
+		}
+		
+		public override void setData (MemoryStream stream)
+		{
+			UnityEngine.Debug.Log("HeroQuality Heroinfo model ");
+			m_hero_upgrade_stage_toc message = new m_hero_upgrade_stage_toc();
+            mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
+            myDebug.ProtoLog(12011, message, 2);
+			
+			result = message.result;
+			// Only a result of 1 changes local state; any other code is shown as a server notice
+			// in Update.
+			if(message.result == 1)
+			{
+				if(message.goods_change.Count > 0)
+				{
+					// Only the first goods change entry is applied; later entries are ignored.
+					MyGoodsManager.Instance.ChangeGoodsNumber(message.goods_change[0].goods_id,message.goods_change[0].num);
+				}
+				
+				if(message.hero_change.Count > 0)
+				{
+					heroInfo = mySingleton<MyHeroManager>.Instance.getHeroInfo(message.hero_change[0].id);
+					// Keeps the previous hero data so the upgrade effect can show before and
+					// after.
+					last_hero_info = heroInfo.heroData;
+					heroInfo.heroData = message.hero_change[0];
+					current_hero_info = heroInfo.heroData;
+					// Marks hero and equipment views dirty so they rebuild from the replaced hero
+					// data.
+					heroInfo.SetHeroDirty();
+					heroInfo.SetEquipDirty();
+				}
+				if (message.player_change.Count > 0) {
+					DC_MONEY_TYPE.DCStatLost("英雄升星", message.player_change[0]);
+                    p_player info = message.player_change [0];
+                    playerModel = new GetPlayerInfoModel();
+                    playerModel.setData(info);
+                    mySingleton<MyModelManager>.Instance.AddModel(playerModel);
+                }
+			}
+		}
+		
+		public override bool Update ()
+		{
+			if(result != 1)
+			{
+				mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetServerNotice(result));
+				return false;
+			}
+			
+			// The top layer is assumed non-null here; an empty layer would throw.
+			UIBase ui_now = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop();
+			if(ui_now.Name == UIConfig.ui_Heroes)
+			{
+				(ui_now as UIHeroes).ShowUpgradeEffect(heroInfo,last_hero_info,current_hero_info);
+			}
+			 
+            UIBase layer1 = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop();
+			if( layer1.IsShow )
+			{
+				if( (layer1 as IHeroModule) != null )
+				{
+					(layer1 as IHeroModule).UpdateHeroModule();
+				}
+				
+				if( (layer1 as IGoodsModule) != null )
+				{
+					(layer1 as IGoodsModule).UpdateGoodsModule();
+				}
+			}
+					
+			// Returning false in every path means this model only runs once.
+			return false;
+		}
+	}
+}
