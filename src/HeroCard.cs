@@ -3,7 +3,6 @@ using UnityEngine;
 
 using System.Collections.Generic;
 using Misc.Networking.Rpc;
-using Misc.Networking.Rpc.Multiplicators;
 
 /// <summary>
 /// Card view built from a hero's config: the outline, stars and skill icons come from local

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using proto;
 using model;
-using HotUpdate;
 
 public class MyHeroManager : mySingleton<MyHeroManager>
 {

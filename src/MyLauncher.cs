@@ -1,10 +1,7 @@
 using UnityEngine;
-using Misc.Input;
-using Misc.Game;
 using System;
 using ICSharpCode.SharpZipLib.Zip;
 using Holoville.HOTween;
-using HotUpdate;
 
 
 //! 游戏程序的入口，由Awake()开始。

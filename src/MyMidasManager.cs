@@ -5,9 +5,6 @@ using sydaLio;
 using System.Collections.Generic;
 using proto;
 
-using C = common.ConfigManager;
-using Network;
-using Adapter;
 
 /// <summary>
 /// Holds the gold price per purchase count and the coin yield per role level for buying coins with

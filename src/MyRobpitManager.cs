@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Misc.Core.Signals;
 using Misc.Core;
 using proto;
-using com.proto;
 
 
 /// <summary>

@@ -4,7 +4,6 @@ using System.Collections;
 
 using sydaLio;
 using Misc.Core;
-using Misc.Core.Collections;
 using Misc.Core.Signals;
 
 using UnityEngine;

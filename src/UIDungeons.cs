@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 using UnityEngine;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Holoville.HOTween;
-using Holoville.HOTween.Plugins.Core;
 using UnityEngine;
 using proto;
 using Misc.Core.Signals;

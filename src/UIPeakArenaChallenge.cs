@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Holoville.HOTween;
-using Holoville.HOTween.Plugins.Core;
 using UnityEngine;
 using proto;
 using Misc.Core.Signals;
