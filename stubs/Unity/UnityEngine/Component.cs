@@ -1,0 +1,50 @@
+// Stand-in for UnityEngine.Component and UnityEngine.Behaviour: a part of a GameObject.
+using System;
+
+namespace UnityEngine {
+	public class Component : Object {
+		[ThreadStatic] internal static GameObject s_Creating;
+
+		[NonSerialized] internal GameObject m_GameObject;
+
+		public Component() { m_GameObject = s_Creating; }
+
+		public GameObject gameObject { get { return m_GameObject; } }
+		public Transform transform { get { return m_GameObject.transform; } }
+		public Renderer renderer { get { return m_GameObject.renderer; } }
+		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
+		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
+
+		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
+		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
+		public void SendMessage(string methodName, object value = null) { m_GameObject.SendMessage(methodName, value); }
+		public void BroadcastMessage(string methodName, object value = null) { m_GameObject.BroadcastMessage(methodName, value); }
+
+		internal virtual void OnActivate() { }
+		internal virtual void OnDeactivate() { }
+		internal virtual void OnDestroyed() { m_Destroyed = true; }
+	}
+
+	public class Behaviour : Component {
+		bool m_Enabled = true;
+
+		public bool enabled {
+			get { return m_Enabled; }
+			set {
+				if (m_Enabled == value)
+					return;
+				m_Enabled = value;
+				if (m_GameObject.activeInHierarchy) {
+					if (value)
+						OnActivate();
+					else
+						OnDeactivate();
+				}
+			}
+		}
+	}
+}
