@@ -29,7 +29,7 @@ public class O4GameAmazon : MonoBehaviour
     /// </summary>
     Slot<UIMessageBoxConfirmType> OnConfirmQuit = delegate(UIMessageBoxConfirmType type)
     {
-        if (type == UIMessageBoxConfirmType.Ok)
+        if (type == UIMessageBoxConfirmType.OK)
             System.Diagnostics.Process.GetCurrentProcess().Kill();
     };
 

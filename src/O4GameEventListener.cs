@@ -35,7 +35,7 @@ private static string UNITY_CLASS = "com.unity3d.player.UnityPlayer";
     /// </summary>
     Slot<UIMessageBoxConfirmType> OnConfirmQuit = delegate(UIMessageBoxConfirmType type)
         {
-            if (type == UIMessageBoxConfirmType.Ok)
+            if (type == UIMessageBoxConfirmType.OK)
                 System.Diagnostics.Process.GetCurrentProcess().Kill();
         };
 

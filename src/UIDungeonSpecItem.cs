@@ -137,7 +137,7 @@ public class UIDungeonSpecItem : MonoBehaviour
 			}
 			// Repeats the weekday check so a click on a closed day does nothing.
 			if (Array.IndexOf(dungeonState.dungeonConfig.open_week, dayOfWeek) >= 0) {
-				UIDungeonDifficulty uIDungeonDifficulty = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_DungeonDifficulty) as UIDungeonDifficulty;
+				UIDungeonNewDifficulty uIDungeonDifficulty = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_DungeonNewDifficulty) as UIDungeonNewDifficulty;
 				uIDungeonDifficulty.SetChapter(_dungeonChapter);
 			}
 		}

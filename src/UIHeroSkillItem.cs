@@ -44,7 +44,7 @@ public class UIHeroSkillItem : UIGridItem
 	private SkillTips GetTips()
 	{
 		if (_tip == null) {
-			_tip = UIFactory.Instance.CreateTipInstance<SkillTips>(TipsType.tip_Skills);
+			_tip = UIFactory.Instance.CreateTipInstance<SkillTips>(TipsType.Docked);
 			_tip.transform.parent = transform;
 			_tip.transform.localPosition = new UnityEngine.Vector3(-160f,0f);
 		}

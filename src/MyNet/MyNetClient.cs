@@ -243,8 +243,8 @@ namespace MyNet {
 			try
 			{
 				receiveQueue.Write(buff, recvSize);	
-				// One read may carry several packets or part of one. The header is peeked without
-				// being consumed, and the loop stops when the header or body is incomplete.
+				// One read may carry several packets or part of one. The header is peeked and is
+				// consumed only with its whole body, and the loop stops when either is incomplete.
 				while(true)
 				{
 					//数据头
@@ -255,8 +255,9 @@ namespace MyNet {
 					PacketBase packet = new PacketBase();
 					packet.Deserialize(headData);
 
-					if(receiveQueue.Size < packet.body_size) break;
+					if(receiveQueue.Size < headerSize + packet.body_size) break;
 
+					receiveQueue.Read(headData, headerSize);
 					byte[] bodyData = new byte[packet.body_size];
 					receiveQueue.Read(bodyData, packet.body_size);
 					MyNetReceiveResult re = new MyNetReceiveResult(packet.type,bodyData);

@@ -106,8 +106,8 @@ namespace MyNet
 		}
 		
 		/// <summary>
-		/// Takes at most one packet per chunk. If a chunk holds two, the second stays in
-		/// receiveQueue until more bytes arrive.
+		/// Takes every whole packet in receiveQueue; a partial one stays there until more bytes
+		/// arrive.
 		/// </summary>
 		private void HandleBinaryData(byte[] buf, int size)
 		{
@@ -123,8 +123,9 @@ namespace MyNet
 				PacketBase packet = new PacketBase();
 				packet.Deserialize(headData);
 				
-				if(receiveQueue.Size < packet.body_size) return;
+				if(receiveQueue.Size < headerSize + packet.body_size) return;
 				
+				receiveQueue.Read(headData, headerSize);
 				byte[] bodyData = new byte[packet.body_size];
 				receiveQueue.Read(bodyData, packet.body_size);
 				MyNetReceiveResult re = new MyNetReceiveResult(packet.type,bodyData);
@@ -133,6 +134,7 @@ namespace MyNet
 				{
 					_ResultQueue.Enqueue(re);
 				}
+				HandleBinaryData(buf, 0);
 			} 
 			catch (Exception e) 
 			{

@@ -75,13 +75,22 @@ namespace UnityEngine {
 			return go;
 		}
 
+		// A prefab field points at an asset of its own, outside the view's tree; any other field at a child object.
 		static Object Child(string name, JsonData data, Type declared, Transform parent, int depth, string path) {
 			var go = new GameObject(name);
-			go.transform.SetParent(parent, false);
+			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
+				go.m_IsAsset = true;
+			else
+				go.transform.SetParent(parent, false);
 			return Wire(go, data, declared, depth, path + "/" + name);
 		}
 
 		static Object Wire(GameObject go, JsonData data, Type declared, int depth, string path) {
+			if (data != null && data.ContainsKey("children"))
+				foreach (string key in data["children"].Keys)
+					Child(key, data["children"][key], typeof(GameObject), go.transform, 0, path);
+			if (data != null && data.ContainsKey("active"))
+				go.SetActive((bool)data["active"]);
 			Type type = data != null && data.ContainsKey("component") ? FindType((string)data["component"], path) : declared;
 			if (type == typeof(GameObject))
 				return go;
@@ -94,7 +103,7 @@ namespace UnityEngine {
 					if (f.IsInitOnly || f.IsNotSerialized || !f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
 						continue;
 					if (fields != null && fields.ContainsKey(f.Name))
-						f.SetValue(c, Value(f.Name, fields[f.Name], f.FieldType, go.transform, depth + 1, path));
+						f.SetValue(c, Value(f.Name, fields[f.Name], f.FieldType, go.transform, 0, path));
 					else if (f.GetValue(c) == null)
 						f.SetValue(c, Unlisted(f.Name, f.FieldType, go.transform, depth + 1, path));
 				}

@@ -1,0 +1,6 @@
+public enum ChatChannel
+{
+	None = 0,
+	World = 1,
+	Guild = 2,
+}

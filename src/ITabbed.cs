@@ -1,0 +1,4 @@
+public interface ITabbed
+{
+	void SetTab(int index);
+}

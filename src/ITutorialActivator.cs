@@ -1,0 +1,9 @@
+/// <summary>
+/// A screen that a tutorial can point into.
+/// </summary>
+public interface ITutorialActivator
+{
+	TutorialActivatorID ActivatorID { get; }
+	bool ActiveTutorialUI(TutorialConfig config, TutorialEvent e);
+	void DeactiveTutorialUI();
+}

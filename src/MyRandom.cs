@@ -1,0 +1,9 @@
+public class MyRandom
+{
+	static System.Random _Random = new System.Random();
+
+	public static void SetSeed(int seed)
+	{
+		_Random = new System.Random(seed);
+	}
+}

@@ -1,0 +1,4 @@
+public enum TaskType
+{
+	Awaken = 1,
+}

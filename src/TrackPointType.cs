@@ -1,0 +1,4 @@
+public enum TrackPointType
+{
+	Heroes = 1,
+}

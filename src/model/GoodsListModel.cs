@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.IO;
+using proto;
+
+namespace model
+{
+	/// <summary>
+	/// Replaces the bag with the listed goods, then refreshes the top screen when it shows goods.
+	/// </summary>
+	public class GoodsListModel : Model
+	{
+		public GoodsListModel ()
+		{
+		}
+
+		public override void setData (MemoryStream stream)
+		{
+			m_goods_list_toc message = new m_goods_list_toc();
+			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
+			myDebug.ProtoLog(13001, message, 2);
+
+			List<GoodsNode> list = new List<GoodsNode>();
+			foreach (p_goods goods in message.goods_list)
+			{
+				list.Add(new GoodsNode().Init(goods.id, goods.type_id, goods.num, goods.hero_id, goods.star, goods.strengthen, MyGoodsManager.Instance.GetGoodsConfig(goods.type_id), -1));
+			}
+			MyGoodsManager.Instance.SetGoodsList(list);
+		}
+
+		public override bool Update ()
+		{
+			if (mySingleton<MyUIManager>.Instance.UI_Control != null &&
+				mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer != null)
+			{
+				IGoodsModule module = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as IGoodsModule;
+				if (module != null)
+				{
+					module.UpdateGoodsModule();
+				}
+			}
+			return false;
+		}
+	}
+}

@@ -1,0 +1,26 @@
+namespace model
+{
+	/// <summary>
+	/// Queued after hero data changed; refreshes the top screen when it shows heroes.
+	/// </summary>
+	public class HeroUpdateModel : Model
+	{
+		public HeroUpdateModel ()
+		{
+		}
+
+		public override bool Update ()
+		{
+			if (mySingleton<MyUIManager>.Instance.UI_Control != null &&
+				mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer != null)
+			{
+				IHeroModule module = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as IHeroModule;
+				if (module != null)
+				{
+					module.UpdateHeroModule();
+				}
+			}
+			return false;
+		}
+	}
+}

@@ -1,0 +1,53 @@
+using System.IO;
+using proto;
+
+namespace model
+{
+	/// <summary>
+	/// On a good login: fills the player, asks for heroes, formations, goods and mail, and loads the
+	/// main scene.
+	/// </summary>
+	public class LoginModel : Model
+	{
+		m_login_toc message;
+
+		public LoginModel ()
+		{
+		}
+
+		public override void setData (MemoryStream stream)
+		{
+			message = new m_login_toc();
+			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
+			myDebug.ProtoLog(10001, message, 2);
+
+			if (message.result == 1)
+			{
+				ServerTime.SetTime(message.server_time);
+			}
+		}
+
+		public override bool Update ()
+		{
+			if (message.result != 1)
+			{
+				mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetServerNotice(message.result));
+				return false;
+			}
+
+			GetPlayerInfoModel playerModel = new GetPlayerInfoModel();
+			playerModel.setData(message.player);
+			mySingleton<MyModelManager>.Instance.AddModel(playerModel);
+
+			MyNetManager net = mySingleton<MyNetManager>.Instance;
+			net.heroController.GetHeroList();
+			net.heroController.GetFormation();
+			net.goodsController.GetGoodsList(GoodsLocation.Backpack);
+			net.Send(new m_mail_list_tos());
+
+			UILoading loading = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading) as UILoading;
+			loading.LoadScene((int)MySystemManager.LevelLevel.Scene);
+			return false;
+		}
+	}
+}

@@ -1,0 +1,127 @@
+// Stand-in for the game's server: listens on 127.0.0.1 and answers each framed request from its world.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using ProtoBuf.Meta;
+using MyNet;
+using mypacket;
+
+namespace GameServer
+{
+	public class Server
+	{
+		readonly World _World;
+		TcpListener _Listener;
+
+		public Server(World world)
+		{
+			_World = world;
+		}
+
+		public int Port
+		{
+			get { return ((IPEndPoint)_Listener.LocalEndpoint).Port; }
+		}
+
+		/// <summary>
+		/// Port 0 takes a free one; each client is served on its own thread.
+		/// </summary>
+		public void Start(int port)
+		{
+			_Listener = new TcpListener(IPAddress.Loopback, port);
+			_Listener.Start();
+			new Thread(() =>
+			{
+				try
+				{
+					while (true)
+					{
+						TcpClient client = _Listener.AcceptTcpClient();
+						new Thread(() => Serve(client)) { IsBackground = true }.Start();
+					}
+				}
+				catch (SocketException)
+				{
+				}
+			}) { IsBackground = true }.Start();
+		}
+
+		public void Stop()
+		{
+			_Listener.Stop();
+		}
+
+		void Serve(TcpClient client)
+		{
+			try
+			{
+				NetworkStream stream = client.GetStream();
+				byte[] header = new byte[4];
+				while (ReadFully(stream, header))
+				{
+					PacketBase packet = new PacketBase();
+					packet.Deserialize(header);
+					byte[] body = new byte[packet.body_size];
+					if (!ReadFully(stream, body))
+						break;
+
+					Type type = MessageIds.GetRequest(packet.type);
+					if (type == null)
+					{
+						Console.WriteLine("unknown request " + packet.type);
+						continue;
+					}
+					object request = RuntimeTypeModel.Default.Deserialize(new MemoryStream(body), null, type);
+					object reply;
+					lock (_World)
+					{
+						reply = _World.Handle(request);
+					}
+					Console.WriteLine(packet.type + " " + type.Name + (reply == null ? " (no handler)" : " -> " + reply.GetType().Name));
+					if (reply != null)
+					{
+						byte[] bytes = MyNetManager.Pack(reply);
+						stream.Write(bytes, 0, bytes.Length);
+					}
+				}
+			}
+			catch (IOException)
+			{
+			}
+			client.Close();
+		}
+
+		static bool ReadFully(NetworkStream stream, byte[] data)
+		{
+			int read = 0;
+			while (read < data.Length)
+			{
+				int n = stream.Read(data, read, data.Length - read);
+				if (n == 0)
+					return false;
+				read += n;
+			}
+			return true;
+		}
+	}
+
+	public static class Program
+	{
+		public static void Main(string[] args)
+		{
+			string host;
+			int port;
+			MyNetManager.GetServerAddress(out host, out port);
+			int index = Array.IndexOf(args, "--port");
+			if (index >= 0)
+				port = int.Parse(args[index + 1]);
+
+			Server server = new Server(World.Load(Path.Combine(AppContext.BaseDirectory, "world.json")));
+			server.Start(port);
+			Console.WriteLine("game server on 127.0.0.1:" + server.Port);
+			Thread.Sleep(Timeout.Infinite);
+		}
+	}
+}

@@ -1,0 +1,111 @@
+// Stand-in for the game's server: the player's state from world.json, and the answer to each request.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using LitJson;
+using proto;
+
+namespace GameServer
+{
+	public class World
+	{
+		public p_player player;
+		public List<p_hero> heroes = new List<p_hero>();
+		public List<t_hero_formation> formations = new List<t_hero_formation>();
+		public List<p_goods> goods = new List<p_goods>();
+		public List<t_mail_one> mails = new List<t_mail_one>();
+		public List<t_peak_arena_target> arena_opponents = new List<t_peak_arena_target>();
+		public List<t_destiny_award_state> destiny_states = new List<t_destiny_award_state>();
+		public List<t_day_login_gift_state> day_login_states = new List<t_day_login_gift_state>();
+
+		HeroConfigCollection _HeroConfigs;
+		GameConfigCollection _GameConfigs;
+
+		public static World Load(string path)
+		{
+			World world = JsonMapper.ToObject<World>(File.ReadAllText(path));
+			world._HeroConfigs = mySingleton<MyConfigManager>.Instance.GetCollection<HeroConfigCollection>("heroes");
+			world._GameConfigs = mySingleton<MyConfigManager>.Instance.GetCollection<GameConfigCollection>("game");
+			return world;
+		}
+
+		public object Handle(object request)
+		{
+			if (request is m_login_tos)
+				return Login((m_login_tos)request);
+			if (request is m_hero_get_hero_list_tos)
+			{
+				m_hero_get_hero_list_toc reply = new m_hero_get_hero_list_toc();
+				heroes.ForEach(hero => reply.hero_list.Add(BuildHero(hero)));
+				return reply;
+			}
+			if (request is m_hero_get_formation_tos)
+			{
+				m_hero_get_formation_toc reply = new m_hero_get_formation_toc();
+				reply.formation.AddRange(formations);
+				return reply;
+			}
+			if (request is m_goods_list_tos)
+			{
+				m_goods_list_toc reply = new m_goods_list_toc();
+				reply.goods_list.AddRange(goods.FindAll(item => item.num > 0));
+				return reply;
+			}
+			if (request is m_mail_list_tos)
+			{
+				m_mail_list_toc reply = new m_mail_list_toc();
+				reply.mail_list.AddRange(mails);
+				return reply;
+			}
+			return null;
+		}
+
+		m_login_toc Login(m_login_tos request)
+		{
+			m_login_toc reply = new m_login_toc();
+			// Any account with a signed ticket plays the one player of this world; others get result 0.
+			if (!string.IsNullOrEmpty(request.accid) && !string.IsNullOrEmpty(request.safecode))
+			{
+				reply.result = 1;
+				reply.player = player;
+				reply.server_time = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			}
+			return reply;
+		}
+
+		/// <summary>
+		/// The stored state of a hero (id, template, level, exp, star, quality) with what its config
+		/// tables derive from it.
+		/// </summary>
+		p_hero BuildHero(p_hero state)
+		{
+			HeroConfig config = _HeroConfigs.HeroConfigList.Find(item => item.id == state.hero_tid);
+			HeroGrowthConfig growth = Growth((HeroColor)state.color, state.level);
+			HeroGrowthConfig expGrowth = Growth(config.color, state.level);
+			p_hero hero = new p_hero
+			{
+				id = state.id, hero_tid = state.hero_tid, level = state.level, exp = state.exp, star = state.star, color = state.color,
+				name = config.name, avatar = config.icon, exp_max = expGrowth != null ? expGrowth.exp : 0,
+				hp = config.hp + (growth != null ? growth.hp : 0), phy_att = config.phy_att + (growth != null ? growth.att : 0),
+				mag_att = config.mag_att + (growth != null ? growth.att : 0), phy_def = config.phy_def, mag_def = config.mag_def,
+				phy_break = config.phy_break, mag_break = config.mag_break, crit = config.crit, crit_avoid = config.crit_avoid,
+				dodge = config.dodge, hit = config.hit, hp_recover = config.hp_recover, energy_recover = config.energy_recover,
+				att_speed = config.att_speed, speed = config.speed, row = config.row, seq = config.seq,
+			};
+			hero.battle_force = hero.hp / 10 + hero.phy_att + hero.mag_att + hero.phy_def + hero.mag_def;
+			// Skill 0 is the plain attack; the others open at the hero level of their slot.
+			for (int i = 0; i < config.skills.Length; i++)
+			{
+				SkillUnlockConfig unlock = _GameConfigs.SkillUnlockConfigList.Find(item => item.slot == i);
+				hero.skills.Add(new p_hero_skill { skill_id = unlock == null || unlock.hero_lv <= state.level ? config.skills[i] : 0 });
+			}
+			goods.ForEach(item => { if (item.hero_id == state.id) hero.equips.Add(new p_hero_equip { id = item.id }); });
+			return hero;
+		}
+
+		HeroGrowthConfig Growth(HeroColor color, int level)
+		{
+			return _HeroConfigs.HeroGrowthConfigList.Find(item => item.color == color && item.lv == level);
+		}
+	}
+}
