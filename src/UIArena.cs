@@ -11,6 +11,12 @@ public class UIArena : UIPanelBase
 	public TextMesh TimesLeft;
 	public GridLayout Targets;
 
+	protected override void _OnMaskClick()
+	{
+		base._OnMaskClick();
+		Close();
+	}
+
 	protected override void _OnActived()
 	{
 		base._OnActived();

@@ -102,6 +102,12 @@ public class UIPopBase : UIBase
 		_Type = UIType.Pop;
 	}
 
+	// A tap beside the popup closes it (UIHeroAwaken and UIHeroQualityAdvance close themselves this way).
+	protected override void _OnMaskClick()
+	{
+		Close();
+	}
+
 	protected override void _SetClose()
 	{
 		base._SetClose();

@@ -17,6 +17,12 @@ public class UIChat : UIPanelBase
 		UpdateContent(_channel);
 	}
 
+	protected override void _OnMaskClick()
+	{
+		base._OnMaskClick();
+		Close();
+	}
+
 	public void UpdateContent(ChatChannel channel)
 	{
 		_channel = channel;

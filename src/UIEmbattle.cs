@@ -25,6 +25,12 @@ public class UIEmbattle : UIPanelBase
 		StartButton.OnClick += OnStartClick;
 	}
 
+	protected override void _OnMaskClick()
+	{
+		base._OnMaskClick();
+		Close();
+	}
+
 	public void SetEmbattle(BattleType type, Action<int[]> callback)
 	{
 		_type = type;

@@ -33,9 +33,13 @@ public class UIEmbattleHero : UIGridItem
 
 	protected override void DoSetData(IGridDataHolder data)
 	{
-		// A copy of the grid's hidden template, as a line-up's bucket makes, shows once it has a hero.
-		gameObject.SetActive(true);
+		// A null entry is an empty slot of a peak-arena defence line-up: the item hides.
 		HeroInfo = data as HeroInfo;
+		gameObject.SetActive(HeroInfo != null);
+		if (HeroInfo == null)
+		{
+			return;
+		}
 		Icon.SetSprite(mySingleton<MyResourceManager>.Instance.GetHeroHeadAtlas(), "" + HeroInfo.heroConfig.icon);
 		Name.text = HeroInfo.heroConfig.name;
 		Level.text = "Lv." + HeroInfo.heroData.level;

@@ -14,6 +14,12 @@ public class UIMailbox : UIPanelBase
 		UpdateMailbox();
 	}
 
+	protected override void _OnMaskClick()
+	{
+		base._OnMaskClick();
+		Close();
+	}
+
 	public void UpdateMailbox()
 	{
 		StringBuilder sb = new StringBuilder();
