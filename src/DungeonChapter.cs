@@ -43,7 +43,6 @@ public class DungeonInfo
 /// </summary>
 public class DungeonStateInfo
 {
-	public int id;
 	public int times;
 	public int last_finish_time;
 }
@@ -53,5 +52,4 @@ public class BattleStage
 {
 	public int id;
 	public string scene;
-	public int[] monsters;
 }

@@ -66,7 +66,7 @@ public class GameConfigCollection
 		}
 	}
 
-	static List<T> Rules<T>(string table)
+	public static List<T> Rules<T>(string table)
 	{
 		return MyConfigManager.Load<ConfigJsonData<T>>(table).rules;
 	}

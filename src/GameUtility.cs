@@ -11,13 +11,12 @@ public class GameUtility
 
 	public const int MAX_ROLE_LEVEL = 100;
 
-	static readonly DateTime _Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 	static Dictionary<int, EquipAttrConfig> _EquipAttrs;
 	static Dictionary<int, SuitConfig> _Suits;
 
 	public static DateTime GetDateTime(int seconds)
 	{
-		return _Epoch.AddSeconds(seconds).ToLocalTime();
+		return DateTimeOffset.FromUnixTimeSeconds(seconds).LocalDateTime;
 	}
 
 	/// <summary>
@@ -89,7 +88,7 @@ public class GameUtility
 			if (_EquipAttrs == null)
 			{
 				_EquipAttrs = new Dictionary<int, EquipAttrConfig>();
-				foreach (EquipAttrConfig config in MyConfigManager.Load<ConfigJsonData<EquipAttrConfig>>("equip_attr").rules)
+				foreach (EquipAttrConfig config in GameConfigCollection.Rules<EquipAttrConfig>("equip_attr"))
 					_EquipAttrs[config.id] = config;
 			}
 			return _EquipAttrs;
@@ -103,7 +102,7 @@ public class GameUtility
 			if (_Suits == null)
 			{
 				_Suits = new Dictionary<int, SuitConfig>();
-				foreach (SuitConfig config in MyConfigManager.Load<ConfigJsonData<SuitConfig>>("suit").rules)
+				foreach (SuitConfig config in GameConfigCollection.Rules<SuitConfig>("suit"))
 					_Suits[config.id] = config;
 			}
 			return _Suits;

@@ -9,7 +9,6 @@ public class GoodsNode : IGridDataHolder
 	public int HeroID;
 	public int Star;
 	public int Strengthen;
-	public int Pos;
 	public GoodsConfig Config;
 
 	public HeroInfo LocateHero
@@ -26,7 +25,6 @@ public class GoodsNode : IGridDataHolder
 		Star = star;
 		Strengthen = strengthen;
 		Config = config;
-		Pos = pos;
 		return this;
 	}
 

@@ -9,9 +9,6 @@ public class HeroInfo : IGridDataHolder
 	public HeroConfig heroConfig;
 	public p_hero heroData;
 
-	bool _HeroDirty = true;
-	bool _EquipDirty = true;
-
 	/// <summary>
 	/// Soul stones of this hero in the bag.
 	/// </summary>
@@ -36,12 +33,10 @@ public class HeroInfo : IGridDataHolder
 
 	public void SetHeroDirty()
 	{
-		_HeroDirty = true;
 	}
 
 	public void SetEquipDirty()
 	{
-		_EquipDirty = true;
 	}
 }
 

@@ -22,9 +22,9 @@ public class MyActivityManage : mySingleton<MyActivityManage>
 			DayLoginConfig[config.day] = config;
 		foreach (var config in collection.GrowthFundAwardList)
 			GrowthAwardList[config.award_id] = config;
-		foreach (var config in MyConfigManager.Load<ConfigJsonData<DestinyConfig>>("destiny").rules)
+		foreach (var config in GameConfigCollection.Rules<DestinyConfig>("destiny"))
 			DestinyConfig[config.type] = config;
-		foreach (var config in MyConfigManager.Load<ConfigJsonData<MazeScoreAwardConfig>>("maze_score_award").rules)
+		foreach (var config in GameConfigCollection.Rules<MazeScoreAwardConfig>("maze_score_award"))
 			MazeScoreAwardList[config.id] = config;
 		GrowthConfig = MyConfigManager.Load<GrowthConfigJsonData>("growth_fund").rules;
 	}

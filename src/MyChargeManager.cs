@@ -48,11 +48,6 @@ public class MyChargeManager : mySingleton<MyChargeManager>
 		return data;
 	}
 
-	public void SetSectionChargeState(t_section_charge_state state)
-	{
-		_sectionChargeState = state;
-	}
-
 	public t_section_charge_state GetSectionChargeState()
 	{
 		return _sectionChargeState;

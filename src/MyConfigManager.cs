@@ -8,8 +8,6 @@ using UnityEngine;
 /// </summary>
 public class MyConfigManager : mySingleton<MyConfigManager>
 {
-	const string GameConfigTable = "game_config";
-
 	readonly Dictionary<string, object> _Collections = new Dictionary<string, object>();
 	readonly Dictionary<string, string> _GameConfigs = new Dictionary<string, string>();
 
@@ -43,7 +41,7 @@ public class MyConfigManager : mySingleton<MyConfigManager>
 		string value;
 		if (!_GameConfigs.TryGetValue(key, out value))
 		{
-			Load<Dictionary<string, string>>(GameConfigTable).TryGetValue(key, out value);
+			Load<Dictionary<string, string>>("game_config").TryGetValue(key, out value);
 			_GameConfigs[key] = value;
 		}
 		return value;

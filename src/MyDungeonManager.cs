@@ -7,7 +7,6 @@ public class MyDungeonManager : mySingleton<MyDungeonManager>
 {
 	readonly Dictionary<int, DungeonInfo> _infos = new Dictionary<int, DungeonInfo>();
 	readonly Dictionary<int, BattleStage> _stages = new Dictionary<int, BattleStage>();
-	readonly Dictionary<int, DungeonState> _states = new Dictionary<int, DungeonState>();
 	readonly Dictionary<DungeonType, LinkedList<DungeonState>> _dungeons = new Dictionary<DungeonType, LinkedList<DungeonState>>();
 	readonly Dictionary<DungeonType, LinkedList<DungeonChapter>> _chapters = new Dictionary<DungeonType, LinkedList<DungeonChapter>>();
 
@@ -38,20 +37,12 @@ public class MyDungeonManager : mySingleton<MyDungeonManager>
 			if (chapter == null || chapter.Value.id != info.chapter)
 				chapter = chapters.AddLast(new DungeonChapter() { id = info.chapter, Type = info.type, Level_Min = info.lv });
 			DungeonState state = new DungeonState() { Chapter = chapter, dungeonConfig = info };
-			_states[info.id] = state;
 			chapter.Value.Last = dungeons.AddLast(state);
 			if (chapter.Value.First == null)
 				chapter.Value.First = chapter.Value.Last;
 			if (info.lv < chapter.Value.Level_Min)
 				chapter.Value.Level_Min = info.lv;
 		}
-	}
-
-	public void SetDungeonState(DungeonStateInfo info)
-	{
-		DungeonState state;
-		if (_states.TryGetValue(info.id, out state))
-			state.dungeonState = info;
 	}
 
 	public DungeonInfo GetDungeonInfo(int id)

@@ -7,7 +7,6 @@ using ProtoBuf.Meta;
 using MyNet;
 using mypacket;
 using model;
-using proto;
 
 /// <summary>
 /// Owns the connection and the request controllers; replies come back through FindControllerHandler
@@ -33,54 +32,6 @@ public class MyNetManager : mySingleton<MyNetManager>
 	MyW8NetClient _W8Client;
 	// Requests sent before the socket is up go out once it is.
 	Queue<byte[]> _Pending = new Queue<byte[]>();
-
-	static readonly Dictionary<Type, Type> _Handlers = new Dictionary<Type, Type>
-	{
-		{ typeof(m_login_toc), typeof(LoginModel) },
-		{ typeof(m_hero_get_hero_list_toc), typeof(HeroListModel) },
-		{ typeof(m_hero_get_formation_toc), typeof(HeroFormationModel) },
-		{ typeof(m_hero_upgrade_stage_toc), typeof(HeroAwakenModel) },
-		{ typeof(m_goods_list_toc), typeof(GoodsListModel) },
-		{ typeof(m_goods_shop_info_toc), typeof(ShopInfoModel) },
-		{ typeof(m_mail_list_toc), typeof(MailListModel) },
-		{ typeof(m_mail_read_toc), typeof(MailReadModel) },
-		{ typeof(m_mail_get_attachment_toc), typeof(MailGetAttachmentsModel) },
-		{ typeof(m_mail_has_new_toc), typeof(MailNotifyModel) },
-		{ typeof(m_destiny_state_toc), typeof(DestinyStateModel) },
-		{ typeof(m_destiny_get_award_toc), typeof(DestinyGetAwardModel) },
-		{ typeof(m_destiny_has_award_toc), typeof(DestinyHasAwardModel) },
-		{ typeof(m_arena_info_toc), typeof(ArenaInfoModel) },
-		{ typeof(m_arena_challenge_toc), typeof(ArenaChallengeModel) },
-		{ typeof(m_arena_challenge_result_toc), typeof(ArenaChallengeResultModel) },
-		{ typeof(m_arena_challenge_time_reset_toc), typeof(ArenaChallengeTimeResetModel) },
-		{ typeof(m_arena_challenge_times_reset_toc), typeof(ArenaChallengeTimesResetModel) },
-		{ typeof(m_arena_battle_record_list_toc), typeof(ArenaBattleRecordListModel) },
-		{ typeof(m_arena_battle_record_toc), typeof(ArenaBattleRecordModel) },
-		{ typeof(m_arena_change_target_toc), typeof(ArenaChangeTargetModel) },
-		{ typeof(m_arena_battle_record_update_toc), typeof(ArenaBattleRecordUpdateModel) },
-		{ typeof(m_arena_change_defender_toc), typeof(ArenaChangeDefenderModel) },
-		{ typeof(m_arena_rank_list_toc), typeof(ArenaRankListModel) },
-		{ typeof(m_arena_rank_player_toc), typeof(ArenaRankPlayerModel) },
-		{ typeof(m_chat_chat_toc), typeof(ChatSendMsgModel) },
-		{ typeof(m_chat_msg_toc), typeof(ChatRecvMsgModel) },
-		{ typeof(m_chat_channel_open_toc), typeof(ChatOpenChannelsModel) },
-		{ typeof(m_chat_channel_close_toc), typeof(ChatCloseChannelsModel) },
-		{ typeof(m_chat_has_new_toc), typeof(ChatNewMsgNoticeModel) },
-		{ typeof(m_chat_notice_toc), typeof(SystemNoticeModel) },
-		{ typeof(m_chat_notice_string_toc), typeof(GMNoticeModel) },
-		{ typeof(m_peak_arena_info_toc), typeof(PeakArenaInfoModel) },
-		{ typeof(m_peak_arena_challenge_toc), typeof(PeakArenaChallengeModel) },
-		{ typeof(m_peak_arena_challenge_result_toc), typeof(PeakArenaChallengeResultModel) },
-		{ typeof(m_peak_arena_battle_record_list_toc), typeof(PeakArenaBattleRecordListModel) },
-		{ typeof(m_peak_arena_battle_record_toc), typeof(PeakArenaRecordDetailModel) },
-		{ typeof(m_peak_arena_change_target_toc), typeof(PeakArenaChangeTargetModel) },
-		{ typeof(m_peak_arena_change_defender_toc), typeof(PeakArenaChangeDefenderModel) },
-		{ typeof(m_peak_arena_rank_list_toc), typeof(PeakArenaRanklistModel) },
-		{ typeof(m_peak_arena_rank_player_toc), typeof(PeakArenaRankPlayerDetailModel) },
-		{ typeof(m_peak_arena_get_award_toc), typeof(PeakArenaGetAwardModel) },
-		{ typeof(m_peak_arena_challenge_time_reset_toc), typeof(PeakArenaTimeResetModel) },
-		{ typeof(m_peak_arena_challenge_times_reset_toc), typeof(PeakArenaTimesResetModel) },
-	};
 
 	/// <summary>
 	/// The server named in Config/server, or in GAME_SERVER (host:port) when that is set.
@@ -112,7 +63,6 @@ public class MyNetManager : mySingleton<MyNetManager>
 		}
 		else
 		{
-			_W8Client = null;
 			_Client.Open(host, port);
 		}
 	}
@@ -174,9 +124,8 @@ public class MyNetManager : mySingleton<MyNetManager>
 
 	public static void FindControllerHandler(MyNetReceiveResult re)
 	{
-		Type reply = MessageIds.GetReply(re.m_iType);
-		Type handler = null;
-		if (reply == null || !_Handlers.TryGetValue(reply, out handler))
+		Type handler = MessageIds.GetModel(re.m_iType);
+		if (handler == null)
 		{
 			myDebug.LogError("no handler for message " + re.m_iType, "None");
 			return;

@@ -1,6 +1,6 @@
 public class MyRandom
 {
-	static System.Random _Random = new System.Random();
+	private static System.Random _Random = new System.Random();
 
 	public static void SetSeed(int seed)
 	{

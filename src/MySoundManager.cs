@@ -1,16 +1,5 @@
-public class MySoundManager
+public class MySoundManager : mySingleton<MySoundManager>
 {
-	static MySoundManager _Instance;
-	public static MySoundManager Instance
-	{
-		get
-		{
-			if (_Instance == null)
-				_Instance = new MySoundManager();
-			return _Instance;
-		}
-	}
-
 	public bool IsMuteSE;
 	public bool IsMuteSound;
 

@@ -12,7 +12,6 @@ public class MySystemManager : MonoBehaviour
 	{
 		Launcher,
 		Scene,
-		Battle,
 	}
 
 	static MySystemManager _Instance;

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 
 public class MyTaskManager : mySingleton<MyTaskManager>
 {
-	public readonly HashSet<int> FinishedTasks = new HashSet<int>();
-
 	/// <summary>
-	/// Fills the list with the given tasks that are not finished yet.
+	/// Fills the list with the given tasks.
 	/// </summary>
 	public void GetAwakenTaskList(List<IGridDataHolder> list, TaskType type, string[] taskIds)
 	{
@@ -13,7 +11,7 @@ public class MyTaskManager : mySingleton<MyTaskManager>
 		foreach (string taskId in taskIds)
 		{
 			int id;
-			if (int.TryParse(taskId.Trim(), out id) && !FinishedTasks.Contains(id))
+			if (int.TryParse(taskId.Trim(), out id))
 				list.Add(new TaskData() { id = id, type = type });
 		}
 	}

@@ -18,12 +18,6 @@ public class MyTodolistManager : mySingleton<MyTodolistManager>
 			ConfigAward[config.id] = new TodoAwardListData() { data = config, enabled = true };
 	}
 
-	public void SetActivityList(List<TodolistData> activities)
-	{
-		_activities.Clear();
-		_activities.AddRange(activities);
-	}
-
 	/// <summary>
 	/// Tasks done and not yet claimed come first, then by task id.
 	/// </summary>

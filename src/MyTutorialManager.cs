@@ -32,7 +32,7 @@ public class MyTutorialManager : mySingleton<MyTutorialManager>
 			if (config.event_type == type && (config.event_param == 0 || config.event_param == param) && !_finishedTutorials.Contains(config.id))
 			{
 				_current = config;
-				_currentEvent = new TutorialEvent() { Type = type, Param = param };
+				_currentEvent = new TutorialEvent() { Type = type };
 				TutorialExistsCount = 1;
 				Activate();
 				return;

@@ -38,13 +38,7 @@ public class MyUIManager : mySingleton<MyUIManager>
 	/// </summary>
 	public T CreateView<T>(string path) where T : Component
 	{
-		Object prefab = Resources.Load(path);
-		if (prefab == null)
-		{
-			myDebug.LogError("no view " + path);
-			return null;
-		}
-		GameObject go = Object.Instantiate(prefab) as GameObject;
+		GameObject go = Object.Instantiate(Resources.Load(path)) as GameObject;
 		go.name = path.Substring(path.LastIndexOf('/') + 1);
 		go.transform.parent = UIRoot.transform;
 		return go.GetComponent<T>();

@@ -12,7 +12,5 @@ public class OutlineColors
 		new Color(1f, 0.6f, 0.1f, 1f),
 		Color.red,
 		new Color(1f, 0.85f, 0.2f, 1f),
-		new Color(1f, 0.85f, 0.2f, 1f),
-		new Color(1f, 0.85f, 0.2f, 1f),
 	};
 }

@@ -2,7 +2,6 @@ using System;
 
 public class ServerTime
 {
-	static readonly DateTime _Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 	static int _Offset;
 
 	public static int Time
@@ -17,6 +16,6 @@ public class ServerTime
 
 	static int LocalSeconds()
 	{
-		return (int)(DateTime.UtcNow - _Epoch).TotalSeconds;
+		return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 	}
 }

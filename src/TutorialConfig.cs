@@ -15,20 +15,18 @@ public class TutorialConfig
 }
 
 /// <summary>
-/// One step: the text shown at the item to touch; param names the target, e.g. a dungeon id.
+/// One step: the item to touch; param names the target, e.g. a dungeon id.
 /// </summary>
 [Serializable]
 public class TutorialTriggerConfig
 {
 	public int id;
 	public int param;
-	public string text;
 }
 
 public class TutorialEvent
 {
 	public TutorialEventType Type;
-	public int Param;
 }
 
 public class TutorialTrigger_UI

@@ -102,7 +102,7 @@ public class UIPopBase : UIBase
 		_Type = UIType.Pop;
 	}
 
-	// A tap beside the popup closes it (UIHeroAwaken and UIHeroQualityAdvance close themselves this way).
+	// A tap beside the popup closes it.
 	protected override void _OnMaskClick()
 	{
 		Close();

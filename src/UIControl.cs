@@ -42,10 +42,6 @@ public class UIControl : MonoBehaviour
 		else
 		{
 			ui = mySingleton<MyUIManager>.Instance.CreateView<UIBase>(ViewPath(id));
-			if (ui == null)
-			{
-				return null;
-			}
 			ui.Name = id;
 		}
 		if (CurrentLayer.GetTop() != null)

@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public class UIEffect : MonoBehaviour
 {
-	public UIEffectType Type;
 	public float Duration = 1f;
 
 	private int _loops;

@@ -2,7 +2,7 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// Lists the mails, newest first: read mark, send time, title and whether goods are attached.
+/// Lists the mails: read mark, send time, title and whether goods are attached.
 /// </summary>
 public class UIMailbox : UIPanelBase
 {

@@ -4,23 +4,10 @@ using UnityEngine;
 
 public class UnitResource
 {
-	public int Id;
-	public GameUtility.AssetBundleType Type;
 }
 
-public class UnitFactory
+public class UnitFactory : mySingleton<UnitFactory>
 {
-	static UnitFactory _Instance;
-	public static UnitFactory Instance
-	{
-		get
-		{
-			if (_Instance == null)
-				_Instance = new UnitFactory();
-			return _Instance;
-		}
-	}
-
 	readonly Dictionary<int, UnitResource> _Cache = new Dictionary<int, UnitResource>();
 
 	public bool IsCache(int id)
@@ -32,12 +19,8 @@ public class UnitFactory
 	{
 		UnitResource resource;
 		if (!_Cache.TryGetValue(id, out resource))
-		{
-			resource = new UnitResource { Id = id, Type = type };
-			_Cache[id] = resource;
-		}
-		if (callback != null)
-			callback(resource);
+			_Cache[id] = resource = new UnitResource();
+		callback(resource);
 	}
 
 	public GameObject CreateUnitAnim(int id)

@@ -9,8 +9,6 @@ public class VipConfig
 	public int level;
 	public int gold;
 	public int reset_arena_cd_times;
-	public int midas_times;
-	public int gift_id;
 }
 
 /// <summary>

@@ -1,17 +1,13 @@
 public class mySingleton<T> where T : new()
 {
 	private static T _Instance;
-	private static bool _Created;
 
 	public static T Instance
 	{
 		get
 		{
-			if (!_Created)
-			{
+			if (_Instance == null)
 				_Instance = new T();
-				_Created = true;
-			}
 			return _Instance;
 		}
 	}
@@ -19,6 +15,5 @@ public class mySingleton<T> where T : new()
 	public void DisposeInstance()
 	{
 		_Instance = default(T);
-		_Created = false;
 	}
 }

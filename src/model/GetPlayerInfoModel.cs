@@ -34,14 +34,10 @@ namespace model
 			info.coin = _Player.coin;
 			info.month_card_end_time = _Player.month_card_end_time;
 
-			if (mySingleton<MyUIManager>.Instance.UI_Control != null &&
-				mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer != null)
+			UIPlayerPanel panel = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIPlayerPanel;
+			if (panel != null)
 			{
-				UIPlayerPanel panel = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIPlayerPanel;
-				if (panel != null)
-				{
-					panel.UpdateInfos();
-				}
+				panel.UpdateInfos();
 			}
 			return false;
 		}

@@ -29,14 +29,10 @@ namespace model
 
 		public override bool Update ()
 		{
-			if (mySingleton<MyUIManager>.Instance.UI_Control != null &&
-				mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer != null)
+			IGoodsModule module = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as IGoodsModule;
+			if (module != null)
 			{
-				IGoodsModule module = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as IGoodsModule;
-				if (module != null)
-				{
-					module.UpdateGoodsModule();
-				}
+				module.UpdateGoodsModule();
 			}
 			return false;
 		}

@@ -11,14 +11,10 @@ namespace model
 
 		public override bool Update ()
 		{
-			if (mySingleton<MyUIManager>.Instance.UI_Control != null &&
-				mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer != null)
+			IHeroModule module = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as IHeroModule;
+			if (module != null)
 			{
-				IHeroModule module = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as IHeroModule;
-				if (module != null)
-				{
-					module.UpdateHeroModule();
-				}
+				module.UpdateHeroModule();
 			}
 			return false;
 		}

@@ -24,7 +24,7 @@ namespace model
 			_Result = message.result;
 			if (message.result == 1)
 			{
-				ShopID = MyShopManager.Instance.SetShopInfo(message.shop_info).Id;
+				MyShopManager.Instance.SetShopInfo(message.shop_info);
 			}
 		}
 

@@ -23,10 +23,8 @@ namespace proto
 		[ProtoMember(1)] public int rank;
 		[ProtoMember(2)] public int times;
 		[ProtoMember(3)] public int last_challenge_time;
-		[ProtoMember(4)] public int challenge_time_reset_times;
-		[ProtoMember(5)] public int challenge_times_reset_times;
-		[ProtoMember(6)] public List<int> defend_hero_ids = new List<int>();
-		[ProtoMember(7)] public List<t_arena_target> arena_targets = new List<t_arena_target>();
+		[ProtoMember(4)] public List<int> defend_hero_ids = new List<int>();
+		[ProtoMember(5)] public List<t_arena_target> arena_targets = new List<t_arena_target>();
 	}
 
 	[ProtoContract]
@@ -42,13 +40,11 @@ namespace proto
 	[ProtoContract]
 	public class t_arena_battle_record
 	{
-		[ProtoMember(1)] public int id;
-		[ProtoMember(2)] public int attacker_id;
-		[ProtoMember(3)] public string attacker_nick;
-		[ProtoMember(4)] public string defender_nick;
-		[ProtoMember(5)] public int battle_result;
-		[ProtoMember(6)] public int new_rank;
-		[ProtoMember(7)] public int old_rank;
+		[ProtoMember(1)] public string attacker_nick;
+		[ProtoMember(2)] public string defender_nick;
+		[ProtoMember(3)] public int battle_result;
+		[ProtoMember(4)] public int new_rank;
+		[ProtoMember(5)] public int old_rank;
 	}
 
 	[ProtoContract]

@@ -7,17 +7,13 @@ namespace proto
 	public class p_chat_msg
 	{
 		[ProtoMember(1)] public int channel;
-		[ProtoMember(2)] public int player_id;
-		[ProtoMember(3)] public string nick;
-		[ProtoMember(4)] public string content;
-		[ProtoMember(5)] public int send_time;
+		[ProtoMember(2)] public string nick;
+		[ProtoMember(3)] public string content;
 	}
 
 	[ProtoContract]
 	public class t_chat_channel_times
 	{
-		[ProtoMember(1)] public int channel;
-		[ProtoMember(2)] public int times;
 	}
 
 	[ProtoContract]

@@ -14,9 +14,6 @@ namespace GameServer
 		public List<t_hero_formation> formations = new List<t_hero_formation>();
 		public List<p_goods> goods = new List<p_goods>();
 		public List<t_mail_one> mails = new List<t_mail_one>();
-		public List<t_peak_arena_target> arena_opponents = new List<t_peak_arena_target>();
-		public List<t_destiny_award_state> destiny_states = new List<t_destiny_award_state>();
-		public List<t_day_login_gift_state> day_login_states = new List<t_day_login_gift_state>();
 
 		HeroConfigCollection _HeroConfigs;
 		GameConfigCollection _GameConfigs;

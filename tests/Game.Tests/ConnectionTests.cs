@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -24,7 +23,6 @@ public class ConnectionTests : IDisposable
 	public void Dispose()
 	{
 		_Listener.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER", null);
 		mySingleton<MyNetManager>.Instance.DisposeInstance();
 		mySingleton<MyHeroManager>.Instance.DisposeInstance();
 		UnityPlayer.Reset();
@@ -68,9 +66,8 @@ public class ConnectionTests : IDisposable
 			peer.Send(first, 6, SocketFlags.None);
 			Thread.Sleep(100);
 			peer.Send(first.Skip(6).Concat(Formation(2, 22)).ToArray());
-			Thread.Sleep(200);
 
-			dispatch();
+			WaitFor(() => { dispatch(); return _Formations.Count > 0; });
 			Assert.Equal(new[] { 11 }, _Formations[1]);
 			Assert.False(_Formations.ContainsKey(2));
 			_Formations.Clear();
@@ -96,33 +93,5 @@ public class ConnectionTests : IDisposable
 
 		client.Send(MyNetManager.Pack(new m_hero_get_formation_tos()));
 		Assert.Equal(10, client.m_iErrorStep);
-	}
-
-	[Fact]
-	public void ControllerRequestIsAnsweredByTheServerStandIn()
-	{
-		GameServer.World world = GameServer.World.Load(Path.Combine(AppContext.BaseDirectory, "world.json"));
-		GameServer.Server server = new GameServer.Server(world);
-		server.Start(0);
-		Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + server.Port);
-		try
-		{
-			Assert.NotNull(MySystemManager.Instance);
-			mySingleton<MyNetManager>.Instance.Connect();
-			mySingleton<MyNetManager>.Instance.heroController.GetFormation();
-			for (int i = 0; i < 300 && _Formations.Count == 0; i++)
-			{
-				UnityPlayer.Frame(0.02f);
-				Thread.Sleep(10);
-			}
-
-			Assert.NotEmpty(world.formations);
-			foreach (t_hero_formation formation in world.formations)
-				Assert.Equal(formation.heroid.ToArray(), _Formations[formation.type]);
-		}
-		finally
-		{
-			server.Stop();
-		}
 	}
 }

@@ -62,11 +62,14 @@ public class StartTests : IDisposable
 		Assert.Equal(UIConfig.ui_Gateway, mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop().Name);
 
 		UIGateway.Instance.ButtonLogin.SimulateClick();
-		RunUntil(() => Application.loadedLevel == 1 && mySingleton<MyHeroManager>.Instance.HeroMap.Count > 0);
+		MyHeroManager heroes = mySingleton<MyHeroManager>.Instance;
+		RunUntil(() => Application.loadedLevel == 1 && heroes.HeroMap.Count > 0 && heroes.HeroFormations.Count > 0);
 
 		Assert.Equal("guest", mySingleton<UserInfo>.Instance.accid);
 		Assert.Equal(_World.player.name, mySingleton<PlayerInfo>.Instance.playerName);
-		Assert.Equal(_World.heroes.Count, mySingleton<MyHeroManager>.Instance.HeroMap.Count);
+		Assert.Equal(_World.heroes.Count, heroes.HeroMap.Count);
+		foreach (proto.t_hero_formation formation in _World.formations)
+			Assert.Equal(formation.heroid.ToArray(), heroes.HeroFormations[formation.type]);
 		Assert.True(mySingleton<MyUIManager>.Instance.UI_MainMenu.gameObject.activeInHierarchy);
 
 		// Loading the first scene again disposes the managers instead of starting over.
@@ -74,6 +77,28 @@ public class StartTests : IDisposable
 		RunUntil(() => Application.loadedLevel == 0);
 		UnityPlayer.Frame(0.02f);
 		Assert.Empty(mySingleton<MyHeroManager>.Instance.HeroMap);
+	}
+
+	[Fact]
+	public void BackKeyAsksToQuitAndCancelReturnsToTheGateway()
+	{
+		UnityPlayer.Frame(0.02f);
+		UILayer layer = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer;
+		UIBase gateway = layer.GetTop();
+
+		Input.SimulateKey(KeyCode.Escape);
+		UnityPlayer.Frame(0.02f);
+		UnityPlayer.Frame(0.02f);
+		UIMessageBox box = layer.GetTop() as UIMessageBox;
+		Assert.Equal(mySingleton<MyLanguageManager>.Instance.GetSysText("system_quit_tint"), box.Text.text);
+		Assert.True(box.IsActived && gateway.gameObject.activeInHierarchy);
+		Assert.False(gateway.IsActived);
+
+		box.ButtonCancel.SimulateClick();
+		UnityPlayer.Frame(0.02f);
+		Assert.False(box.gameObject.activeSelf);
+		Assert.True(gateway.IsActived);
+		Assert.Equal(0, UnityPlayer.Errors);
 	}
 
 	[Fact]

@@ -41,10 +41,6 @@ namespace Holoville.HOTween
 				TweenParms.PropData prop = _Parms.props[i];
 				Type type = _Target.GetType();
 				_Members[i] = (MemberInfo)type.GetProperty(prop.name) ?? type.GetField(prop.name);
-				if (_Members[i] == null)
-				{
-					throw new ArgumentException("HOTween: " + type.Name + " has no property " + prop.name);
-				}
 				_From[i] = ToFloats(GetValue(_Members[i]));
 				_To[i] = ToFloats(prop.value);
 				if (prop.isRelative)
@@ -57,7 +53,7 @@ namespace Holoville.HOTween
 		/// <summary>Advances the tween; true once its last loop has ended.</summary>
 		internal bool Update(float dt)
 		{
-			_Elapsed += _Parms.updateType == UpdateType.TimeScaleIndependentUpdate ? dt : dt * Time.timeScale;
+			_Elapsed += dt;
 			float time = _Elapsed - _Parms.delay;
 			if (time < 0) return false;
 			if (_Members == null) Startup();
@@ -114,8 +110,8 @@ namespace Holoville.HOTween
 			if (value is float) return new float[] { (float)value };
 			if (value is Vector3) { Vector3 v = (Vector3)value; return new float[] { v.x, v.y, v.z }; }
 			if (value is Color) { Color c = (Color)value; return new float[] { c.r, c.g, c.b, c.a }; }
-			if (value is Rect) { Rect r = (Rect)value; return new float[] { r.x, r.y, r.width, r.height }; }
-			throw new ArgumentException("HOTween: cannot tween a " + (value == null ? "null" : value.GetType().Name));
+			Rect r = (Rect)value;
+			return new float[] { r.x, r.y, r.width, r.height };
 		}
 	}
 
@@ -158,7 +154,7 @@ namespace Holoville.HOTween
 		}
 
 		/// <summary>Called once a frame by the engine's loop.</summary>
-		public static void Tick(float dt)
+		internal static void Tick(float dt)
 		{
 			Tweener[] tweens = _Tweens.ToArray();
 			foreach (Tweener tweener in tweens)

@@ -15,7 +15,7 @@ namespace Holoville.HOTween
 
 	public enum LoopType { Restart, Yoyo }
 
-	public enum UpdateType { Update, LateUpdate, FixedUpdate, TimeScaleIndependentUpdate }
+	public enum UpdateType { Update, TimeScaleIndependentUpdate }
 
 	public class TweenParms
 	{
@@ -31,7 +31,6 @@ namespace Holoville.HOTween
 		internal EaseType easeType;
 		internal int loops = 1;
 		internal LoopType loopType = LoopType.Restart;
-		internal UpdateType updateType = HOTween.defUpdateType;
 		internal Core.TweenDelegate.TweenCallback onComplete;
 
 		internal TweenParms Prop(string propName, object endValue, bool isRelative)
@@ -64,9 +63,9 @@ namespace Holoville.HOTween
 			return this;
 		}
 
+		// Time is never scaled here, so every update type runs alike.
 		public TweenParms UpdateType(UpdateType updateType)
 		{
-			this.updateType = updateType;
 			return this;
 		}
 

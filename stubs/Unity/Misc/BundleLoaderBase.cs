@@ -1,27 +1,12 @@
 // Stand-in for the Misc.Networking.Rpc asset-bundle loader and its HTTP connector (used by HeroCard).
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net.Http;
 using UnityEngine;
 
 namespace Misc.Networking.Rpc
 {
 	public class HttpConnector
 	{
-		static HttpClient _Client = new HttpClient();
-
-		/// <summary>Reads a file path, a file:// or an http(s) URL; null when there is no such file.</summary>
-		public byte[] Fetch(string url)
-		{
-			Uri uri;
-			if (Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme == "http" || uri.Scheme == "https"))
-			{
-				return _Client.GetByteArrayAsync(uri).Result;
-			}
-			string path = uri != null && uri.IsFile ? uri.LocalPath : url;
-			return File.Exists(path) ? File.ReadAllBytes(path) : null;
-		}
 	}
 
 	public class BundleLoaderBase
@@ -30,11 +15,10 @@ namespace Misc.Networking.Rpc
 
 		public HttpConnector Connector { get; set; }
 
-		/// <summary>Loads the bundle at path and calls back with it; the stand-in's bundles are blank, so missing art gives a blank one.</summary>
+		/// <summary>Calls back with the bundle at path; the stand-in's bundles are blank.</summary>
 		public void Load(string path, Action<object> callback)
 		{
-			AssetBundle bundle = AssetBundle.CreateFromMemoryImmediate(Connector.Fetch(path));
-			bundle.name = Path.GetFileNameWithoutExtension(path);
+			AssetBundle bundle = new AssetBundle();
 			_Bundles[path] = bundle;
 			callback(bundle);
 		}

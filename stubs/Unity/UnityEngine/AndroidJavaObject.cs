@@ -6,12 +6,12 @@ using System.Text;
 using LitJson;
 
 namespace UnityEngine {
-	public class AndroidJavaObject : IDisposable {
+	public class AndroidJavaObject {
 		static readonly List<KeyValuePair<int, string[]>> s_Answers = new List<KeyValuePair<int, string[]>>();
 
 		readonly string m_ClassName;
 
-		public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
+		public AndroidJavaObject(string className) { m_ClassName = className; }
 
 		public T GetStatic<T>(string fieldName) {
 			if (m_ClassName == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" && typeof(T) == typeof(AndroidJavaObject))
@@ -69,8 +69,6 @@ namespace UnityEngine {
 		}
 
 		internal static void Reset() { s_Answers.Clear(); }
-
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject {

@@ -1,17 +1,12 @@
 // Stand-in for UnityEngine.Application, Screen, SleepTimeout and Time.
 using System;
-using System.Diagnostics;
 using System.IO;
 
 namespace UnityEngine {
 	public enum RuntimePlatform {
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
 		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,
-		LinuxPlayer = 13,
 		WP8Player = 20
 	}
 
@@ -21,7 +16,6 @@ namespace UnityEngine {
 		public static int loadedLevel { get; private set; }
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsEditor;
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isPlaying { get { return true; } }
 
 		public static string persistentDataPath {
 			get {
@@ -57,7 +51,6 @@ namespace UnityEngine {
 			s_PendingLevel = -1;
 			loadedLevel = 0;
 			platform = RuntimePlatform.WindowsEditor;
-			targetFrameRate = -1;
 		}
 	}
 
@@ -69,30 +62,22 @@ namespace UnityEngine {
 
 	public sealed class SleepTimeout {
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Time {
-		static readonly Stopwatch s_Clock = Stopwatch.StartNew();
-
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static int frameCount { get; private set; }
-		public static float timeScale { get; set; } = 1;
-		public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
 
 		internal static void Advance(float dt) {
 			frameCount++;
-			unscaledDeltaTime = dt;
-			deltaTime = dt * timeScale;
-			time += deltaTime;
+			deltaTime = dt;
+			time += dt;
 		}
 
 		internal static void Reset() {
-			deltaTime = unscaledDeltaTime = time = 0;
+			deltaTime = time = 0;
 			frameCount = 0;
-			timeScale = 1;
 		}
 	}
 }

@@ -13,16 +13,24 @@ namespace UnityEngine {
 		public Transform transform { get { return m_GameObject.transform; } }
 		public Renderer renderer { get { return m_GameObject.renderer; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
+
+		public T GetComponentInChildren<T>() {
+			T[] found = m_GameObject.GetComponentsInChildren<T>();
+			return found.Length > 0 ? found[0] : default(T);
+		}
+
+		public T GetComponentInParent<T>() {
+			for (Transform t = transform; t != null; t = t.m_Parent) {
+				T c = t.m_GameObject.GetComponent<T>();
+				if (c != null)
+					return c;
+			}
+			return default(T);
+		}
+
 		public void SendMessage(string methodName, object value = null) { m_GameObject.SendMessage(methodName, value); }
-		public void BroadcastMessage(string methodName, object value = null) { m_GameObject.BroadcastMessage(methodName, value); }
 
 		internal virtual void OnActivate() { }
 		internal virtual void OnDeactivate() { }

@@ -12,20 +12,15 @@ namespace UnityEngine {
 		bool m_ActiveSelf = true;
 		readonly Transform m_Transform;
 
-		public GameObject() : this("") { }
-
-		public GameObject(string name, params Type[] components) {
+		public GameObject(string name) {
 			this.name = name;
 			s_All.Add(this);
 			m_Transform = (Transform)AddComponentQuietly(typeof(Transform));
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
-		public string tag { get; set; } = "Untagged";
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public bool activeSelf { get { return m_ActiveSelf; } }
 
@@ -78,14 +73,12 @@ namespace UnityEngine {
 			var copy = new GameObject(name);
 			copy.m_ActiveSelf = m_ActiveSelf;
 			copy.layer = layer;
-			copy.tag = tag;
 			map[this] = copy;
 			map[m_Transform] = copy.m_Transform;
 			copy.m_Transform.m_Parent = parent;
 			if (parent != null)
 				parent.m_Children.Add(copy.m_Transform);
 			copy.m_Transform.localPosition = m_Transform.localPosition;
-			copy.m_Transform.localRotation = m_Transform.localRotation;
 			copy.m_Transform.localScale = m_Transform.localScale;
 			foreach (Component c in m_Components)
 				if (!(c is Transform))
@@ -128,39 +121,19 @@ namespace UnityEngine {
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-		public T[] GetComponents<T>() {
+		public T[] GetComponentsInChildren<T>() {
 			var found = new List<T>();
+			Collect(found);
+			return found.ToArray();
+		}
+
+		void Collect<T>(List<T> found) {
 			foreach (Component c in m_Components)
 				if (c is T)
 					found.Add((T)(object)c);
-			return found.ToArray();
-		}
-
-		public T GetComponentInChildren<T>() {
-			T[] found = GetComponentsInChildren<T>();
-			return found.Length > 0 ? found[0] : default(T);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
-			var found = new List<T>();
-			Collect(found, includeInactive);
-			return found.ToArray();
-		}
-
-		void Collect<T>(List<T> found, bool includeInactive) {
-			found.AddRange(GetComponents<T>());
 			foreach (Transform child in m_Transform.m_Children)
-				if (includeInactive || child.m_GameObject.m_ActiveSelf)
-					child.m_GameObject.Collect(found, includeInactive);
-		}
-
-		public T GetComponentInParent<T>() {
-			for (Transform t = m_Transform; t != null; t = t.m_Parent) {
-				T c = t.m_GameObject.GetComponent<T>();
-				if (c != null)
-					return c;
-			}
-			return default(T);
+				if (child.m_GameObject.m_ActiveSelf)
+					child.m_GameObject.Collect(found);
 		}
 
 		public void SendMessage(string methodName, object value = null) {
@@ -173,20 +146,10 @@ namespace UnityEngine {
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName, object value = null) {
-			foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>())
-				UnityPlayer.Send(mb, methodName, value);
-		}
-
 		public static GameObject Find(string name) {
-			string[] path = name.TrimStart('/').Split(new[] { '/' }, 2);
-			foreach (GameObject go in s_All) {
-				if (go.name != path[0] || !go.activeInHierarchy || path.Length > 1 && go.m_Transform.m_Parent != null)
-					continue;
-				Transform t = path.Length > 1 ? go.m_Transform.Find(path[1]) : go.m_Transform;
-				if (t != null && t.m_GameObject.activeInHierarchy)
-					return t.m_GameObject;
-			}
+			foreach (GameObject go in s_All)
+				if (go.name == name && go.activeInHierarchy)
+					return go;
 			return null;
 		}
 	}

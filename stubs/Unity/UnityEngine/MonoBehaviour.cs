@@ -68,10 +68,6 @@ namespace UnityEngine {
 			return c;
 		}
 
-		public void StopCoroutine(IEnumerator routine) { m_Coroutines.RemoveAll(c => c.m_Routine == routine); }
-		public void StopCoroutine(Coroutine routine) { m_Coroutines.Remove(routine); }
-		public void StopAllCoroutines() { m_Coroutines.Clear(); }
-
 		internal void RunCoroutines() {
 			foreach (Coroutine c in m_Coroutines.ToArray())
 				if (!m_Destroyed && m_Coroutines.Contains(c) && c.Ready) {
@@ -81,82 +77,52 @@ namespace UnityEngine {
 				}
 		}
 
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1); }
+		public void Invoke(string methodName, float time) {
+			m_Invokes.Add(new Invocation { m_Method = methodName, m_Time = Time.time + time, m_Repeat = -1 });
+		}
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate) {
 			m_Invokes.Add(new Invocation { m_Method = methodName, m_Time = Time.time + time, m_Repeat = repeatRate });
 		}
 
-		public void CancelInvoke() { m_Invokes.Clear(); }
-		public void CancelInvoke(string methodName) { m_Invokes.RemoveAll(i => i.m_Method == methodName); }
-		public bool IsInvoking() { return m_Invokes.Count > 0; }
-		public bool IsInvoking(string methodName) { return m_Invokes.Exists(i => i.m_Method == methodName); }
-
 		internal void RunInvokes() {
 			foreach (Invocation i in m_Invokes.ToArray()) {
-				if (m_Destroyed || !m_Invokes.Contains(i) || Time.time < i.m_Time)
+				if (m_Destroyed || Time.time < i.m_Time)
 					continue;
-				if (i.m_Repeat > 0)
-					i.m_Time += i.m_Repeat;
-				else
+				i.m_Time += i.m_Repeat;
+				if (i.m_Repeat < 0)
 					m_Invokes.Remove(i);
 				UnityPlayer.Send(this, i.m_Method);
 			}
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
-	public class YieldInstruction {
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds {
 		internal readonly float m_Seconds;
 
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction {
-		internal readonly IEnumerator m_Routine;
+	public sealed class Coroutine {
+		readonly IEnumerator m_Routine;
 		internal bool m_Done;
-		readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		float m_WakeTime;
 		int m_Frame;
-		Coroutine m_Wait;
 
-		internal Coroutine(IEnumerator routine) {
-			m_Routine = routine;
-			m_Stack.Push(routine);
-		}
+		internal Coroutine(IEnumerator routine) { m_Routine = routine; }
 
-		internal bool Ready { get { return Time.frameCount > m_Frame && Time.time >= m_WakeTime && (m_Wait == null || m_Wait.m_Done); } }
+		internal bool Ready { get { return Time.frameCount > m_Frame && Time.time >= m_WakeTime; } }
 
 		internal void Step() {
 			m_Frame = Time.frameCount;
-			m_Wait = null;
-			while (m_Stack.Count > 0) {
-				IEnumerator e = m_Stack.Peek();
-				bool more;
-				try {
-					more = e.MoveNext();
-				} catch (Exception ex) {
-					UnityPlayer.LogException(ex);
-					break;
-				}
-				if (!more) {
-					m_Stack.Pop();
-					continue;
-				}
-				if (e.Current is IEnumerator) {
-					m_Stack.Push((IEnumerator)e.Current);
-					continue;
-				}
-				if (e.Current is WaitForSeconds)
-					m_WakeTime = Time.time + ((WaitForSeconds)e.Current).m_Seconds;
-				m_Wait = e.Current as Coroutine;
-				return;
+			try {
+				m_Done = !m_Routine.MoveNext();
+			} catch (Exception ex) {
+				UnityPlayer.LogException(ex);
+				m_Done = true;
 			}
-			m_Done = true;
+			if (!m_Done && m_Routine.Current is WaitForSeconds)
+				m_WakeTime = Time.time + ((WaitForSeconds)m_Routine.Current).m_Seconds;
 		}
 	}
 

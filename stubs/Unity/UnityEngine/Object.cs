@@ -6,17 +6,13 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
-		static int s_NextId;
 		static readonly object Skip = new object();
 		static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
 
 		[NonSerialized] internal bool m_Destroyed;
-		[NonSerialized] readonly int m_InstanceID = ++s_NextId;
 		[NonSerialized] string m_Name = "";
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-
-		public int GetInstanceID() { return m_InstanceID; }
 
 		public static bool operator ==(Object x, Object y) {
 			bool xNull = (object)x == null || x.m_Destroyed, yNull = (object)y == null || y.m_Destroyed;
@@ -25,15 +21,10 @@ namespace UnityEngine {
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
 		public static implicit operator bool(Object o) { return (object)o != null && !o.m_Destroyed; }
 		public override bool Equals(object o) { return o == null ? m_Destroyed : ReferenceEquals(this, o); }
-		public override int GetHashCode() { return m_InstanceID; }
+		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static Object Instantiate(Object original) {
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
-			return Instantiate(original, source.transform.position, source.transform.rotation);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = source.CloneTree(null, map);
@@ -41,8 +32,7 @@ namespace UnityEngine {
 				if (pair.Key is Component && !(pair.Key is Transform))
 					CopyFields(pair.Key, pair.Value, map, 0);
 			copy.name = source.name + "(Clone)";
-			copy.transform.localPosition = position;
-			copy.transform.localRotation = rotation;
+			copy.transform.localPosition = source.transform.position;
 			if (copy.activeSelf)
 				copy.Activate();
 			return map[original];
@@ -100,8 +90,6 @@ namespace UnityEngine {
 				s_PendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
 
-		public static void DestroyImmediate(Object obj) { DestroyNow(obj); }
-
 		internal static void DestroyPending(bool all) {
 			foreach (KeyValuePair<Object, float> pair in s_PendingDestroy.ToArray())
 				if (all || pair.Value <= Time.time) {
@@ -137,24 +125,12 @@ namespace UnityEngine {
 		}
 
 		public static Object FindObjectOfType(Type type) {
-			Object[] found = FindObjectsOfType(type);
-			return found.Length > 0 ? found[0] : null;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-		public static Object[] FindObjectsOfType(Type type) {
-			var found = new List<Object>();
-			foreach (GameObject go in GameObject.s_All.ToArray()) {
-				if (!go.activeInHierarchy)
-					continue;
-				if (type.IsInstanceOfType(go))
-					found.Add(go);
-				foreach (Component c in go.m_Components)
-					if (type.IsInstanceOfType(c))
-						found.Add(c);
+			foreach (GameObject go in GameObject.s_All) {
+				Component c = go.activeInHierarchy ? go.GetComponent(type) : null;
+				if (c != null)
+					return c;
 			}
-			return found.ToArray();
+			return null;
 		}
 	}
 }

@@ -19,50 +19,33 @@ namespace UnityEngine {
 
 		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
-		public static Object Load(string path, Type type) {
-			if (type == typeof(Sprite))
-				return Blank(type, Path.GetFileName(path));
-			string file = Path.Combine(Root, path + ".json");
-			if (!File.Exists(file))
-				file = Path.Combine(Root, path + ".txt");
-			if (!File.Exists(file))
-				return null;
-			string text = File.ReadAllText(file);
+		// A view, built once from Resources/<path>.json; null for a path with no file.
+		public static Object Load(string path) {
 			GameObject view;
 			if (!s_Views.TryGetValue(path, out view)) {
-				if (type == typeof(TextAsset) || type == typeof(Object) && !IsView(text))
-					return new TextAsset(text) { name = Path.GetFileName(path) };
-				view = s_Views[path] = BuildView(Path.GetFileName(path), JsonMapper.ToObject(text), path);
+				string file = Path.Combine(Root, path + ".json");
+				if (!File.Exists(file))
+					return null;
+				view = s_Views[path] = BuildView(Path.GetFileName(path), JsonMapper.ToObject(File.ReadAllText(file)), path);
 			}
-			return type.IsAssignableFrom(typeof(GameObject)) ? (Object)view : view.GetComponent(type);
+			return view;
 		}
 
-		static bool IsView(string text) {
-			JsonData data = JsonMapper.ToObject(text);
-			return data.IsObject && (data.ContainsKey("component") || data.ContainsKey("fields"));
+		// A text from Resources/<path>.json, or a blank sprite.
+		public static T Load<T>(string path) where T : Object {
+			if (typeof(T) == typeof(Sprite))
+				return (T)Blank(typeof(T), Path.GetFileName(path));
+			string file = Path.Combine(Root, path + ".json");
+			return File.Exists(file) ? (T)(Object)new TextAsset(File.ReadAllText(file)) : null;
 		}
 
-		public static void UnloadAsset(Object assetToUnload) {
-			foreach (KeyValuePair<string, GameObject> pair in s_Views)
-				if (pair.Value == assetToUnload) {
-					s_Views.Remove(pair.Key);
-					break;
-				}
-		}
+		// Blank art holds nothing to unload.
+		public static void UnloadAsset(Object assetToUnload) { }
 
 		internal static void Reset() { s_Views.Clear(); }
 
 		internal static Object Blank(Type type, string name) {
-			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) {
-				var go = new GameObject(name);
-				go.m_IsAsset = true;
-				return type == typeof(GameObject) ? (Object)go : go.GetComponent(type) ?? go.AddComponent(type);
-			}
-			var blank = type == typeof(TextAsset) ? new TextAsset("") : (Object)Activator.CreateInstance(type);
+			var blank = (Object)Activator.CreateInstance(type);
 			blank.name = name;
 			return blank;
 		}
@@ -126,10 +109,6 @@ namespace UnityEngine {
 		static object Value(string name, JsonData v, Type t, Transform parent, int depth, string path) {
 			if (t == typeof(Vector3))
 				return new Vector3(Number(v[0]), Number(v[1]), v.Count > 2 ? Number(v[2]) : 0);
-			if (t == typeof(Vector2))
-				return new Vector2(Number(v[0]), Number(v[1]));
-			if (t == typeof(Color))
-				return new Color(Number(v[0]), Number(v[1]), Number(v[2]), v.Count > 3 ? Number(v[3]) : 1);
 			Type element = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
 			if (element != null) {
 				IList list = t.IsArray ? (IList)Array.CreateInstance(element, v.Count) : (IList)Activator.CreateInstance(t);
@@ -179,12 +158,8 @@ namespace UnityEngine {
 	}
 
 	public class AssetBundle : Object {
-		public static AssetBundle CreateFromFile(string path) { return new AssetBundle { name = Path.GetFileNameWithoutExtension(path) }; }
-		public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return new AssetBundle(); }
-
 		// The stand-in has no art: every asset asked for is a blank one of the asked type.
 		public Object Load(string name, Type type) { return Resources.Blank(type, name); }
-		public Object Load(string name) { return Load(name, typeof(Object)); }
 		public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
 	}
 }

@@ -11,13 +11,12 @@ namespace UnityEngine {
 
 		// Messages and coroutines that threw: the engine logs them and goes on.
 		public static int Errors { get; private set; }
-		public static bool QuitRequested { get; internal set; }
+		internal static bool QuitRequested { get; set; }
 		// Builds the objects of a scene after Application.LoadLevel(index) cleared the old one.
 		public static Action<int> SceneBuilder;
 
 		public static void Frame(float dt) {
 			Time.Advance(dt);
-			Input.BeginFrame();
 			foreach (MonoBehaviour mb in MonoBehaviour.s_All.ToArray())
 				if (mb.m_Live && !mb.m_Started) {
 					mb.m_Started = true;
@@ -60,7 +59,6 @@ namespace UnityEngine {
 			MonoBehaviour.s_All.Clear();
 			GameObject.s_All.Clear();
 			Time.Reset();
-			Input.BeginFrame();
 			Input.EndFrame();
 			Application.Reset();
 			PlayerPrefs.Reset();

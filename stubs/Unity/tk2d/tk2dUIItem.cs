@@ -16,30 +16,25 @@ public class tk2dUIItem : MonoBehaviour
 		get { return enabled && gameObject.activeInHierarchy; }
 	}
 
-	/// <summary>Presses the item; false when it is hidden or disabled and takes no touch.</summary>
-	public bool SimulateDown()
+	/// <summary>Presses the item; a hidden or disabled item takes no touch.</summary>
+	public void SimulateDown()
 	{
-		if (!Touchable) return false;
-		Down();
-		return true;
+		if (Touchable) Down();
 	}
 
-	public bool SimulateUp()
+	public void SimulateUp()
 	{
-		if (!Touchable) return false;
-		Up();
-		return true;
+		if (Touchable) Up();
 	}
 
 	/// <summary>Down, up and click, as a tap on the item.</summary>
-	public bool SimulateClick()
+	public void SimulateClick()
 	{
-		if (!Touchable) return false;
+		if (!Touchable) return;
 		Down();
 		Up();
 		if (OnClick != null) OnClick();
 		if (OnClickUIItem != null) OnClickUIItem(this);
-		return true;
 	}
 
 	void Down()
@@ -73,7 +68,7 @@ public class tk2dUIManager : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				instance = FindObjectOfType<tk2dUIManager>();
+				instance = (tk2dUIManager)FindObjectOfType(typeof(tk2dUIManager));
 				if (instance == null) instance = new GameObject("tk2dUIManager").AddComponent<tk2dUIManager>();
 			}
 			return instance;

@@ -36,12 +36,11 @@ public class tk2dUITextInputEx : MonoBehaviour
 		set { text = value; }
 	}
 
-	/// <summary>Types into the input as the keyboard would; false when it is hidden or disabled.</summary>
-	public bool SimulateType(string typed)
+	/// <summary>Types into the input as the keyboard would; a hidden or disabled input takes nothing.</summary>
+	public void SimulateType(string typed)
 	{
-		if (!enabled || !gameObject.activeInHierarchy) return false;
+		if (!enabled || !gameObject.activeInHierarchy) return;
 		Text = typed;
 		if (OnTextChange != null) OnTextChange(this);
-		return true;
 	}
 }
