@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using sydaLio;
 using proto;
 using System.Collections;
-using Misc.Core;
 using Misc.Core.Signals;
 
 /// <summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using sydaLio;
 using System.Collections.Generic;
 using Misc.Core.Signals;
-using Misc.Core;
 using proto;
 
 

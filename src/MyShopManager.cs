@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 
 using sydaLio;
-using Misc.Core;
 using Misc.Core.Signals;
 
 using UnityEngine;
