@@ -22,12 +22,25 @@ public class DockedTips : TipBase
 }
 
 /// <summary>
-/// A tip that its screen shows and hides where it floats.
+/// A tip that its screen shows where it floats; the next touch anywhere hides it.
 /// </summary>
 public class FloatingTips : TipBase
 {
 	public FloatingTips()
 	{
 		Type = TipsType.Floating;
+	}
+
+	protected override void _SetShow()
+	{
+		base._SetShow();
+		tk2dUIManager.Instance.OnAnyPress -= Hide;
+		tk2dUIManager.Instance.OnAnyPress += Hide;
+	}
+
+	protected override void _SetHide()
+	{
+		tk2dUIManager.Instance.OnAnyPress -= Hide;
+		base._SetHide();
 	}
 }

@@ -9,7 +9,7 @@ public class MyTutorialManager : mySingleton<MyTutorialManager>
 	readonly Dictionary<TutorialActivatorID, ITutorialActivator> _activators = new Dictionary<TutorialActivatorID, ITutorialActivator>();
 	readonly Dictionary<TutorialTrigger_UI, Action> _triggers = new Dictionary<TutorialTrigger_UI, Action>();
 	readonly HashSet<int> _finishedTriggers = new HashSet<int>();
-	readonly HashSet<int> _finishedTutorials = new HashSet<int>();
+	readonly List<KeyValuePair<TutorialEventType, int>> _events = new List<KeyValuePair<TutorialEventType, int>>();
 
 	TutorialConfig _current;
 	TutorialEvent _currentEvent;
@@ -21,18 +21,29 @@ public class MyTutorialManager : mySingleton<MyTutorialManager>
 	}
 
 	/// <summary>
-	/// Starts the first unfinished tutorial waiting for this event, unless one is running.
+	/// Keeps the event: a tutorial waiting for it starts once its screen is up.
 	/// </summary>
 	public void SendEvent(TutorialEventType type, int param)
+	{
+		_events.Add(new KeyValuePair<TutorialEventType, int>(type, param));
+		StartNext();
+	}
+
+	/// <summary>
+	/// Starts the first unfinished tutorial whose event has come and whose screen is up, unless one
+	/// is running. A finished tutorial is kept in PlayerPrefs and not shown again.
+	/// </summary>
+	void StartNext()
 	{
 		if (_current != null)
 			return;
 		foreach (TutorialConfig config in mySingleton<MyConfigManager>.Instance.GetCollection<GameConfigCollection>("game").TutorialConfigList)
 		{
-			if (config.event_type == type && (config.event_param == 0 || config.event_param == param) && !_finishedTutorials.Contains(config.id))
+			if (PlayerPrefs.GetInt("tutorial_" + config.id) == 0 && _activators.ContainsKey(config.activator)
+				&& _events.Exists(e => e.Key == config.event_type && (config.event_param == 0 || config.event_param == e.Value)))
 			{
 				_current = config;
-				_currentEvent = new TutorialEvent() { Type = type };
+				_currentEvent = new TutorialEvent() { Type = config.event_type };
 				TutorialExistsCount = 1;
 				Activate();
 				return;
@@ -50,9 +61,15 @@ public class MyTutorialManager : mySingleton<MyTutorialManager>
 	public void RegisterTutorialUI(ITutorialActivator activator)
 	{
 		_activators[activator.ActivatorID] = activator;
-		Activate();
+		if (_current == null)
+			StartNext();
+		else
+			Activate();
 	}
 
+	/// <summary>
+	/// A tutorial left unfinished on its screen starts again when the screen is up again.
+	/// </summary>
 	public void UnregisterTutorialUI(ITutorialActivator activator)
 	{
 		ITutorialActivator registered;
@@ -60,6 +77,11 @@ public class MyTutorialManager : mySingleton<MyTutorialManager>
 		{
 			_activators.Remove(activator.ActivatorID);
 			ClearTriggers();
+			if (_current != null && _current.activator == activator.ActivatorID)
+			{
+				_current = null;
+				TutorialExistsCount = 0;
+			}
 			activator.DeactiveTutorialUI();
 		}
 	}
@@ -114,9 +136,10 @@ public class MyTutorialManager : mySingleton<MyTutorialManager>
 	{
 		ClearTriggers();
 		if (_current != null)
-			_finishedTutorials.Add(_current.id);
+			PlayerPrefs.SetInt("tutorial_" + _current.id, 1);
 		_current = null;
 		TutorialExistsCount = 0;
+		StartNext();
 	}
 
 	void ClearTriggers()

@@ -46,7 +46,7 @@ public class MyUIManager : mySingleton<MyUIManager>
 
 	public void ShowMessageBox(string text, UIMessageBoxType type, Slot<UIMessageBoxConfirmType> callback = null, float delay = 0f)
 	{
-		UIMessageBox box = UI_Control.ShowUI(UIConfig.ui_MessageBox) as UIMessageBox;
+		UIMessageBox box = UI_Control.ShowUI(UIConfig.ui_MessageBox, 0, true) as UIMessageBox;
 		box.SetMessage(text, type, callback, delay);
 	}
 

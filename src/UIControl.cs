@@ -28,7 +28,11 @@ public class UIControl : MonoBehaviour
 		Layers.Add(CurrentLayer);
 	}
 
-	public UIBase ShowUI(UIConfig id, int tab = 0)
+	/// <summary>
+	/// Shows the screen on top of the current layer; the screen below is deactivated unless
+	/// keepBelow (a message box leaves it as it is).
+	/// </summary>
+	public UIBase ShowUI(UIConfig id, int tab = 0, bool keepBelow = false)
 	{
 		UIBase ui = CurrentLayer.GetUIByName(id);
 		if (ui != null)
@@ -44,7 +48,7 @@ public class UIControl : MonoBehaviour
 			ui = mySingleton<MyUIManager>.Instance.CreateView<UIBase>(ViewPath(id));
 			ui.Name = id;
 		}
-		if (CurrentLayer.GetTop() != null)
+		if (CurrentLayer.GetTop() != null && !keepBelow)
 		{
 			CurrentLayer.GetTop().Deactive();
 		}

@@ -27,6 +27,12 @@ public class UIDestiny : UIPanelBase
         Desc.text = mySingleton<MyLanguageManager>.Instance.GetSysText("destiny_desc");
     }
 
+    protected override void _OnMaskClick()
+    {
+        base._OnMaskClick();
+        Close();
+    }
+
     void Button_OnClick()
     {
         mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_DestinyList);

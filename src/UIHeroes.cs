@@ -8,6 +8,12 @@ public class UIHeroes : UIPanelBase
 {
 	public TextMesh Upgrade;
 
+	protected override void _OnMaskClick()
+	{
+		base._OnMaskClick();
+		Close();
+	}
+
 	public void ShowUpgradeEffect(HeroInfo info, p_hero lastData, p_hero currentData)
 	{
 		Upgrade.text = string.Format("{0} {1}/{2} -> {3}/{4}", info.heroConfig.name, lastData.color, lastData.star, currentData.color, currentData.star);

@@ -4,4 +4,10 @@
 public class UINewMaterialDungeon : UIPanelBase
 {
 	public UIDungeonNewItem[] Items;
+
+	protected override void _OnMaskClick()
+	{
+		base._OnMaskClick();
+		Close();
+	}
 }

@@ -33,6 +33,7 @@ namespace model
 			info.gold = _Player.gold;
 			info.coin = _Player.coin;
 			info.month_card_end_time = _Player.month_card_end_time;
+			mySingleton<MyFeatureManager>.Instance.UpdateLevel(info.level);
 
 			UIPlayerPanel panel = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIPlayerPanel;
 			if (panel != null)

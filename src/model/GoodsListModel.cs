@@ -29,6 +29,12 @@ namespace model
 
 		public override bool Update ()
 		{
+			// The red dots of the heroes count their stones: they are detected once both are in.
+			if (mySingleton<MyHeroManager>.Instance.HeroMap.Count > 0)
+			{
+				mySingleton<MyHeroManager>.Instance.InitTrackDetector();
+				mySingleton<MyTrackPointManager>.Instance.EnqueueType(TrackPointType.Heroes);
+			}
 			IGoodsModule module = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as IGoodsModule;
 			if (module != null)
 			{

@@ -1,5 +1,6 @@
-// Stand-in for the game's server: listens on 127.0.0.1 and answers each framed request from its world.
+// Stand-in for the game's server: listens on 127.0.0.1, answers each framed request from its world and pushes what the world sends unasked.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -14,6 +15,7 @@ namespace GameServer
 	{
 		readonly World _World;
 		TcpListener _Listener;
+		Timer _Timer;
 
 		public Server(World world)
 		{
@@ -46,18 +48,32 @@ namespace GameServer
 				{
 				}
 			}) { IsBackground = true }.Start();
+			// The times kept in the world come due here.
+			_Timer = new Timer(state =>
+			{
+				lock (_World)
+				{
+					_World.Tick();
+				}
+			}, null, 100, 100);
 		}
 
 		public void Stop()
 		{
+			_Timer.Dispose();
 			_Listener.Stop();
 		}
 
-		void Serve(TcpClient client)
+		void Serve(TcpClient tcp)
 		{
+			NetworkStream stream = tcp.GetStream();
+			Client client = new Client(stream);
+			lock (_World)
+			{
+				_World.Clients.Add(client);
+			}
 			try
 			{
-				NetworkStream stream = client.GetStream();
 				byte[] header = new byte[4];
 				while (ReadFully(stream, header))
 				{
@@ -74,23 +90,23 @@ namespace GameServer
 						continue;
 					}
 					object request = RuntimeTypeModel.Default.Deserialize(new MemoryStream(body), null, type);
-					object reply;
 					lock (_World)
 					{
-						reply = _World.Handle(request);
-					}
-					Console.WriteLine(packet.type + " " + type.Name + (reply == null ? " (no handler)" : " -> " + reply.GetType().Name));
-					if (reply != null)
-					{
-						byte[] bytes = MyNetManager.Pack(reply);
-						stream.Write(bytes, 0, bytes.Length);
+						List<object> replies = _World.Handle(request, client);
+						Console.WriteLine(packet.type + " " + type.Name + (replies == null ? " (no handler)" : " -> " + string.Join(", ", replies.ConvertAll(reply => reply.GetType().Name))));
+						if (replies != null)
+							replies.ForEach(client.Send);
 					}
 				}
 			}
 			catch (IOException)
 			{
 			}
-			client.Close();
+			lock (_World)
+			{
+				_World.Clients.Remove(client);
+			}
+			tcp.Close();
 		}
 
 		static bool ReadFully(NetworkStream stream, byte[] data)
@@ -104,6 +120,34 @@ namespace GameServer
 				read += n;
 			}
 			return true;
+		}
+	}
+
+	/// <summary>
+	/// A connection: the replies to its requests and the pushes of the world are written to it.
+	/// </summary>
+	public partial class Client
+	{
+		readonly NetworkStream _Stream;
+
+		public Client(NetworkStream stream)
+		{
+			_Stream = stream;
+		}
+
+		public void Send(object message)
+		{
+			byte[] bytes = MyNetManager.Pack(message);
+			try
+			{
+				lock (_Stream)
+				{
+					_Stream.Write(bytes, 0, bytes.Length);
+				}
+			}
+			catch (IOException)
+			{
+			}
 		}
 	}
 

@@ -1,19 +1,46 @@
-// Stand-in for the game's server: the player's state from world.json, and the answer to each request.
+// Stand-in for the game's server: the player's state from world.json, the answer to each request, and what it pushes unasked.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using LitJson;
 using proto;
 
 namespace GameServer
 {
-	public class World
+	/// <summary>
+	/// Result codes of the replies; each has its text in Resources/Language/cn/server_notice.json.
+	/// </summary>
+	public static class Result
+	{
+		public const int Ok = 1;
+		public const int NotEnoughGold = 2;
+		public const int NotEnoughCoin = 3;
+		public const int NotEnoughGoods = 4;
+		public const int NoTimesLeft = 5;
+		public const int CoolingDown = 6;
+		public const int LevelTooLow = 7;
+		public const int UnknownPlayer = 8;
+		public const int BadFormation = 9;
+		public const int NothingToClaim = 10;
+		public const int AlreadyClaimed = 11;
+		public const int NotFound = 12;
+	}
+
+	public partial class World
 	{
 		public p_player player;
 		public List<p_hero> heroes = new List<p_hero>();
 		public List<t_hero_formation> formations = new List<t_hero_formation>();
 		public List<p_goods> goods = new List<p_goods>();
 		public List<t_mail_one> mails = new List<t_mail_one>();
+
+		public readonly List<Client> Clients = new List<Client>();
+		// The client whose request is being handled.
+		protected Client Current;
+		readonly List<KeyValuePair<DateTime, Action>> _Timers = new List<KeyValuePair<DateTime, Action>>();
 
 		HeroConfigCollection _HeroConfigs;
 		GameConfigCollection _GameConfigs;
@@ -26,35 +53,107 @@ namespace GameServer
 			return world;
 		}
 
-		public object Handle(object request)
+		/// <summary>
+		/// The replies to a request from its handler, an On method taking the request's type: one
+		/// message, several in an object[], or none (null) when the request has no handler.
+		/// </summary>
+		public List<object> Handle(object request, Client client)
 		{
-			if (request is m_login_tos)
-				return Login((m_login_tos)request);
-			if (request is m_hero_get_hero_list_tos)
+			MethodInfo handler = GetType().GetMethod("On", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { request.GetType() }, null);
+			if (handler == null)
+				return null;
+			Current = client;
+			object reply;
+			try
 			{
-				m_hero_get_hero_list_toc reply = new m_hero_get_hero_list_toc();
-				heroes.ForEach(hero => reply.hero_list.Add(BuildHero(hero)));
-				return reply;
+				reply = handler.Invoke(this, new[] { request });
 			}
-			if (request is m_hero_get_formation_tos)
+			catch (TargetInvocationException e)
 			{
-				m_hero_get_formation_toc reply = new m_hero_get_formation_toc();
-				reply.formation.AddRange(formations);
-				return reply;
+				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				throw;
 			}
-			if (request is m_goods_list_tos)
+			return reply is object[] ? new List<object>((object[])reply) : reply == null ? new List<object>() : new List<object> { reply };
+		}
+
+		/// <summary>
+		/// Sends a message unasked to every connected client that to accepts (all when null).
+		/// </summary>
+		public void Push(object message, Predicate<Client> to = null)
+		{
+			foreach (Client client in Clients)
 			{
-				m_goods_list_toc reply = new m_goods_list_toc();
-				reply.goods_list.AddRange(goods.FindAll(item => item.num > 0));
-				return reply;
+				if (to == null || to(client))
+				{
+					Console.WriteLine("push " + message.GetType().Name);
+					client.Send(message);
+				}
 			}
-			if (request is m_mail_list_tos)
+		}
+
+		/// <summary>
+		/// Runs action once the seconds have passed, as a time kept in the world comes due.
+		/// </summary>
+		public void After(double seconds, Action action)
+		{
+			_Timers.Add(new KeyValuePair<DateTime, Action>(DateTime.UtcNow.AddSeconds(seconds), action));
+		}
+
+		public void Tick()
+		{
+			List<KeyValuePair<DateTime, Action>> due = _Timers.FindAll(timer => timer.Key <= DateTime.UtcNow);
+			_Timers.RemoveAll(due.Contains);
+			due.ForEach(timer => timer.Value());
+		}
+
+		object On(m_login_tos request)
+		{
+			return Login(request);
+		}
+
+		object On(m_hero_get_hero_list_tos request)
+		{
+			m_hero_get_hero_list_toc reply = new m_hero_get_hero_list_toc();
+			heroes.ForEach(hero => reply.hero_list.Add(BuildHero(hero)));
+			return reply;
+		}
+
+		object On(m_hero_get_formation_tos request)
+		{
+			m_hero_get_formation_toc reply = new m_hero_get_formation_toc();
+			reply.formation.AddRange(formations);
+			return reply;
+		}
+
+		object On(m_goods_list_tos request)
+		{
+			m_goods_list_toc reply = new m_goods_list_toc();
+			reply.goods_list.AddRange(goods.FindAll(item => item.num > 0));
+			return reply;
+		}
+
+		object On(m_mail_list_tos request)
+		{
+			m_mail_list_toc reply = new m_mail_list_toc();
+			reply.mail_list.AddRange(mails);
+			return reply;
+		}
+
+		/// <summary>
+		/// Adds num of a goods type to the bag: onto its stack while it has room, else as a new
+		/// stack. Returns the stack that changed.
+		/// </summary>
+		public p_goods AddGoods(int typeId, int num)
+		{
+			GoodsConfig config = _GameConfigs.GoodsConfigList.Find(item => item.id == typeId);
+			p_goods stack = goods.Find(item => item.type_id == typeId && item.hero_id == 0 && item.num + num <= config.max_overlap);
+			if (stack == null)
 			{
-				m_mail_list_toc reply = new m_mail_list_toc();
-				reply.mail_list.AddRange(mails);
-				return reply;
+				stack = new p_goods { id = goods.Count == 0 ? 1 : goods.Max(item => item.id) + 1, type_id = typeId };
+				goods.Add(stack);
 			}
-			return null;
+			stack.num += num;
+			return stack;
 		}
 
 		m_login_toc Login(m_login_tos request)

@@ -75,6 +75,14 @@ static class Program
 			case "click": Find<tk2dUIItem>(rest).SimulateClick(); break;
 			case "down": Find<tk2dUIItem>(rest).SimulateDown(); break;
 			case "up": Find<tk2dUIItem>(rest).SimulateUp(); break;
+			case "drag":
+				string[] drag = rest.Split(' ');
+				tk2dUIItem dragged = Find<tk2dUIItem>(string.Join(" ", drag, 0, drag.Length - 2));
+				Input.SimulateTouchAt(Vector3.zero);
+				dragged.SimulateDown();
+				Input.SimulateTouchAt(new Vector3(float.Parse(drag[drag.Length - 2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(drag[drag.Length - 1], System.Globalization.CultureInfo.InvariantCulture), 0));
+				dragged.SimulateUp();
+				break;
 			case "type": Find<tk2dUITextInputEx>(words[1]).SimulateType(words.Length > 2 ? words[2] : string.Empty); break;
 			case "key": Input.SimulateKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); break;
 			case "send":

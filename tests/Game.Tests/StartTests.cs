@@ -4,7 +4,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class StartTests : IDisposable
+public class StartTests : GameTest
 {
 	class RechargeAnswer : MonoBehaviour
 	{
@@ -16,59 +16,19 @@ public class StartTests : IDisposable
 		}
 	}
 
-	readonly GameServer.World _World = GameServer.World.Load(Path.Combine(AppContext.BaseDirectory, "world.json"));
-	readonly GameServer.Server _Server;
-
-	public StartTests()
-	{
-		UnityPlayer.Reset();
-		Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid()));
-		_Server = new GameServer.Server(_World);
-		_Server.Start(0);
-		Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + _Server.Port);
-		// The first scene, as the Player builds it.
-		UnityPlayer.SceneBuilder = level =>
-		{
-			if (level != 0) return;
-			new GameObject("MyLauncher").AddComponent<MyLauncher>();
-			new GameObject("StaticGameUI").AddComponent<O4GameEventListener>();
-		};
-		UnityPlayer.SceneBuilder(0);
-	}
-
-	public void Dispose()
-	{
-		_Server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER", null);
-		UnityPlayer.SceneBuilder = null;
-		foreach (Action dispose in new Action[] { mySingleton<MyNetManager>.Instance.DisposeInstance, mySingleton<MyUIManager>.Instance.DisposeInstance, mySingleton<MyHeroManager>.Instance.DisposeInstance })
-			dispose();
-		UnityPlayer.Reset();
-	}
-
-	static void RunUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 300 && !done(); i++)
-		{
-			UnityPlayer.Frame(0.02f);
-			Thread.Sleep(10);
-		}
-	}
-
 	[Fact]
 	public void GatewayLoginFillsThePlayerAndOpensTheMainScene()
 	{
 		UnityPlayer.Frame(0.02f);
-		Assert.Equal(UIConfig.ui_Gateway, mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop().Name);
+		Assert.Equal(UIConfig.ui_Gateway, Layer.GetTop().Name);
 
-		UIGateway.Instance.ButtonLogin.SimulateClick();
+		Login();
 		MyHeroManager heroes = mySingleton<MyHeroManager>.Instance;
-		RunUntil(() => Application.loadedLevel == 1 && heroes.HeroMap.Count > 0 && heroes.HeroFormations.Count > 0);
 
 		Assert.Equal("guest", mySingleton<UserInfo>.Instance.accid);
-		Assert.Equal(_World.player.name, mySingleton<PlayerInfo>.Instance.playerName);
-		Assert.Equal(_World.heroes.Count, heroes.HeroMap.Count);
-		foreach (proto.t_hero_formation formation in _World.formations)
+		Assert.Equal(World.player.name, mySingleton<PlayerInfo>.Instance.playerName);
+		Assert.Equal(World.heroes.Count, heroes.HeroMap.Count);
+		foreach (proto.t_hero_formation formation in World.formations)
 			Assert.Equal(formation.heroid.ToArray(), heroes.HeroFormations[formation.type]);
 		Assert.True(mySingleton<MyUIManager>.Instance.UI_MainMenu.gameObject.activeInHierarchy);
 
@@ -83,7 +43,7 @@ public class StartTests : IDisposable
 	public void BackKeyAsksToQuitAndCancelReturnsToTheGateway()
 	{
 		UnityPlayer.Frame(0.02f);
-		UILayer layer = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer;
+		UILayer layer = Layer;
 		UIBase gateway = layer.GetTop();
 
 		Input.SimulateKey(KeyCode.Escape);
@@ -91,8 +51,8 @@ public class StartTests : IDisposable
 		UnityPlayer.Frame(0.02f);
 		UIMessageBox box = layer.GetTop() as UIMessageBox;
 		Assert.Equal(mySingleton<MyLanguageManager>.Instance.GetSysText("system_quit_tint"), box.Text.text);
-		Assert.True(box.IsActived && gateway.gameObject.activeInHierarchy);
-		Assert.False(gateway.IsActived);
+		// The box leaves the screen below it as it was.
+		Assert.True(box.IsActived && gateway.gameObject.activeInHierarchy && gateway.IsActived);
 
 		box.ButtonCancel.SimulateClick();
 		UnityPlayer.Frame(0.02f);

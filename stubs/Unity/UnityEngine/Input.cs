@@ -10,13 +10,16 @@ namespace UnityEngine {
 	public static class Input {
 		static readonly HashSet<KeyCode> s_Pressed = new HashSet<KeyCode>();
 
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		// Where the touch is; the host moves it.
+		public static Vector3 mousePosition { get; private set; }
 
 		public static bool GetKeyUp(KeyCode key) { return s_Pressed.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Pressed.Contains(key); }
 
 		// Presses and releases the key during the next frame.
 		public static void SimulateKey(KeyCode key) { s_Pressed.Add(key); }
+
+		public static void SimulateTouchAt(Vector3 position) { mousePosition = position; }
 
 		internal static void EndFrame() { s_Pressed.Clear(); }
 	}

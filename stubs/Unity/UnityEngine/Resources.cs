@@ -121,12 +121,13 @@ namespace UnityEngine {
 				}
 				return list;
 			}
-			// A path below the object holding the field ("." is that object): the component is put there, a GameObject field takes the object.
+			// A path below the object holding the field ("." is that object): a GameObject field takes the object, a component
+			// field the component of its type already there, else one that is put there.
 			if (v.IsString && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))) {
 				foreach (string step in ((string)v).Split('/'))
 					if (step != ".")
 						parent = parent.Find(step) ?? (Transform)Child(step, null, typeof(Transform), parent, 4, path);
-				return t == typeof(GameObject) ? (object)parent.gameObject : Wire(parent.gameObject, null, t, depth, path);
+				return t == typeof(GameObject) ? (object)parent.gameObject : (object)parent.gameObject.GetComponent(t) ?? Wire(parent.gameObject, null, t, depth, path);
 			}
 			if (typeof(Object).IsAssignableFrom(t))
 				return Child(name, v, t, parent, depth, path);
