@@ -24,6 +24,12 @@ public class UIArenaRank : UIPopBase
 		ButtonClose.OnClick += Close;
 	}
 
+	protected override void _OnActived()
+	{
+		base._OnActived();
+		mySingleton<MyNetManager>.Instance.arenaController.GetRanklist();
+	}
+
 	void OnRankItemClick(UIGridItem item)
 	{
 		mySingleton<MyNetManager>.Instance.arenaController.RankPlayer((item as UIArenaTargetItem).Data.data.player_id);

@@ -1,29 +1,40 @@
 using System.Collections.Generic;
-using System.Text;
-using UnityEngine;
 using proto;
 
 /// <summary>
-/// Lists the arena battles: attacker, defender, result and the rank change.
+/// Lists the arena battles: attacker, defender, result and the rank change; a record's replay asks
+/// for the recorded battle.
 /// </summary>
 public class UIArenaRecord : UIPopBase
 {
-	public TextMesh Records;
+	public GridLayout Records;
 	public tk2dUIItem ButtonClose;
 
 	protected override void _Awake()
 	{
 		base._Awake();
 		ButtonClose.OnClick += Close;
+		Records.OnItemClick += OnReplayClick;
+	}
+
+	protected override void _OnActived()
+	{
+		base._OnActived();
+		mySingleton<MyNetManager>.Instance.arenaController.GetBattleRecord();
+	}
+
+	void OnReplayClick(UIGridItem item)
+	{
+		mySingleton<MyNetManager>.Instance.arenaController.GetRecordDetail((item as UIArenaRecordItem).Data.data.id);
 	}
 
 	public void SetRecord(List<t_arena_battle_record> records)
 	{
-		StringBuilder sb = new StringBuilder();
+		List<IGridDataHolder> list = new List<IGridDataHolder>();
 		foreach (t_arena_battle_record record in records)
 		{
-			sb.AppendLine(string.Format("{0} -> {1}: {2} {3}->{4}", record.attacker_nick, record.defender_nick, record.battle_result, record.old_rank, record.new_rank));
+			list.Add(new ArenaRecordData() { data = record });
 		}
-		Records.text = sb.ToString();
+		Records.SetData(list);
 	}
 }

@@ -60,14 +60,14 @@ namespace MyNet
 			Add(19001, typeof(m_arena_info_tos), typeof(m_arena_info_toc), typeof(ArenaInfoModel));
 			Add(19002, typeof(m_arena_challenge_tos), typeof(m_arena_challenge_toc), typeof(ArenaChallengeModel));
 			Add(19003, null, typeof(m_arena_challenge_result_toc), typeof(ArenaChallengeResultModel));
-			Add(19004, null, typeof(m_arena_challenge_time_reset_toc), typeof(ArenaChallengeTimeResetModel));
-			Add(19005, null, typeof(m_arena_challenge_times_reset_toc), typeof(ArenaChallengeTimesResetModel));
-			Add(19006, null, typeof(m_arena_battle_record_list_toc), typeof(ArenaBattleRecordListModel));
-			Add(19007, null, typeof(m_arena_battle_record_toc), typeof(ArenaBattleRecordModel));
-			Add(19008, null, typeof(m_arena_change_target_toc), typeof(ArenaChangeTargetModel));
+			Add(19004, typeof(m_arena_challenge_time_reset_tos), typeof(m_arena_challenge_time_reset_toc), typeof(ArenaChallengeTimeResetModel));
+			Add(19005, typeof(m_arena_challenge_times_reset_tos), typeof(m_arena_challenge_times_reset_toc), typeof(ArenaChallengeTimesResetModel));
+			Add(19006, typeof(m_arena_battle_record_list_tos), typeof(m_arena_battle_record_list_toc), typeof(ArenaBattleRecordListModel));
+			Add(19007, typeof(m_arena_battle_record_tos), typeof(m_arena_battle_record_toc), typeof(ArenaBattleRecordModel));
+			Add(19008, typeof(m_arena_change_target_tos), typeof(m_arena_change_target_toc), typeof(ArenaChangeTargetModel));
 			Add(19009, null, typeof(m_arena_battle_record_update_toc), typeof(ArenaBattleRecordUpdateModel));
-			Add(19010, null, typeof(m_arena_change_defender_toc), typeof(ArenaChangeDefenderModel));
-			Add(19011, null, typeof(m_arena_rank_list_toc), typeof(ArenaRankListModel));
+			Add(19010, typeof(m_arena_change_defender_tos), typeof(m_arena_change_defender_toc), typeof(ArenaChangeDefenderModel));
+			Add(19011, typeof(m_arena_rank_list_tos), typeof(m_arena_rank_list_toc), typeof(ArenaRankListModel));
 			Add(19012, typeof(m_arena_rank_player_tos), typeof(m_arena_rank_player_toc), typeof(ArenaRankPlayerModel));
 
 			Add(20101, null, typeof(m_chat_chat_toc), typeof(ChatSendMsgModel));
@@ -78,7 +78,7 @@ namespace MyNet
 			Add(20106, null, typeof(m_chat_notice_toc), typeof(SystemNoticeModel));
 			Add(20107, null, typeof(m_chat_notice_string_toc), typeof(GMNoticeModel));
 
-			Add(21001, typeof(m_rank_list_tos), null, null);
+			Add(21001, typeof(m_rank_list_tos), typeof(m_rank_list_toc), typeof(RankListModel));
 
 			Add(25001, typeof(m_peak_arena_info_tos), typeof(m_peak_arena_info_toc), typeof(PeakArenaInfoModel));
 			Add(25002, typeof(m_peak_arena_challenge_tos), typeof(m_peak_arena_challenge_toc), typeof(PeakArenaChallengeModel));

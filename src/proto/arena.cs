@@ -45,6 +45,7 @@ namespace proto
 		[ProtoMember(3)] public int battle_result;
 		[ProtoMember(4)] public int new_rank;
 		[ProtoMember(5)] public int old_rank;
+		[ProtoMember(6)] public int id;
 	}
 
 	[ProtoContract]
@@ -139,5 +140,13 @@ namespace proto
 	{
 		[ProtoMember(1)] public int result;
 		[ProtoMember(2)] public List<t_arena_target> arena_rank_player = new List<t_arena_target>();
+	}
+
+	[ProtoContract]
+	public class m_rank_list_toc
+	{
+		[ProtoMember(1)] public int type;
+		[ProtoMember(2)] public List<t_rank_info> rank_list = new List<t_rank_info>();
+		[ProtoMember(3)] public t_rank_info player_rank;
 	}
 }

@@ -38,6 +38,13 @@ namespace proto
 	[ProtoContract] public class m_arena_info_tos { }
 	[ProtoContract] public class m_arena_challenge_tos { [ProtoMember(1)] public int player_id; [ProtoMember(2)] public List<int> hero_ids = new List<int>(); }
 	[ProtoContract] public class m_arena_rank_player_tos { [ProtoMember(1)] public int player_id; }
+	[ProtoContract] public class m_arena_challenge_time_reset_tos { }
+	[ProtoContract] public class m_arena_challenge_times_reset_tos { }
+	[ProtoContract] public class m_arena_battle_record_list_tos { }
+	[ProtoContract] public class m_arena_battle_record_tos { [ProtoMember(1)] public int id; }
+	[ProtoContract] public class m_arena_change_target_tos { }
+	[ProtoContract] public class m_arena_change_defender_tos { [ProtoMember(1)] public List<int> hero_ids = new List<int>(); }
+	[ProtoContract] public class m_arena_rank_list_tos { }
 
 	[ProtoContract] public class m_rank_list_tos { [ProtoMember(1)] public int type; }
 

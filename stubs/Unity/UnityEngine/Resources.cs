@@ -74,6 +74,8 @@ namespace UnityEngine {
 					Child(key, data["children"][key], typeof(GameObject), go.transform, 0, path);
 			if (data != null && data.ContainsKey("active"))
 				go.SetActive((bool)data["active"]);
+			if (data != null && data.ContainsKey("position"))
+				go.transform.localPosition = (Vector3)Value("position", data["position"], typeof(Vector3), go.transform, depth, path);
 			Type type = data != null && data.ContainsKey("component") ? FindType((string)data["component"], path) : declared;
 			if (type == typeof(GameObject))
 				return go;
