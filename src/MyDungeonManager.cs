@@ -6,6 +6,7 @@ using System.Collections.Generic;
 public class MyDungeonManager : mySingleton<MyDungeonManager>
 {
 	readonly Dictionary<int, DungeonInfo> _infos = new Dictionary<int, DungeonInfo>();
+	readonly Dictionary<int, DungeonState> _states = new Dictionary<int, DungeonState>();
 	readonly Dictionary<int, BattleStage> _stages = new Dictionary<int, BattleStage>();
 	readonly Dictionary<DungeonType, LinkedList<DungeonState>> _dungeons = new Dictionary<DungeonType, LinkedList<DungeonState>>();
 	readonly Dictionary<DungeonType, LinkedList<DungeonChapter>> _chapters = new Dictionary<DungeonType, LinkedList<DungeonChapter>>();
@@ -36,7 +37,7 @@ public class MyDungeonManager : mySingleton<MyDungeonManager>
 			LinkedListNode<DungeonChapter> chapter = chapters.Last;
 			if (chapter == null || chapter.Value.id != info.chapter)
 				chapter = chapters.AddLast(new DungeonChapter() { id = info.chapter, Type = info.type, Level_Min = info.lv });
-			DungeonState state = new DungeonState() { Chapter = chapter, dungeonConfig = info };
+			DungeonState state = _states[info.id] = new DungeonState() { Chapter = chapter, dungeonConfig = info };
 			chapter.Value.Last = dungeons.AddLast(state);
 			if (chapter.Value.First == null)
 				chapter.Value.First = chapter.Value.Last;
@@ -50,6 +51,16 @@ public class MyDungeonManager : mySingleton<MyDungeonManager>
 		DungeonInfo info;
 		_infos.TryGetValue(id, out info);
 		return info;
+	}
+
+	/// <summary>
+	/// Records the player's times and last finish of a dungeon.
+	/// </summary>
+	public void SetDungeonState(int id, int times, int lastFinishTime)
+	{
+		DungeonState state;
+		if (_states.TryGetValue(id, out state))
+			state.dungeonState = new DungeonStateInfo() { times = times, last_finish_time = lastFinishTime };
 	}
 
 	public BattleStage GetBattleStage(int id)

@@ -34,7 +34,8 @@ namespace MyNet
 			Add(13005, typeof(m_goods_open_box_tos), null, null);
 			Add(13006, typeof(m_goods_shop_info_tos), typeof(m_goods_shop_info_toc), typeof(ShopInfoModel));
 
-			Add(14001, typeof(m_dungeon_enter_tos), null, null);
+			Add(14001, typeof(m_dungeon_enter_tos), typeof(m_dungeon_enter_toc), typeof(DungeonEnterModel));
+			Add(14002, typeof(m_dungeon_state_tos), typeof(m_dungeon_state_toc), typeof(DungeonStateModel));
 			Add(15001, typeof(m_tower_enter_tos), null, null);
 
 			Add(16001, typeof(m_mail_list_tos), typeof(m_mail_list_toc), typeof(MailListModel));

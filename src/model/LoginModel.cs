@@ -4,8 +4,8 @@ using proto;
 namespace model
 {
 	/// <summary>
-	/// On a good login: fills the player, asks for heroes, formations, goods and mail, and loads the
-	/// main scene.
+	/// On a good login: fills the player, asks for heroes, formations, goods, mail and dungeon states,
+	/// and loads the main scene.
 	/// </summary>
 	public class LoginModel : Model
 	{
@@ -44,6 +44,7 @@ namespace model
 			net.heroController.GetFormation();
 			net.goodsController.GetGoodsList(GoodsLocation.Backpack);
 			net.Send(new m_mail_list_tos());
+			net.Send(new m_dungeon_state_tos());
 
 			UILoading loading = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading) as UILoading;
 			loading.LoadScene((int)MySystemManager.LevelLevel.Scene);

@@ -17,6 +17,7 @@ namespace proto
 	[ProtoContract] public class m_goods_shop_info_tos { [ProtoMember(1)] public int shop_id; }
 
 	[ProtoContract] public class m_dungeon_enter_tos { [ProtoMember(1)] public int dungeon_id; [ProtoMember(2)] public int type; [ProtoMember(3)] public List<int> hero_ids = new List<int>(); }
+	[ProtoContract] public class m_dungeon_state_tos { }
 	[ProtoContract] public class m_tower_enter_tos { [ProtoMember(1)] public int stage_id; [ProtoMember(2)] public int type; [ProtoMember(3)] public List<int> hero_ids = new List<int>(); }
 
 	[ProtoContract] public class m_mail_list_tos { }
