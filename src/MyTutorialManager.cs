@@ -97,20 +97,35 @@ public class MyTutorialManager : mySingleton<MyTutorialManager>
 	}
 
 	/// <summary>
-	/// A click on the trigger's item finishes the trigger; the tutorial ends with its last trigger.
+	/// A click on the trigger's item finishes the trigger; the tutorial ends with its last trigger,
+	/// also when that click leaves its screen.
 	/// </summary>
 	public void RegisterTrigger(TutorialTrigger_UI trigger)
 	{
+		TutorialConfig tutorial = _current;
 		Action onClick = null;
 		onClick = () => {
 			trigger.UIItem.OnClick -= onClick;
-			_triggers.Remove(trigger);
+			// The item's own handler may have left the screen first, which stopped the tutorial.
+			bool left = !_triggers.Remove(trigger);
 			_finishedTriggers.Add(trigger.TriggerConfig.id);
-			if (_triggers.Count == 0)
+			if (left && Array.TrueForAll(tutorial.items, _finishedTriggers.Contains))
+				PlayerPrefs.SetInt("tutorial_" + tutorial.id, 1);
+			else if (!left && _triggers.Count == 0)
 				FinishTutorial();
 		};
 		_triggers[trigger] = onClick;
 		trigger.UIItem.OnClick += onClick;
+	}
+
+	/// <summary>
+	/// The item that the running tutorial waits for, null when none.
+	/// </summary>
+	public tk2dUIItem GetTriggerItem()
+	{
+		foreach (TutorialTrigger_UI trigger in _triggers.Keys)
+			return trigger.UIItem;
+		return null;
 	}
 
 	public bool IsFinishedTrigger(int id)

@@ -64,7 +64,8 @@ public class UIDungeonChapter : MonoBehaviour
 }
 
 /// <summary>
-/// The map of a chapter: a node per dungeon of the chapter, and the arrow at the queried one.
+/// The map of a chapter: a node per dungeon of the chapter, the arrow at the queried one, and the
+/// hand at the item that the running tutorial waits for.
 /// </summary>
 public class UIDungeonChapterMap : MonoBehaviour
 {
@@ -75,6 +76,20 @@ public class UIDungeonChapterMap : MonoBehaviour
 	public GameObject Arrow { get; set; }
 
 	public UIQueryDungeonsHand Hand { get; set; }
+
+	private void LateUpdate()
+	{
+		if (Hand == null)
+		{
+			return;
+		}
+		tk2dUIItem target = mySingleton<MyTutorialManager>.Instance.GetTriggerItem();
+		Hand.gameObject.SetActive(target != null);
+		if (target != null)
+		{
+			Hand.transform.position = target.transform.position;
+		}
+	}
 
 	public void SetNodes(LinkedListNode<DungeonChapter> chapter, DungeonState query)
 	{
