@@ -162,6 +162,8 @@ static class Program
 		TextMesh text = node.GetComponent<TextMesh>();
 		string label = tk2dText != null ? tk2dText.text : text != null ? text.text : null;
 		if (label != null) Console.WriteLine("  " + path + ": " + label.TrimEnd('\n').Replace("\n", "\n      "));
+		tk2dBaseSprite sprite = node.GetComponent<tk2dBaseSprite>();
+		if (sprite != null && sprite.CurrentSprite != null) Console.WriteLine("  " + path + " [sprite]: " + sprite.CurrentSprite.name);
 		if (node.GetComponent<tk2dUIItem>() != null) Console.WriteLine("  " + path + " [button]");
 		tk2dUITextInputEx input = node.GetComponent<tk2dUITextInputEx>();
 		if (input != null) Console.WriteLine("  " + path + " [input]: " + input.Text);
