@@ -11,4 +11,6 @@ public class PlayerInfo
 	public int gold;
 	public int coin;
 	public int month_card_end_time;
+	public int energy;
+	public int energy_max;
 }

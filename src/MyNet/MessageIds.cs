@@ -18,8 +18,8 @@ namespace MyNet
 		static MessageIds()
 		{
 			Add(10001, typeof(m_login_tos), typeof(m_login_toc), typeof(LoginModel));
-			Add(10002, typeof(m_player_change_name_tos), null, null);
-			Add(10003, typeof(m_player_change_avatar_tos), null, null);
+			Add(10002, typeof(m_player_change_name_tos), typeof(m_player_change_name_toc), typeof(PlayerChangeNameModel));
+			Add(10003, typeof(m_player_change_avatar_tos), typeof(m_player_change_avatar_toc), typeof(PlayerChangeAvatarModel));
 
 			Add(12001, typeof(m_hero_get_hero_list_tos), typeof(m_hero_get_hero_list_toc), typeof(HeroListModel));
 			Add(12002, typeof(m_hero_get_formation_tos), typeof(m_hero_get_formation_toc), typeof(HeroFormationModel));

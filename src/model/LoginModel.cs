@@ -4,8 +4,8 @@ using proto;
 namespace model
 {
 	/// <summary>
-	/// On a good login: fills the player, asks for heroes, formations, goods and mail, and loads the
-	/// main scene.
+	/// On a good login: fills the player and its guild, asks for heroes, formations, goods and
+	/// mail, and loads the main scene.
 	/// </summary>
 	public class LoginModel : Model
 	{
@@ -38,6 +38,9 @@ namespace model
 			GetPlayerInfoModel playerModel = new GetPlayerInfoModel();
 			playerModel.setData(message.player);
 			mySingleton<MyModelManager>.Instance.AddModel(playerModel);
+			MyGuildManage guild = mySingleton<MyGuildManage>.Instance;
+			guild.IsGuild = message.guild_id > 0;
+			guild.MyGuildInfo = new GuildInfo { guild_id = message.guild_id, guild_name = message.guild_name };
 
 			MyNetManager net = mySingleton<MyNetManager>.Instance;
 			net.heroController.GetHeroList();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace proto
@@ -17,5 +18,21 @@ namespace proto
 		[ProtoMember(1)] public int result;
 		[ProtoMember(2)] public p_player player;
 		[ProtoMember(3)] public int server_time;
+		[ProtoMember(4)] public int guild_id;
+		[ProtoMember(5)] public string guild_name;
+	}
+
+	[ProtoContract]
+	public class m_player_change_name_toc
+	{
+		[ProtoMember(1)] public int result;
+		[ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
+	}
+
+	[ProtoContract]
+	public class m_player_change_avatar_toc
+	{
+		[ProtoMember(1)] public int result;
+		[ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
 	}
 }

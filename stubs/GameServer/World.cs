@@ -13,7 +13,7 @@ namespace GameServer
 	/// <summary>
 	/// Result codes of the replies; each has its text in Resources/Language/cn/server_notice.json.
 	/// </summary>
-	public static class Result
+	public static partial class Result
 	{
 		public const int Ok = 1;
 		public const int NotEnoughGold = 2;
@@ -159,12 +159,18 @@ namespace GameServer
 		m_login_toc Login(m_login_tos request)
 		{
 			m_login_toc reply = new m_login_toc();
-			// Any account with a signed ticket plays the one player of this world; others get result 0.
+			// An account with a signed ticket plays its own player in accounts, else the one player of
+			// this world, who has the guild; others get result 0.
 			if (!string.IsNullOrEmpty(request.accid) && !string.IsNullOrEmpty(request.safecode))
 			{
 				reply.result = 1;
-				reply.player = player;
+				reply.player = Current.Player = accounts.ContainsKey(request.accid) ? accounts[request.accid] : player;
 				reply.server_time = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+				if (reply.player == player && guild != null)
+				{
+					reply.guild_id = guild.guild_id;
+					reply.guild_name = guild.guild_name;
+				}
 			}
 			return reply;
 		}
