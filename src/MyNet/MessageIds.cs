@@ -23,15 +23,15 @@ namespace MyNet
 
 			Add(12001, typeof(m_hero_get_hero_list_tos), typeof(m_hero_get_hero_list_toc), typeof(HeroListModel));
 			Add(12002, typeof(m_hero_get_formation_tos), typeof(m_hero_get_formation_toc), typeof(HeroFormationModel));
-			Add(12003, typeof(m_hero_equip_on_tos), null, null);
+			Add(12003, typeof(m_hero_equip_on_tos), typeof(m_hero_equip_on_toc), typeof(HeroEquipOnModel));
 			Add(12011, typeof(m_hero_upgrade_stage_tos), typeof(m_hero_upgrade_stage_toc), typeof(HeroAwakenModel));
 			Add(12012, typeof(m_hero_revolution_tos), null, null);
 
 			Add(13001, typeof(m_goods_list_tos), typeof(m_goods_list_toc), typeof(GoodsListModel));
-			Add(13002, typeof(m_goods_use_tos), null, null);
-			Add(13003, typeof(m_goods_sell_tos), null, null);
-			Add(13004, typeof(m_goods_compose_tos), null, null);
-			Add(13005, typeof(m_goods_open_box_tos), null, null);
+			Add(13002, typeof(m_goods_use_tos), typeof(m_goods_use_toc), typeof(GoodsUseModel));
+			Add(13003, typeof(m_goods_sell_tos), typeof(m_goods_sell_toc), typeof(GoodsSellModel));
+			Add(13004, typeof(m_goods_compose_tos), typeof(m_goods_compose_toc), typeof(GoodsComposeModel));
+			Add(13005, typeof(m_goods_open_box_tos), typeof(m_goods_open_box_toc), typeof(GoodsOpenBoxModel));
 			Add(13006, typeof(m_goods_shop_info_tos), typeof(m_goods_shop_info_toc), typeof(ShopInfoModel));
 
 			Add(14001, typeof(m_dungeon_enter_tos), null, null);

@@ -25,6 +25,38 @@ namespace proto
 	}
 
 	[ProtoContract]
+	public class m_goods_use_toc
+	{
+		[ProtoMember(1)] public int result;
+		[ProtoMember(2)] public List<p_hero> hero_change = new List<p_hero>();
+		[ProtoMember(3)] public List<p_goods_list> goods_change = new List<p_goods_list>();
+	}
+
+	[ProtoContract]
+	public class m_goods_sell_toc
+	{
+		[ProtoMember(1)] public int result;
+		[ProtoMember(2)] public List<p_goods_list> goods_change = new List<p_goods_list>();
+		[ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
+	}
+
+	[ProtoContract]
+	public class m_goods_compose_toc
+	{
+		[ProtoMember(1)] public int result;
+		[ProtoMember(2)] public List<p_goods_list> goods_change = new List<p_goods_list>();
+		[ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
+	}
+
+	[ProtoContract]
+	public class m_goods_open_box_toc
+	{
+		[ProtoMember(1)] public int result;
+		[ProtoMember(2)] public List<p_goods_list> goods_change = new List<p_goods_list>();
+		[ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
+	}
+
+	[ProtoContract]
 	public class p_shop_goods
 	{
 		[ProtoMember(1)] public int goods_tid;

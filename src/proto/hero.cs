@@ -86,6 +86,13 @@ namespace proto
 	}
 
 	[ProtoContract]
+	public class m_hero_equip_on_toc
+	{
+		[ProtoMember(1)] public int result;
+		[ProtoMember(2)] public List<p_hero> hero_change = new List<p_hero>();
+	}
+
+	[ProtoContract]
 	public class m_hero_upgrade_stage_tos
 	{
 		[ProtoMember(1)] public int hero_id;

@@ -77,6 +77,7 @@ public class UIFrameworkTests : GameTest
 	public void APushNobodyAskedForReachesItsModelThroughTheFrameLoop()
 	{
 		Login();
+		RunUntil(() => mySingleton<MyMailManager>.Instance.MailList.Count > 0);
 		int mails = mySingleton<MyMailManager>.Instance.MailList.Count;
 
 		lock (World)
