@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shows one system notice for its duration, then the next queued one. Its button opens the
-/// notice's screen.
+/// notice's screen, or a GM notice's page.
 /// </summary>
 public class UISystemNotice : UIBase
 {
@@ -24,13 +24,16 @@ public class UISystemNotice : UIBase
 		_left = data.Duration;
 		Content.text = data.Content;
 		Label.text = data.Label;
-		Button.gameObject.SetActive(data.Link_ui != UIConfig.ui_None);
+		Button.gameObject.SetActive(data.Link_ui != UIConfig.ui_None || !string.IsNullOrEmpty(data.Link_url));
 		Show();
 	}
 
 	private void OnButtonClick()
 	{
-		mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(_data.Link_ui, _data.Link_ui_tab);
+		if (_data.Link_ui != UIConfig.ui_None)
+			mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(_data.Link_ui, _data.Link_ui_tab);
+		else
+			Application.OpenURL(_data.Link_url);
 	}
 
 	private void Update()

@@ -38,8 +38,8 @@ namespace MyNet
 			Add(15001, typeof(m_tower_enter_tos), null, null);
 
 			Add(16001, typeof(m_mail_list_tos), typeof(m_mail_list_toc), typeof(MailListModel));
-			Add(16002, null, typeof(m_mail_read_toc), typeof(MailReadModel));
-			Add(16003, null, typeof(m_mail_get_attachment_toc), typeof(MailGetAttachmentsModel));
+			Add(16002, typeof(m_mail_read_tos), typeof(m_mail_read_toc), typeof(MailReadModel));
+			Add(16003, typeof(m_mail_get_attachment_tos), typeof(m_mail_get_attachment_toc), typeof(MailGetAttachmentsModel));
 			Add(16004, null, typeof(m_mail_has_new_toc), typeof(MailNotifyModel));
 
 			Add(17001, typeof(m_daily_activity_state_tos), null, null);
@@ -70,10 +70,10 @@ namespace MyNet
 			Add(19011, null, typeof(m_arena_rank_list_toc), typeof(ArenaRankListModel));
 			Add(19012, typeof(m_arena_rank_player_tos), typeof(m_arena_rank_player_toc), typeof(ArenaRankPlayerModel));
 
-			Add(20101, null, typeof(m_chat_chat_toc), typeof(ChatSendMsgModel));
+			Add(20101, typeof(m_chat_chat_tos), typeof(m_chat_chat_toc), typeof(ChatSendMsgModel));
 			Add(20102, null, typeof(m_chat_msg_toc), typeof(ChatRecvMsgModel));
-			Add(20103, null, typeof(m_chat_channel_open_toc), typeof(ChatOpenChannelsModel));
-			Add(20104, null, typeof(m_chat_channel_close_toc), typeof(ChatCloseChannelsModel));
+			Add(20103, typeof(m_chat_channel_open_tos), typeof(m_chat_channel_open_toc), typeof(ChatOpenChannelsModel));
+			Add(20104, typeof(m_chat_channel_close_tos), typeof(m_chat_channel_close_toc), typeof(ChatCloseChannelsModel));
 			Add(20105, null, typeof(m_chat_has_new_toc), typeof(ChatNewMsgNoticeModel));
 			Add(20106, null, typeof(m_chat_notice_toc), typeof(SystemNoticeModel));
 			Add(20107, null, typeof(m_chat_notice_string_toc), typeof(GMNoticeModel));

@@ -20,6 +20,8 @@ namespace proto
 	[ProtoContract] public class m_tower_enter_tos { [ProtoMember(1)] public int stage_id; [ProtoMember(2)] public int type; [ProtoMember(3)] public List<int> hero_ids = new List<int>(); }
 
 	[ProtoContract] public class m_mail_list_tos { }
+	[ProtoContract] public class m_mail_read_tos { [ProtoMember(1)] public int id; }
+	[ProtoContract] public class m_mail_get_attachment_tos { [ProtoMember(1)] public int id; }
 
 	[ProtoContract] public class m_daily_activity_state_tos { }
 	[ProtoContract] public class m_daily_activity_award_tos { }
@@ -38,6 +40,10 @@ namespace proto
 	[ProtoContract] public class m_arena_info_tos { }
 	[ProtoContract] public class m_arena_challenge_tos { [ProtoMember(1)] public int player_id; [ProtoMember(2)] public List<int> hero_ids = new List<int>(); }
 	[ProtoContract] public class m_arena_rank_player_tos { [ProtoMember(1)] public int player_id; }
+
+	[ProtoContract] public class m_chat_chat_tos { [ProtoMember(1)] public int channel; [ProtoMember(2)] public string content; }
+	[ProtoContract] public class m_chat_channel_open_tos { }
+	[ProtoContract] public class m_chat_channel_close_tos { }
 
 	[ProtoContract] public class m_rank_list_tos { [ProtoMember(1)] public int type; }
 

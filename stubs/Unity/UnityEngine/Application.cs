@@ -31,6 +31,14 @@ namespace UnityEngine {
 
 		public static void Quit() { UnityPlayer.QuitRequested = true; }
 
+		// There is no browser: the page is printed and kept as the last one opened.
+		public static string lastOpenedURL { get; private set; }
+
+		public static void OpenURL(string url) {
+			lastOpenedURL = url;
+			Console.Out.WriteLine("OpenURL " + url);
+		}
+
 		internal static void LoadPending() {
 			if (s_PendingLevel < 0)
 				return;
@@ -50,6 +58,7 @@ namespace UnityEngine {
 		internal static void Reset() {
 			s_PendingLevel = -1;
 			loadedLevel = 0;
+			lastOpenedURL = null;
 			platform = RuntimePlatform.WindowsEditor;
 		}
 	}
