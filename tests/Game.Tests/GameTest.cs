@@ -58,7 +58,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// Logs in through the gateway button and waits for the main scene with heroes and goods.
+	/// Logs in through the gateway button and waits for the main scene with heroes, goods and mail.
 	/// </summary>
 	protected void Login()
 	{
@@ -68,7 +68,7 @@ public abstract class GameTest : IDisposable
 		RunUntil(() =>
 		{
 			MyGoodsManager.Instance.ForEach(node => goods++);
-			return Application.loadedLevel == 1 && mySingleton<MyHeroManager>.Instance.HeroMap.Count > 0 && goods > 0;
+			return Application.loadedLevel == 1 && mySingleton<MyHeroManager>.Instance.HeroMap.Count > 0 && goods > 0 && mySingleton<MyMailManager>.Instance.MailList.Count > 0;
 		});
 		UnityPlayer.Frame(0.02f);
 	}
