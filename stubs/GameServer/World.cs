@@ -171,6 +171,7 @@ namespace GameServer
 					reply.guild_id = guild.guild_id;
 					reply.guild_name = guild.guild_name;
 				}
+				ScheduleMessages();
 			}
 			return reply;
 		}
