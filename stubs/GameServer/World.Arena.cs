@@ -8,7 +8,8 @@ using proto;
 namespace GameServer
 {
 	/// <summary>
-	/// Another player of the world; heroes is the defence line-up (hero_tids), all heroes at the player's level.
+	/// Another player of the world; heroes is the defence line-up (hero_tids), all heroes at the player's level; the
+	/// peak arena's rank, wins and three defence line-ups beside.
 	/// </summary>
 	public class OtherPlayer
 	{
@@ -23,6 +24,9 @@ namespace GameServer
 		public int power;
 		public int stars;
 		public List<int> heroes = new List<int>();
+		public int peak_rank;
+		public int peak_wins;
+		public List<List<int>> peak_heroes = new List<List<int>>();
 	}
 
 	/// <summary>
@@ -145,14 +149,23 @@ namespace GameServer
 		/// </summary>
 		int PayReset(int[] costs, ref int resets, Action reset, List<t_arena_state> state, List<p_player> playerChange)
 		{
+			int result = Pay(costs, ref resets, reset);
+			if (result == Result.Ok)
+			{
+				state.Add(ArenaStateInfo());
+				playerChange.Add(player);
+			}
+			return result;
+		}
+
+		int Pay(int[] costs, ref int resets, Action reset)
+		{
 			int cost = costs[Math.Min(resets, costs.Length - 1)];
 			if (player.gold < cost)
 				return Result.NotEnoughGold;
 			player.gold -= cost;
 			resets++;
 			reset();
-			state.Add(ArenaStateInfo());
-			playerChange.Add(player);
 			return Result.Ok;
 		}
 
@@ -287,7 +300,7 @@ namespace GameServer
 
 		int PlayerPower()
 		{
-			return heroes.Sum(hero => BuildHero(hero).battle_force);
+			return Force(heroes);
 		}
 
 		List<int> DefenceIds()
@@ -309,7 +322,12 @@ namespace GameServer
 			OtherPlayer other = others.Find(item => item.id == playerId);
 			if (other == null)
 				return heroes.FindAll(hero => heroIds.Contains(hero.id));
-			return other.heroes.ConvertAll(tid =>
+			return OtherHeroes(other, other.heroes);
+		}
+
+		List<p_hero> OtherHeroes(OtherPlayer other, List<int> heroTids)
+		{
+			return heroTids.ConvertAll(tid =>
 			{
 				HeroConfig config = _HeroConfigs.HeroConfigList.Find(item => item.id == tid);
 				return new p_hero { id = tid, hero_tid = tid, level = other.level, star = config.star, color = (int)config.color };

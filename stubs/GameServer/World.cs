@@ -13,7 +13,7 @@ namespace GameServer
 	/// <summary>
 	/// Result codes of the replies; each has its text in Resources/Language/cn/server_notice.json.
 	/// </summary>
-	public static class Result
+	public static partial class Result
 	{
 		public const int Ok = 1;
 		public const int NotEnoughGold = 2;

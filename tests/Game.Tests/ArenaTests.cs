@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using proto;
 using UnityEngine;
 using Xunit;
 
@@ -120,12 +119,7 @@ public class ArenaTests : GameTest
 		RunUntil(() => arena.TextRank.text == "7");
 
 		UIPeakArenaRank ranks = Open<UIPeakArenaRank>(UIConfig.ui_PeakArenaRank);
-		List<t_peak_arena_rank_player> players;
-		lock (World)
-		{
-			players = World.others.ConvertAll(other => new t_peak_arena_rank_player { player_id = other.id, nick = other.nick, level = other.level, rank = other.rank });
-		}
-		ranks.SetRank(players);
+		RunUntil(() => ranks.LeftRanks.Items.Count > 0);
 		UIPeakArenaRankItem row = ranks.StaticRanks.Concat(ranks.Top10Ranks.Items.Concat(ranks.LeftRanks.Items).Cast<UIPeakArenaRankItem>()).First(item => item.RankData.data.player_id == rivalId);
 		row.ChallengeUIItem.SimulateClick();
 		UnityPlayer.Frame(0.02f);
