@@ -52,4 +52,9 @@ public class MyChargeManager : mySingleton<MyChargeManager>
 	{
 		return _sectionChargeState;
 	}
+
+	public void SetSectionChargeState(t_section_charge_state state)
+	{
+		_sectionChargeState = state;
+	}
 }

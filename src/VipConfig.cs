@@ -9,6 +9,7 @@ public class VipConfig
 	public int level;
 	public int gold;
 	public int reset_arena_cd_times;
+	public int midas_times;
 }
 
 /// <summary>

@@ -80,6 +80,8 @@ namespace MyNet
 
 			Add(21001, typeof(m_rank_list_tos), null, null);
 
+			Add(23001, typeof(m_robpit_challenge_tos), typeof(m_robpit_challenge_toc), typeof(RobpitChallengeModel));
+
 			Add(25001, typeof(m_peak_arena_info_tos), typeof(m_peak_arena_info_toc), typeof(PeakArenaInfoModel));
 			Add(25002, typeof(m_peak_arena_challenge_tos), typeof(m_peak_arena_challenge_toc), typeof(PeakArenaChallengeModel));
 			Add(25003, null, typeof(m_peak_arena_challenge_result_toc), typeof(PeakArenaChallengeResultModel));

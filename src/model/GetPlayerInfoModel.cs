@@ -33,6 +33,8 @@ namespace model
 			info.gold = _Player.gold;
 			info.coin = _Player.coin;
 			info.month_card_end_time = _Player.month_card_end_time;
+			mySingleton<MyMidasManager>.Instance.midas_times = _Player.midas_times;
+			mySingleton<MyMidasManager>.Instance.midas_max_times = _Player.midas_max_times;
 			mySingleton<MyFeatureManager>.Instance.UpdateLevel(info.level);
 
 			UIPlayerPanel panel = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIPlayerPanel;

@@ -24,6 +24,16 @@ namespace model
 			if (message.result == 1)
 			{
 				ServerTime.SetTime(message.server_time);
+				mySingleton<MyChargeManager>.Instance.SetSectionChargeState(message.section_charge);
+
+				// The managers that need the server time or the config tables start here, again after a relaunch.
+				MyShopManager.Instance.Initialize();
+				mySingleton<MyMidasManager>.Instance.Initialize();
+				mySingleton<MyRobpitManager>.Instance.Initialize();
+				MyResourceManager resources = mySingleton<MyResourceManager>.Instance;
+				resources.Initialize();
+				resources.SetIconAtlas(Atlas("icon"));
+				resources.SetArtMini(Atlas("art_mini"));
 			}
 		}
 
@@ -48,6 +58,11 @@ namespace model
 			UILoading loading = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading) as UILoading;
 			loading.LoadScene((int)MySystemManager.LevelLevel.Scene);
 			return false;
+		}
+
+		static tk2dSpriteCollectionData Atlas(string name)
+		{
+			return (UnityEngine.Resources.Load("Atlas/" + name) as UnityEngine.GameObject).GetComponent<tk2dSpriteCollectionData>();
 		}
 	}
 }

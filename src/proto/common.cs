@@ -17,6 +17,8 @@ namespace proto
 		[ProtoMember(9)] public int gold;
 		[ProtoMember(10)] public int coin;
 		[ProtoMember(11)] public int month_card_end_time;
+		[ProtoMember(12)] public int midas_times;
+		[ProtoMember(13)] public int midas_max_times;
 	}
 
 	[ProtoContract]

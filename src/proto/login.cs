@@ -17,5 +17,6 @@ namespace proto
 		[ProtoMember(1)] public int result;
 		[ProtoMember(2)] public p_player player;
 		[ProtoMember(3)] public int server_time;
+		[ProtoMember(4)] public t_section_charge_state section_charge;
 	}
 }

@@ -41,6 +41,8 @@ namespace proto
 
 	[ProtoContract] public class m_rank_list_tos { [ProtoMember(1)] public int type; }
 
+	[ProtoContract] public class m_robpit_challenge_tos { [ProtoMember(1)] public int tree_id; [ProtoMember(2)] public int pit_id; }
+
 	[ProtoContract] public class m_peak_arena_info_tos { }
 	[ProtoContract] public class m_peak_arena_battle_record_list_tos { }
 	[ProtoContract] public class m_peak_arena_change_target_tos { }

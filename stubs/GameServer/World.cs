@@ -165,6 +165,7 @@ namespace GameServer
 				reply.result = 1;
 				reply.player = player;
 				reply.server_time = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+				ShopsLogin(reply);
 			}
 			return reply;
 		}

@@ -2,10 +2,12 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	static readonly ConcurrentQueue<string> _Commands = new ConcurrentQueue<string>();
 	static DateTime _WaitUntil;
@@ -26,9 +28,10 @@ static class Program
 		UnityPlayer.Run(Step);
 	}
 
-	// Only the first scene holds objects of this slice; the others are engine scenes that are not written.
+	// The first scene holds objects of this slice; of the main scene (an engine scene that is not written) only its buildings.
 	static void BuildScene(int level)
 	{
+		if (level == 1) BuildBuildings();
 		if (level != 0) return;
 		new GameObject("MyLauncher").AddComponent<MyLauncher>();
 		GameObject staticUI = new GameObject("StaticGameUI");
@@ -36,6 +39,17 @@ static class Program
 			staticUI.AddComponent<O4GameAmazon>();
 		else
 			staticUI.AddComponent<O4GameEventListener>();
+	}
+
+	// One building for each shop; the control shows it while its shop is there.
+	public static void BuildBuildings()
+	{
+		GameObject scene = new GameObject("SceneBuildingControl");
+		scene.SetActive(false);
+		SceneBuildingControl control = scene.AddComponent<SceneBuildingControl>();
+		control.Shops = new[] { ShopID.General, ShopID.Arena, ShopID.Tower, ShopID.Mystery };
+		control.Buildings = Array.ConvertAll(control.Shops, id => new GameObject(id.ToString()));
+		scene.SetActive(true);
 	}
 
 	static void ReadCommands()
@@ -88,7 +102,7 @@ static class Program
 			case "send":
 				GameObject target = GameObject.Find(words[1]);
 				string[] call = words[2].Split(new[] { ' ' }, 2);
-				if (call.Length > 1) target.SendMessage(call[0], call[1]);
+				if (call.Length > 1) target.SendMessage(call[0], Argument(target, call[0], call[1]));
 				else target.SendMessage(call[0]);
 				break;
 			case "open": mySingleton<MyUIManager>.Instance.UI_Control.ShowUI((UIConfig)Enum.Parse(typeof(UIConfig), words[1])); break;
@@ -96,6 +110,19 @@ static class Program
 			case "quit": _Quit = true; break;
 			default: Console.WriteLine("unknown command: " + words[0]); break;
 		}
+	}
+
+	// The text as the type of the method's parameter (an enum by name or number), as a scene's caller passes it.
+	static object Argument(GameObject target, string method, string text)
+	{
+		foreach (MonoBehaviour behaviour in target.GetComponentsInChildren<MonoBehaviour>())
+			foreach (MethodInfo m in behaviour.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if (m.Name == method && m.GetParameters().Length == 1)
+				{
+					Type type = m.GetParameters()[0].ParameterType;
+					return type.IsEnum ? Enum.Parse(type, text, true) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+				}
+		return text;
 	}
 
 	static Transform Root
@@ -152,6 +179,12 @@ static class Program
 			if (!t.gameObject.activeSelf) continue;
 			Console.WriteLine("== " + t.name);
 			Print(t, PathStep(t));
+		}
+		if (SceneBuildingControl.Instance != null)
+		{
+			Console.WriteLine("== SceneBuildingControl");
+			foreach (GameObject building in SceneBuildingControl.Instance.Buildings)
+				if (building.activeSelf) Console.WriteLine("  " + building.name + " [building]");
 		}
 	}
 

@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + Server.Port);
 		UnityPlayer.SceneBuilder = level =>
 		{
+			if (level == 1) Program.BuildBuildings();
 			if (level != 0) return;
 			new GameObject("MyLauncher").AddComponent<MyLauncher>();
 			new GameObject("StaticGameUI").AddComponent<O4GameEventListener>();
