@@ -55,6 +55,8 @@ namespace model
 			info.month_card_end_time = _Player.month_card_end_time;
 			info.energy = _Player.energy;
 			info.energy_max = _Player.energy_max;
+			mySingleton<MyMidasManager>.Instance.midas_times = _Player.midas_times;
+			mySingleton<MyMidasManager>.Instance.midas_max_times = _Player.midas_max_times;
 			mySingleton<MyFeatureManager>.Instance.UpdateLevel(info.level);
 
 			UIPlayerPanel panel = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIPlayerPanel;

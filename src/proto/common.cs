@@ -19,6 +19,8 @@ namespace proto
 		[ProtoMember(11)] public int month_card_end_time;
 		[ProtoMember(12)] public int energy;
 		[ProtoMember(13)] public int energy_max;
+		[ProtoMember(14)] public int midas_times;
+		[ProtoMember(15)] public int midas_max_times;
 	}
 
 	[ProtoContract]

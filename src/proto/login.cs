@@ -20,6 +20,7 @@ namespace proto
 		[ProtoMember(3)] public int server_time;
 		[ProtoMember(4)] public int guild_id;
 		[ProtoMember(5)] public string guild_name;
+		[ProtoMember(6)] public t_section_charge_state section_charge;
 	}
 
 	[ProtoContract]

@@ -172,6 +172,7 @@ namespace GameServer
 					reply.guild_name = guild.guild_name;
 				}
 				ScheduleMessages();
+				ShopsLogin(reply);
 			}
 			return reply;
 		}
