@@ -1,11 +1,12 @@
 using System.Collections.Generic;
+using proto;
 
 public class MyTodolistManager : mySingleton<MyTodolistManager>
 {
 	public readonly Dictionary<int, TodoAwardListData> ConfigAward = new Dictionary<int, TodoAwardListData>();
 
 	readonly Dictionary<int, TodolistConfig> _configs = new Dictionary<int, TodolistConfig>();
-	readonly List<TodolistData> _activities = new List<TodolistData>();
+	readonly List<t_daily_activity> _activities = new List<t_daily_activity>();
 
 	public MyTodolistManager()
 	{
@@ -18,13 +19,19 @@ public class MyTodolistManager : mySingleton<MyTodolistManager>
 			ConfigAward[config.id] = new TodoAwardListData() { data = config, enabled = true };
 	}
 
+	public void SetActivities(List<t_daily_activity> activities)
+	{
+		_activities.Clear();
+		_activities.AddRange(activities);
+	}
+
 	/// <summary>
 	/// Tasks done and not yet claimed come first, then by task id.
 	/// </summary>
 	public void GetListHolders(List<IGridDataHolder> list)
 	{
 		List<TodolistItem> items = new List<TodolistItem>();
-		foreach (TodolistData data in _activities)
+		foreach (t_daily_activity data in _activities)
 		{
 			TodolistConfig config;
 			if (_configs.TryGetValue(data.activity_id, out config))

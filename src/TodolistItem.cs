@@ -3,7 +3,7 @@ using System;
 public class TodolistItem : IGridDataHolder
 {
 	public TodolistConfig config;
-	public TodolistData data;
+	public proto.t_daily_activity data;
 }
 
 /// <summary>
@@ -25,17 +25,6 @@ public class TodolistConfig
 	public int[] goods_num;
 	public UIConfig module;
 	public int module_args;
-}
-
-/// <summary>
-/// The player's progress on a task; state 1 is done and not yet claimed.
-/// </summary>
-public class TodolistData
-{
-	public int activity_id;
-	public int state;
-	public int num;
-	public int max_num;
 }
 
 /// <summary>

@@ -43,15 +43,15 @@ namespace MyNet
 			Add(16003, null, typeof(m_mail_get_attachment_toc), typeof(MailGetAttachmentsModel));
 			Add(16004, null, typeof(m_mail_has_new_toc), typeof(MailNotifyModel));
 
-			Add(17001, typeof(m_daily_activity_state_tos), null, null);
-			Add(17002, typeof(m_daily_activity_award_tos), null, null);
-			Add(17003, typeof(m_daily_activity_finish_tos), null, null);
+			Add(17001, typeof(m_daily_activity_state_tos), typeof(m_daily_activity_state_toc), typeof(DailyActivityStateModel));
+			Add(17002, typeof(m_daily_activity_award_tos), typeof(m_daily_activity_award_toc), typeof(DailyActivityAwardModel));
+			Add(17003, typeof(m_daily_activity_finish_tos), typeof(m_daily_activity_finish_toc), typeof(DailyActivityFinishModel));
 
-			Add(18001, typeof(m_day_login_state_tos), typeof(m_day_login_state_toc), null);
-			Add(18002, typeof(m_day_login_get_gift_tos), null, null);
-			Add(18011, typeof(m_growth_fund_state_tos), null, null);
-			Add(18012, typeof(m_growth_fund_buy_tos), null, null);
-			Add(18013, typeof(m_growth_fund_get_award_tos), null, null);
+			Add(18001, typeof(m_day_login_state_tos), typeof(m_day_login_state_toc), typeof(DayLoginStateModel));
+			Add(18002, typeof(m_day_login_get_gift_tos), typeof(m_day_login_get_gift_toc), typeof(DayLoginGetGiftModel));
+			Add(18011, typeof(m_growth_fund_state_tos), typeof(m_growth_fund_state_toc), typeof(GrowthFundStateModel));
+			Add(18012, typeof(m_growth_fund_buy_tos), typeof(m_growth_fund_buy_toc), typeof(GrowthFundBuyModel));
+			Add(18013, typeof(m_growth_fund_get_award_tos), typeof(m_growth_fund_get_award_toc), typeof(GrowthFundGetAwardModel));
 			Add(18021, typeof(m_maze_score_award_get_tos), null, null);
 			Add(18022, typeof(m_maze_treasure_open_tos), null, null);
 			Add(18026, typeof(m_destiny_state_tos), typeof(m_destiny_state_toc), typeof(DestinyStateModel));

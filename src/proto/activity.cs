@@ -45,6 +45,12 @@ namespace proto
 	}
 
 	[ProtoContract]
+	public class m_day_login_get_gift_toc
+	{
+		[ProtoMember(1)] public int result;
+	}
+
+	[ProtoContract]
 	public class t_growth_fund_state
 	{
 		[ProtoMember(1)] public int state;
@@ -53,10 +59,68 @@ namespace proto
 	}
 
 	[ProtoContract]
+	public class m_growth_fund_state_toc
+	{
+		[ProtoMember(1)] public t_growth_fund_state state;
+	}
+
+	[ProtoContract]
+	public class m_growth_fund_buy_toc
+	{
+		[ProtoMember(1)] public int result;
+		[ProtoMember(2)] public t_growth_fund_state state;
+		[ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
+	}
+
+	[ProtoContract]
+	public class m_growth_fund_get_award_toc
+	{
+		[ProtoMember(1)] public int result;
+		[ProtoMember(2)] public t_growth_fund_state state;
+		[ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
+	}
+
+	[ProtoContract]
 	public class t_daily_activity_state
 	{
 		[ProtoMember(1)] public int act_value;
 		[ProtoMember(2)] public List<int> award_id_list = new List<int>();
+	}
+
+	/// <summary>
+	/// The player's progress on a daily task; state 1 is done and not yet claimed, 2 claimed.
+	/// </summary>
+	[ProtoContract]
+	public class t_daily_activity
+	{
+		[ProtoMember(1)] public int activity_id;
+		[ProtoMember(2)] public int state;
+		[ProtoMember(3)] public int num;
+		[ProtoMember(4)] public int max_num;
+	}
+
+	[ProtoContract]
+	public class m_daily_activity_state_toc
+	{
+		[ProtoMember(1)] public t_daily_activity_state state;
+		[ProtoMember(2)] public List<t_daily_activity> activity_list = new List<t_daily_activity>();
+	}
+
+	[ProtoContract]
+	public class m_daily_activity_award_toc
+	{
+		[ProtoMember(1)] public int result;
+		[ProtoMember(2)] public t_daily_activity_state state;
+		[ProtoMember(3)] public List<t_daily_activity> activity_list = new List<t_daily_activity>();
+	}
+
+	[ProtoContract]
+	public class m_daily_activity_finish_toc
+	{
+		[ProtoMember(1)] public int result;
+		[ProtoMember(2)] public t_daily_activity_state state;
+		[ProtoMember(3)] public List<t_daily_activity> activity_list = new List<t_daily_activity>();
+		[ProtoMember(4)] public List<p_player> player_change = new List<p_player>();
 	}
 
 	[ProtoContract]

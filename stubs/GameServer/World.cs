@@ -108,6 +108,7 @@ namespace GameServer
 
 		object On(m_login_tos request)
 		{
+			PushDestinyAward();
 			return Login(request);
 		}
 
