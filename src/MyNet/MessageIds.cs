@@ -25,7 +25,7 @@ namespace MyNet
 			Add(12002, typeof(m_hero_get_formation_tos), typeof(m_hero_get_formation_toc), typeof(HeroFormationModel));
 			Add(12003, typeof(m_hero_equip_on_tos), typeof(m_hero_equip_on_toc), typeof(HeroEquipOnModel));
 			Add(12011, typeof(m_hero_upgrade_stage_tos), typeof(m_hero_upgrade_stage_toc), typeof(HeroAwakenModel));
-			Add(12012, typeof(m_hero_revolution_tos), null, null);
+			Add(12012, typeof(m_hero_revolution_tos), typeof(m_hero_revolution_toc), typeof(HeroAwakenModel));
 
 			Add(13001, typeof(m_goods_list_tos), typeof(m_goods_list_toc), typeof(GoodsListModel));
 			Add(13002, typeof(m_goods_use_tos), typeof(m_goods_use_toc), typeof(GoodsUseModel));

@@ -114,4 +114,16 @@ namespace proto
 		[ProtoMember(1)] public int hero_id;
 		[ProtoMember(2)] public List<p_goods_list> goods_list = new List<p_goods_list>();
 	}
+
+	/// <summary>
+	/// The awakening's reply, in the shape of m_hero_upgrade_stage_toc (HeroAwakenModel reads both).
+	/// </summary>
+	[ProtoContract]
+	public class m_hero_revolution_toc
+	{
+		[ProtoMember(1)] public int result;
+		[ProtoMember(2)] public List<p_hero> hero_change = new List<p_hero>();
+		[ProtoMember(3)] public List<p_goods_list> goods_change = new List<p_goods_list>();
+		[ProtoMember(4)] public List<p_player> player_change = new List<p_player>();
+	}
 }

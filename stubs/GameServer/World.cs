@@ -201,10 +201,11 @@ namespace GameServer
 				SkillUnlockConfig unlock = _GameConfigs.SkillUnlockConfigList.Find(item => item.slot == i);
 				hero.skills.Add(new p_hero_skill { skill_id = unlock == null || unlock.hero_lv <= state.level ? config.skills[i] : 0 });
 			}
-			goods.ForEach(item => { if (item.hero_id == state.id) hero.equips.Add(new p_hero_equip { id = item.id }); });
-			// One entry per equipment slot (the client reads six); id 0 is an empty slot.
+			// One entry per equipment slot (the client reads six): index i is the slot of subtype
+			// 10 + i; id 0 is an empty slot.
 			while (hero.equips.Count < 6)
 				hero.equips.Add(new p_hero_equip());
+			goods.ForEach(item => { if (item.hero_id == state.id) hero.equips[ConfigOf(item.type_id).subtype - 10].id = item.id; });
 			return hero;
 		}
 

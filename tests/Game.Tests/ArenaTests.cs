@@ -40,8 +40,8 @@ public class ArenaTests : GameTest
 		info.MySwipe.UIItem.SimulateUp();
 		RunUntil(() => info.MyText.text.StartsWith("Power"));
 		Assert.Equal(1, info.ButtonMove.SelectedIndex);
-		Assert.Equal("Power 3258", info.MyText.text);
-		Assert.Equal("My rank: 6", info.Rank.text);
+		Assert.Equal("Power 4474", info.MyText.text);
+		Assert.Equal("My rank: 4", info.Rank.text);
 		Assert.Equal(new[] { "Aldric", "7900" }, new[] { Rows(info)[0].TextName.text, Rows(info)[0].TextValue.text });
 		Assert.Equal(0, UnityPlayer.Errors);
 	}
@@ -58,9 +58,9 @@ public class ArenaTests : GameTest
 		Assert.Equal("6", Rows(info).Single(row => row.TextName.text == "Traveler").TextRank.text);
 		Assert.Equal("My rank: 6", info.Rank.text);
 
-		SelectTab(info, 3, "Stars 5");
-		Assert.Equal(new[] { 14, 11, 9, 8, 7, 6, 5, 5, 4, 3, 3 }, Rows(info).Select(row => int.Parse(row.TextValue.text)));
-		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 7, 9, 10, 10 }, Rows(info).Select(row => int.Parse(row.TextRank.text)));
+		SelectTab(info, 3, "Stars 9");
+		Assert.Equal(new[] { 14, 11, 9, 9, 8, 7, 6, 5, 4, 3, 3 }, Rows(info).Select(row => int.Parse(row.TextValue.text)));
+		Assert.Equal(new[] { 1, 2, 3, 3, 5, 6, 7, 8, 9, 10, 10 }, Rows(info).Select(row => int.Parse(row.TextRank.text)));
 
 		// The player first: the medal shows instead of the rank text.
 		lock (World)
@@ -112,7 +112,7 @@ public class ArenaTests : GameTest
 
 	[Theory]
 	[InlineData(20006, true, 6)]
-	[InlineData(20005, false, 7)]
+	[InlineData(20002, false, 7)]
 	public void AChallengeIsWonByTheStrongerLineUpAndTheWinTakesTheBetterRank(int rivalId, bool won, int rank)
 	{
 		Login();
@@ -139,7 +139,7 @@ public class ArenaTests : GameTest
 		Assert.Equal(4, mySingleton<MyArenaManager>.Instance.TimesLeft);
 		lock (World)
 		{
-			Assert.Equal(won ? 7 : 5, World.others.Find(other => other.id == rivalId).rank);
+			Assert.Equal(won ? 7 : 2, World.others.Find(other => other.id == rivalId).rank);
 		}
 
 		// The new record leads the list; its replay plays the recorded line-ups.
