@@ -13,4 +13,11 @@ public class UIMovingSubBase : MonoBehaviour
 	protected virtual void _OnDisable() { }
 	protected virtual void _SetReset() { }
 	protected virtual void _RefreshSubUI() { }
+
+	/// <summary>
+	/// What the host screen calls: SetReset when it shows the part anew, RefreshSubUI when the
+	/// data behind it changed.
+	/// </summary>
+	public void SetReset() { _SetReset(); }
+	public void RefreshSubUI() { _RefreshSubUI(); }
 }

@@ -32,10 +32,9 @@ namespace model
 			// in Update.
 			if(message.result == 1)
 			{
-				if(message.goods_change.Count > 0)
+				foreach(p_goods_list change in message.goods_change)
 				{
-					// Only the first goods change entry is applied; later entries are ignored.
-					MyGoodsManager.Instance.ChangeGoodsNumber(message.goods_change[0].goods_id,message.goods_change[0].num);
+					MyGoodsManager.Instance.ChangeGoodsNumber(change.goods_id,change.num);
 				}
 				
 				if(message.hero_change.Count > 0)
@@ -44,7 +43,8 @@ namespace model
 					// Keeps the previous hero data so the upgrade effect can show before and
 					// after.
 					last_hero_info = heroInfo.heroData;
-					heroInfo.heroData = message.hero_change[0];
+					// Through the hero manager, so that a skill it opens queues its popup.
+					mySingleton<MyHeroManager>.Instance.UpdateHero(message.hero_change[0]);
 					current_hero_info = heroInfo.heroData;
 					// Marks hero and equipment views dirty so they rebuild from the replaced hero
 					// data.

@@ -1,7 +1,8 @@
 namespace model
 {
 	/// <summary>
-	/// Queued after hero data changed; refreshes the top screen when it shows heroes.
+	/// Queued after hero data changed; refreshes the top screen when it shows heroes and is active
+	/// (a screen not active yet refreshes as it becomes active).
 	/// </summary>
 	public class HeroUpdateModel : Model
 	{
@@ -11,8 +12,9 @@ namespace model
 
 		public override bool Update ()
 		{
-			IHeroModule module = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as IHeroModule;
-			if (module != null)
+			UIBase top = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop();
+			IHeroModule module = top as IHeroModule;
+			if (module != null && top.IsActived)
 			{
 				module.UpdateHeroModule();
 			}
