@@ -113,9 +113,9 @@ public class PeakArenaTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(20004, true, 5, 6)]
-	[InlineData(20005, false, 6, 4)]
-	public void TwoOfThreeRoundsByBattleForceWinAndAWinTakesTheBetterRank(int rivalId, bool won, int rank, int rivalRank)
+	[InlineData(20004, "Dara", true, 5, 6)]
+	[InlineData(20002, "Brenna", false, 6, 1)]
+	public void TwoOfThreeRoundsByBattleForceWinAndAWinTakesTheBetterRank(int rivalId, string rival, bool won, int rank, int rivalRank)
 	{
 		OpenPeakArena();
 		lock (World)
@@ -138,7 +138,7 @@ public class PeakArenaTests : GameTest
 		UIPeakArenaRecord records = Open<UIPeakArenaRecord>(UIConfig.ui_PeakArenaRecord);
 		RunUntil(() => records.Content.Items.Count == 4);
 		UIPeakArenaRecordItem record = (UIPeakArenaRecordItem)records.Content.Items[0];
-		Assert.Equal(won ? "Dara" : "Edric", record.TextName.text);
+		Assert.Equal(rival, record.TextName.text);
 		Assert.Equal(won, record.ResultWin.activeSelf);
 		Assert.Equal(won, record.TextRankChange.gameObject.activeSelf && record.RankUp.activeSelf);
 		Assert.Equal(0, UnityPlayer.Errors);
