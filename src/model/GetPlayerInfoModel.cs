@@ -21,7 +21,8 @@ namespace model
 		}
 
 		/// <summary>
-		/// Shows the notice of a failed result, else queues the changed player; true on success.
+		/// Shows the notice of a failed result, else queues the changed player, if any; true on
+		/// success.
 		/// </summary>
 		public static bool Apply (int result, List<p_player> change)
 		{
@@ -30,9 +31,12 @@ namespace model
 				mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetServerNotice(result));
 				return false;
 			}
-			GetPlayerInfoModel playerModel = new GetPlayerInfoModel();
-			playerModel.setData(change[0]);
-			mySingleton<MyModelManager>.Instance.AddModel(playerModel);
+			if (change.Count > 0)
+			{
+				GetPlayerInfoModel playerModel = new GetPlayerInfoModel();
+				playerModel.setData(change[0]);
+				mySingleton<MyModelManager>.Instance.AddModel(playerModel);
+			}
 			return true;
 		}
 

@@ -11,11 +11,12 @@ namespace model
 	public abstract class GoodsChangeModel : Model
 	{
 		protected int result;
-		GetPlayerInfoModel playerModel;
+		List<p_player> _Player;
 
 		protected void Apply (int result, List<p_goods_list> goods, List<p_hero> heroes, List<p_player> player)
 		{
 			this.result = result;
+			_Player = player;
 			if (result != 1)
 			{
 				return;
@@ -35,23 +36,13 @@ namespace model
 			}
 			// A hero whose level opens a skill queues the skill unlock popup here.
 			mySingleton<MyHeroManager>.Instance.UpdateHeros(heroes);
-			if (player.Count > 0)
-			{
-				playerModel = new GetPlayerInfoModel();
-				playerModel.setData(player[0]);
-			}
 		}
 
 		public override bool Update ()
 		{
-			if (result != 1)
+			if (!GetPlayerInfoModel.Apply(result, _Player))
 			{
-				mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetServerNotice(result));
 				return false;
-			}
-			if (playerModel != null)
-			{
-				mySingleton<MyModelManager>.Instance.AddModel(playerModel);
 			}
 			// A screen that is not active yet refreshes as it becomes active.
 			UIBase top = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop();

@@ -109,9 +109,7 @@ namespace GameServer
 			if (reply.result == Result.Ok)
 			{
 				day_login.claimed.Add(config.day);
-				for (int i = 0; i < config.goods_tid.Length; i++)
-					if (config.goods_tid[i] > 0)
-						AddGoods(config.goods_tid[i], config.goods_num[i]);
+				AddGoods(config.goods_tid, config.goods_num);
 			}
 			return reply;
 		}
@@ -188,9 +186,7 @@ namespace GameServer
 				player.coin += award.coin;
 				player.gold += award.gold;
 				player.energy += award.power;
-				for (int i = 0; i < award.goods_tid.Length; i++)
-					if (award.goods_tid[i] > 0)
-						AddGoods(award.goods_tid[i], award.goods_num[i]);
+				AddGoods(award.goods_tid, award.goods_num);
 				AddExp(award.exp);
 				reply.player_change.Add(player);
 			}
@@ -222,8 +218,7 @@ namespace GameServer
 			if (award != null && !maze_awards.Contains(award.id))
 			{
 				maze_awards.Add(award.id);
-				for (int i = 0; i < award.goods_tid.Length; i++)
-					AddGoods(award.goods_tid[i], award.goods_num[i]);
+				AddGoods(award.goods_tid, award.goods_num);
 			}
 			return null;
 		}

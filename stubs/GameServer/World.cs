@@ -146,7 +146,7 @@ namespace GameServer
 		/// </summary>
 		public p_goods AddGoods(int typeId, int num)
 		{
-			GoodsConfig config = _GameConfigs.GoodsConfigList.Find(item => item.id == typeId);
+			GoodsConfig config = ConfigOf(typeId);
 			p_goods stack = goods.Find(item => item.type_id == typeId && item.hero_id == 0 && item.num + num <= config.max_overlap);
 			if (stack == null)
 			{
@@ -155,6 +155,16 @@ namespace GameServer
 			}
 			stack.num += num;
 			return stack;
+		}
+
+		/// <summary>
+		/// Adds each listed goods type's number to the bag; type 0 is an unused entry.
+		/// </summary>
+		public void AddGoods(int[] typeIds, int[] nums)
+		{
+			for (int i = 0; i < typeIds.Length; i++)
+				if (typeIds[i] > 0)
+					AddGoods(typeIds[i], nums[i]);
 		}
 
 		m_login_toc Login(m_login_tos request)
