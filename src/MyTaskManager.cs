@@ -3,7 +3,8 @@ using System.Collections.Generic;
 public class MyTaskManager : mySingleton<MyTaskManager>
 {
 	/// <summary>
-	/// Fills the list with the given tasks.
+	/// Fills the list with the given tasks that are not done yet; a task's progress is the
+	/// player's daily task of that id.
 	/// </summary>
 	public void GetAwakenTaskList(List<IGridDataHolder> list, TaskType type, string[] taskIds)
 	{
@@ -11,7 +12,7 @@ public class MyTaskManager : mySingleton<MyTaskManager>
 		foreach (string taskId in taskIds)
 		{
 			int id;
-			if (int.TryParse(taskId.Trim(), out id))
+			if (int.TryParse(taskId.Trim(), out id) && !mySingleton<MyTodolistManager>.Instance.IsDone(id))
 				list.Add(new TaskData() { id = id, type = type });
 		}
 	}

@@ -26,6 +26,14 @@ public class MyTodolistManager : mySingleton<MyTodolistManager>
 	}
 
 	/// <summary>
+	/// Whether the task is done, claimed or not.
+	/// </summary>
+	public bool IsDone(int activityId)
+	{
+		return _activities.Exists(data => data.activity_id == activityId && data.state != 0);
+	}
+
+	/// <summary>
 	/// Tasks done and not yet claimed come first, then by task id.
 	/// </summary>
 	public void GetListHolders(List<IGridDataHolder> list)

@@ -6,7 +6,7 @@ namespace model
 {
 	/// <summary>
 	/// The daily tasks and activity points: the to-do list manager takes the tasks, and the to-do
-	/// list shows them and the activity bar when it is open.
+	/// list shows them and the activity bar when it is open, as does a screen of tasks on top.
 	/// </summary>
 	public class DailyActivityStateModel : Model
 	{
@@ -38,6 +38,9 @@ namespace model
 				todolist.UpdateTodolistModule();
 				todolist.SetProTree(state);
 			}
+			ITaskModule tasks = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as ITaskModule;
+			if (tasks != null)
+				tasks.UpdateTaskModule();
 		}
 	}
 

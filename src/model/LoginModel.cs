@@ -56,6 +56,7 @@ namespace model
 			net.heroController.GetHeroList();
 			net.heroController.GetFormation();
 			net.goodsController.GetGoodsList(GoodsLocation.Backpack);
+			net.todolistController.GetActivityState();
 			net.Send(new m_mail_list_tos());
 			net.Send(new m_dungeon_state_tos());
 

@@ -10,6 +10,7 @@ namespace GameServer
 		public const int StarTooLow = 40;
 		public const int QualityAtTop = 41;
 		public const int NotReadyToAwaken = 42;
+		public const int TasksNotDone = 43;
 	}
 
 	public partial class World
@@ -33,7 +34,7 @@ namespace GameServer
 
 		/// <summary>
 		/// awaken_condition is [level, star, colour, new colour]; the hero_awaken row of the hero's
-		/// template names the goods.
+		/// template names the goods and the daily tasks that must be done.
 		/// </summary>
 		object On(m_hero_revolution_tos request)
 		{
@@ -43,6 +44,7 @@ namespace GameServer
 			int[] condition = JsonMapper.ToObject<int[]>(GameUtility.ReplaceJSONArray(mySingleton<MyConfigManager>.Instance.GetGameConfig("awaken_condition")));
 			reply.result = row == null ? Result.NotFound
 				: hero.level < condition[0] || hero.star < condition[1] || hero.color != condition[2] ? Result.NotReadyToAwaken
+				: !System.Array.TrueForAll(JsonMapper.ToObject<int[]>(row.task_list), id => daily_tasks.Exists(task => task.activity_id == id && task.state != 0)) ? Result.TasksNotDone
 				: !Owns(row.goods_tid, row.goods_num) ? Result.NotEnoughGoods : Result.Ok;
 			if (reply.result == Result.Ok)
 				reply.hero_change.Add(Advance(hero, reply.goods_change, row.goods_tid, row.goods_num, condition[3]));

@@ -112,8 +112,10 @@ public class HeroesTests : GameTest
 	}
 
 	[Fact]
-	public void OnlyAnOrangeHeroOfLevel20AndFourStarsAwakensAndItSpendsEveryMaterial()
+	public void OnlyAnOrangeHeroOfLevel20AndFourStarsWithItsTasksDoneAwakensAndItSpendsEveryMaterial()
 	{
+		lock (World)
+			World.daily_tasks.Find(task => task.activity_id == 3).state = 0;
 		Login();
 		UIHeroes heroes = OpenHeroes();
 		// Swift Archer is orange but level 4: the button stays on the quality advance, which is not ready.
@@ -127,7 +129,16 @@ public class HeroesTests : GameTest
 		heroes.Details.Btn_QualityAdvance.SimulateClick();
 		UnityPlayer.Frame(0.02f);
 		UIHeroAwaken awaken = (UIHeroAwaken)Layer.GetTop();
-		Assert.True(awaken.BtnAwaken.gameObject.activeSelf);
+		// Ardent Knight's awakening asks for daily tasks 1 and 3, and task 3 is not done.
+		Assert.False(awaken.BtnAwaken.gameObject.activeSelf);
+		Assert.True(awaken.BtnExplain.gameObject.activeSelf);
+		HeroController controller = mySingleton<MyNetManager>.Instance.heroController;
+		Assert.Equal(Notice(GameServer.Result.TasksNotDone), Refused(() => controller.HeroAwaken(new m_hero_revolution_tos { hero_id = 1 })));
+		lock (World)
+			World.daily_tasks.Find(task => task.activity_id == 3).state = 1;
+		mySingleton<MyNetManager>.Instance.todolistController.GetActivityState();
+		RunUntil(() => awaken.BtnAwaken.gameObject.activeSelf);
+		Assert.False(awaken.BtnExplain.gameObject.activeSelf);
 		Assert.Equal("Red", awaken.NewHeroQualityLabel.text);
 		awaken.BtnAwaken.SimulateClick();
 		UnityPlayer.Frame(0.02f);
@@ -139,7 +150,6 @@ public class HeroesTests : GameTest
 		Assert.Equal(0, MyGoodsManager.Instance.GetCountByTypeID(51001));
 		Assert.Equal("0/120", heroes.Details.Text_Stones.text);
 
-		HeroController controller = mySingleton<MyNetManager>.Instance.heroController;
 		foreach (int below in new[] { 3, 1 })
 			Assert.Equal(Notice(GameServer.Result.NotReadyToAwaken), Refused(() => controller.HeroAwaken(new m_hero_revolution_tos { hero_id = below })));
 		lock (World)
