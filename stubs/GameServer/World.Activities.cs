@@ -123,13 +123,13 @@ namespace GameServer
 		{
 			int gold = MyConfigManager.Load<GrowthConfigJsonData>("growth_fund").rules.gold;
 			m_growth_fund_buy_toc reply = new m_growth_fund_buy_toc { state = growth_fund };
-			reply.result = growth_fund.state == 3 ? Result.AlreadyBought : player.gold < gold ? Result.NotEnoughGold : Result.Ok;
+			reply.result = growth_fund.state == 3 ? Result.AlreadyBought : CurrentPlayer.gold < gold ? Result.NotEnoughGold : Result.Ok;
 			if (reply.result == Result.Ok)
 			{
-				player.gold -= gold;
+				CurrentPlayer.gold -= gold;
 				growth_fund.state = 3;
-				growth_fund.buy_level = player.level;
-				reply.player_change.Add(player);
+				growth_fund.buy_level = CurrentPlayer.level;
+				reply.player_change.Add(CurrentPlayer);
 			}
 			return reply;
 		}
@@ -146,16 +146,16 @@ namespace GameServer
 				reply.result = Result.NotFound;
 			else if (growth_fund.state != 3 || award.level < growth_fund.buy_level)
 				reply.result = Result.NothingToClaim;
-			else if (player.level < award.level)
+			else if (CurrentPlayer.level < award.level)
 				reply.result = Result.LevelTooLow;
 			else if (growth_fund.got_list.Contains(award.award_id))
 				reply.result = Result.AlreadyClaimed;
 			else
 			{
 				growth_fund.got_list.Add(award.award_id);
-				player.gold += award.gold;
+				CurrentPlayer.gold += award.gold;
 				reply.result = Result.Ok;
-				reply.player_change.Add(player);
+				reply.player_change.Add(CurrentPlayer);
 			}
 			return reply;
 		}
@@ -183,12 +183,12 @@ namespace GameServer
 				daily_activity.act_value += config.act_value;
 				AwardData award = new AwardData { coin = config.coin, gold = config.gold, exp = config.exp, power = config.power, goods_tid = (int[])config.goods_tid.Clone(), goods_num = config.goods_num };
 				award.ConvertGoodsToMoney();
-				player.coin += award.coin;
-				player.gold += award.gold;
-				player.energy += award.power;
+				CurrentPlayer.coin += award.coin;
+				CurrentPlayer.gold += award.gold;
+				CurrentPlayer.energy += award.power;
 				AddGoods(award.goods_tid, award.goods_num);
 				AddExp(award.exp);
-				reply.player_change.Add(player);
+				reply.player_change.Add(CurrentPlayer);
 			}
 			reply.activity_list.AddRange(daily_tasks);
 			return reply;

@@ -114,7 +114,7 @@ namespace GameServer
 				rival.wins++;
 			arena_records.Insert(0, new ArenaRecord
 			{
-				id = arena_records.Count == 0 ? 1 : arena_records.Max(record => record.id) + 1, attacker_id = player.id, defender_id = rival.id,
+				id = arena_records.Count == 0 ? 1 : arena_records.Max(record => record.id) + 1, attacker_id = CurrentPlayer.id, defender_id = rival.id,
 				battle_result = battleResult, old_rank = oldRank, new_rank = arena.rank, seed = reply.seed, heroes = attackers.ConvertAll(hero => hero.id)
 			});
 
@@ -153,7 +153,7 @@ namespace GameServer
 			if (result == Result.Ok)
 			{
 				state.Add(ArenaStateInfo());
-				playerChange.Add(player);
+				playerChange.Add(CurrentPlayer);
 			}
 			return result;
 		}
@@ -161,9 +161,9 @@ namespace GameServer
 		int Pay(int[] costs, ref int resets, Action reset)
 		{
 			int cost = costs[Math.Min(resets, costs.Length - 1)];
-			if (player.gold < cost)
+			if (CurrentPlayer.gold < cost)
 				return Result.NotEnoughGold;
-			player.gold -= cost;
+			CurrentPlayer.gold -= cost;
 			resets++;
 			reset();
 			return Result.Ok;
@@ -229,7 +229,7 @@ namespace GameServer
 		object On(m_arena_rank_list_tos request)
 		{
 			m_arena_rank_list_toc reply = new m_arena_rank_list_toc();
-			reply.rank_players.Add(new t_arena_rank_player { player_id = player.id, nick = player.name, level = player.level, avatar = player.head, rank = arena.rank });
+			reply.rank_players.Add(new t_arena_rank_player { player_id = CurrentPlayer.id, nick = CurrentPlayer.name, level = CurrentPlayer.level, avatar = CurrentPlayer.head, rank = arena.rank });
 			others.ForEach(other => reply.rank_players.Add(new t_arena_rank_player { player_id = other.id, nick = other.nick, level = other.level, avatar = other.avatar, rank = other.rank }));
 			reply.rank_players.Sort((x, y) => x.rank - y.rank);
 			return reply;
@@ -239,7 +239,7 @@ namespace GameServer
 		{
 			OtherPlayer other = others.Find(item => item.id == request.player_id);
 			m_arena_rank_player_toc reply = new m_arena_rank_player_toc();
-			reply.result = other != null || request.player_id == player.id ? Result.Ok : Result.UnknownPlayer;
+			reply.result = other != null || request.player_id == CurrentPlayer.id ? Result.Ok : Result.UnknownPlayer;
 			if (reply.result == Result.Ok)
 				reply.arena_rank_player.Add(other != null ? ArenaTarget(other) : PlayerTarget());
 			return reply;
@@ -252,7 +252,7 @@ namespace GameServer
 		object On(m_rank_list_tos request)
 		{
 			List<t_rank_info> list = others.ConvertAll(other => RankInfo(request.type, other.id, other.nick, other.wins, other.fights, other.power, other.level, other.stars));
-			t_rank_info own = RankInfo(request.type, player.id, player.name, arena.wins, arena.fights, PlayerPower(), player.level, heroes.Sum(hero => hero.star));
+			t_rank_info own = RankInfo(request.type, CurrentPlayer.id, CurrentPlayer.name, arena.wins, arena.fights, PlayerPower(), CurrentPlayer.level, heroes.Sum(hero => hero.star));
 			list.Add(own);
 			list.ForEach(info => info.rank = 1 + list.Count(item => item.data1 > info.data1));
 			m_rank_list_toc reply = new m_rank_list_toc { type = request.type, player_rank = own };
@@ -291,10 +291,10 @@ namespace GameServer
 		{
 			t_arena_target target = new t_arena_target
 			{
-				player_id = player.id, nick = player.name, avatar = player.head, level = player.level, rank = arena.rank,
-				succ_times = arena.wins, force = PlayerPower(), guild_name = ""
+				player_id = CurrentPlayer.id, nick = CurrentPlayer.name, avatar = CurrentPlayer.head, level = CurrentPlayer.level, rank = arena.rank,
+				succ_times = arena.wins, force = PlayerPower(), guild_name = CurrentPlayer == player && guild != null ? guild.guild_name : ""
 			};
-			target.heros.AddRange(LineUp(player.id).ConvertAll(HeroBase));
+			target.heros.AddRange(LineUp(CurrentPlayer.id).ConvertAll(HeroBase));
 			return target;
 		}
 
@@ -342,7 +342,7 @@ namespace GameServer
 		string NickOf(int playerId)
 		{
 			OtherPlayer other = others.Find(item => item.id == playerId);
-			return other != null ? other.nick : player.name;
+			return other != null ? other.nick : CurrentPlayer.name;
 		}
 	}
 }

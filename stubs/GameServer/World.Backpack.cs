@@ -22,9 +22,9 @@ namespace GameServer
 				: request.num < 1 || request.num > stack.num ? Result.NotEnoughGoods : Result.Ok;
 			if (reply.result == Result.Ok)
 			{
-				player.coin += ConfigOf(stack.type_id).price * request.num;
+				CurrentPlayer.coin += ConfigOf(stack.type_id).price * request.num;
 				Changed(reply.goods_change, Take(stack, request.num));
-				reply.player_change.Add(player);
+				reply.player_change.Add(CurrentPlayer);
 			}
 			return reply;
 		}
@@ -73,14 +73,14 @@ namespace GameServer
 			ComposeConfig compose = _GameConfigs.ComposeConfigList.Find(item => item.id == request.compose_id);
 			reply.result = compose == null ? Result.NotFound
 				: request.num < 1 || CountOf(compose.material_tid) < compose.material_num * request.num ? Result.NotEnoughGoods
-				: player.coin < compose.coin * request.num ? Result.NotEnoughCoin : Result.Ok;
+				: CurrentPlayer.coin < compose.coin * request.num ? Result.NotEnoughCoin : Result.Ok;
 			if (reply.result == Result.Ok)
 			{
 				TakeGoods(reply.goods_change, compose.material_tid, compose.material_num * request.num);
-				player.coin -= compose.coin * request.num;
+				CurrentPlayer.coin -= compose.coin * request.num;
 				for (int i = 0; i < request.num; i++)
 					Changed(reply.goods_change, AddGoods(compose.goods_tid, 1));
-				reply.player_change.Add(player);
+				reply.player_change.Add(CurrentPlayer);
 			}
 			return reply;
 		}
@@ -108,8 +108,8 @@ namespace GameServer
 				TakeGoods(reply.goods_change, box.id, 1);
 				for (int i = 0; i < gift.goods_id.Length; i++)
 					Changed(reply.goods_change, AddGoods(gift.goods_id[i], gift.goods_num[i]));
-				player.coin += gift.coin;
-				reply.player_change.Add(player);
+				CurrentPlayer.coin += gift.coin;
+				reply.player_change.Add(CurrentPlayer);
 			}
 			return reply;
 		}
@@ -149,7 +149,7 @@ namespace GameServer
 			HeroColor color = _HeroConfigs.HeroConfigList.Find(item => item.id == state.hero_tid).color;
 			HeroGrowthConfig growth = Growth(color, state.level);
 			state.exp += exp;
-			while (growth != null && state.exp >= growth.exp && state.level < player.hero_level && Growth(color, state.level + 1) != null)
+			while (growth != null && state.exp >= growth.exp && state.level < CurrentPlayer.hero_level && Growth(color, state.level + 1) != null)
 			{
 				state.exp -= growth.exp;
 				state.level++;

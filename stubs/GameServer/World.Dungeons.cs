@@ -45,7 +45,7 @@ namespace GameServer
 			int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			if (row == null)
 				return Result.NotFound;
-			if (player.level < row.lv)
+			if (CurrentPlayer.level < row.lv)
 				return Result.LevelTooLow;
 			if (record != null && Today(record).times >= row.times)
 				return Result.NoTimesLeft;

@@ -82,13 +82,13 @@ namespace GameServer
 				reply.result = Result.NothingToClaim;
 			else
 			{
-				player.coin += mail.coin;
-				player.gold += mail.gold;
+				CurrentPlayer.coin += mail.coin;
+				CurrentPlayer.gold += mail.gold;
 				mail.mail_goods.ForEach(item => AddGoods(item.goods_tid, item.goods_num));
 				mails.Remove(mail);
 				reply.result = Result.Ok;
 				reply.is_del = 1;
-				reply.player.Add(player);
+				reply.player.Add(CurrentPlayer);
 			}
 			return reply;
 		}
@@ -119,17 +119,17 @@ namespace GameServer
 			chat_gold.TryGetValue(request.channel.ToString(), out gold);
 			if (string.IsNullOrWhiteSpace(request.content))
 				reply.result = EmptyMessage;
-			else if (player.gold < gold)
+			else if (CurrentPlayer.gold < gold)
 				reply.result = Result.NotEnoughGold;
 			else
 			{
 				reply.result = Result.Ok;
 				if (gold > 0)
 				{
-					player.gold -= gold;
-					reply.player_change.Add(player);
+					CurrentPlayer.gold -= gold;
+					reply.player_change.Add(CurrentPlayer);
 				}
-				Say(new p_chat_msg { channel = request.channel, nick = player.name, content = request.content });
+				Say(new p_chat_msg { channel = request.channel, nick = CurrentPlayer.name, content = request.content });
 			}
 			return reply;
 		}

@@ -70,13 +70,14 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Three rivals drawn at random from the nearest above the player (the nearest below once too few are above).
+		/// Three rivals drawn at random from the nearest above the player (the nearest below only while fewer than three are above).
 		/// </summary>
 		object On(m_peak_arena_change_target_tos request)
 		{
 			Random random = new Random();
+			int above = others.Count(other => other.peak_rank < peak.rank);
 			peak.targets = others.OrderBy(other => other.peak_rank > peak.rank).ThenBy(other => Math.Abs(other.peak_rank - peak.rank))
-				.Take(PeakTargetWindow).OrderBy(other => random.Next()).Take(PeakTargetCount).Select(other => other.id).ToList();
+				.Take(Math.Max(Math.Min(above, PeakTargetWindow), PeakTargetCount)).OrderBy(other => random.Next()).Take(PeakTargetCount).Select(other => other.id).ToList();
 			m_peak_arena_change_target_toc reply = new m_peak_arena_change_target_toc { result = Result.Ok };
 			reply.arena_state.Add(PeakStateInfo());
 			return reply;
@@ -108,7 +109,7 @@ namespace GameServer
 				t_peak_arena_formation formation = new t_peak_arena_formation();
 				formation.hero_list.AddRange(PeakLineUp(rival.id, i).ConvertAll(BuildHero));
 				reply.formation_list.Add(formation);
-				if (Force(RecordSide(player.id, request.formation_list[i].hero_id)) >= formation.hero_list.Sum(hero => hero.battle_force))
+				if (Force(RecordSide(CurrentPlayer.id, request.formation_list[i].hero_id)) >= formation.hero_list.Sum(hero => hero.battle_force))
 					rounds++;
 			}
 			int battleResult = rounds * 2 > PeakLineUps ? 1 : 0;
@@ -138,7 +139,7 @@ namespace GameServer
 				rival.peak_wins++;
 			peak_records.Add(new ArenaRecord
 			{
-				id = peak_records.Count == 0 ? 1 : peak_records.Max(record => record.id) + 1, attacker_id = player.id, defender_id = rival.id,
+				id = peak_records.Count == 0 ? 1 : peak_records.Max(record => record.id) + 1, attacker_id = client.Player.id, defender_id = rival.id,
 				battle_result = battleResult, old_rank = oldRank, new_rank = peak.rank
 			});
 			m_peak_arena_info_toc info = new m_peak_arena_info_toc();
@@ -146,13 +147,13 @@ namespace GameServer
 			Push(new m_peak_arena_challenge_result_toc { result = Result.Ok }, c => c == client);
 			Push(info, c => c == client);
 			if (peak.rank != oldRank)
-				PushNotice(2, player.name, peak.rank.ToString());
+				PushNotice(2, client.Player.name, peak.rank.ToString());
 		}
 
 		object On(m_peak_arena_rank_list_tos request)
 		{
 			m_peak_arena_rank_list_toc reply = new m_peak_arena_rank_list_toc();
-			reply.rank_players.Add(PeakRankPlayer(player.id));
+			reply.rank_players.Add(PeakRankPlayer(CurrentPlayer.id));
 			others.ForEach(other => reply.rank_players.Add(PeakRankPlayer(other.id)));
 			reply.rank_players.Sort((x, y) => x.rank - y.rank);
 			return reply;
@@ -161,7 +162,7 @@ namespace GameServer
 		object On(m_peak_arena_rank_player_tos request)
 		{
 			m_peak_arena_rank_player_toc reply = new m_peak_arena_rank_player_toc();
-			reply.result = request.player_id == player.id || others.Exists(other => other.id == request.player_id) ? Result.Ok : Result.UnknownPlayer;
+			reply.result = request.player_id == CurrentPlayer.id || others.Exists(other => other.id == request.player_id) ? Result.Ok : Result.UnknownPlayer;
 			if (reply.result == Result.Ok)
 				reply.arena_rank_player.Add(PeakTarget(request.player_id));
 			return reply;
@@ -173,7 +174,7 @@ namespace GameServer
 		object On(m_peak_arena_battle_record_list_tos request)
 		{
 			m_peak_arena_battle_record_list_toc reply = new m_peak_arena_battle_record_list_toc();
-			foreach (ArenaRecord record in peak_records.Where(item => item.attacker_id == player.id || item.defender_id == player.id).OrderByDescending(item => item.id))
+			foreach (ArenaRecord record in peak_records.Where(item => item.attacker_id == CurrentPlayer.id || item.defender_id == CurrentPlayer.id).OrderByDescending(item => item.id))
 			{
 				t_peak_arena_rank_player attacker = PeakRankPlayer(record.attacker_id);
 				t_peak_arena_rank_player defender = PeakRankPlayer(record.defender_id);
@@ -208,7 +209,7 @@ namespace GameServer
 		{
 			int result = Pay(costs, ref resets, reset);
 			state.Add(PeakStateInfo());
-			playerChange.Add(player);
+			playerChange.Add(CurrentPlayer);
 			return result;
 		}
 
@@ -221,9 +222,9 @@ namespace GameServer
 			m_peak_arena_get_award_toc reply = new m_peak_arena_get_award_toc { result = peak.score > 0 ? Result.Ok : Result.NothingToClaim };
 			if (reply.result == Result.Ok)
 			{
-				player.coin += peak.score;
+				CurrentPlayer.coin += peak.score;
 				peak.score = 0;
-				reply.player_change.Add(player);
+				reply.player_change.Add(CurrentPlayer);
 			}
 			return reply;
 		}
@@ -260,7 +261,7 @@ namespace GameServer
 		/// </summary>
 		int PeakCooldown()
 		{
-			VipConfig vip = _GameConfigs.VipConfigList.Find(item => item.level == player.vip_level);
+			VipConfig vip = _GameConfigs.VipConfigList.Find(item => item.level == CurrentPlayer.vip_level);
 			return vip != null && vip.reset_arena_cd_times != 0 ? 0 : _GameConfigs.ArenaRulesList.challenge_cd;
 		}
 
@@ -293,7 +294,7 @@ namespace GameServer
 			OtherPlayer other = others.Find(item => item.id == playerId);
 			return other != null
 				? new t_peak_arena_rank_player { player_id = other.id, nick = other.nick, level = other.level, avatar = other.avatar, rank = other.peak_rank }
-				: new t_peak_arena_rank_player { player_id = player.id, nick = player.name, level = player.level, avatar = player.head, rank = peak.rank };
+				: new t_peak_arena_rank_player { player_id = CurrentPlayer.id, nick = CurrentPlayer.name, level = CurrentPlayer.level, avatar = CurrentPlayer.head, rank = peak.rank };
 		}
 
 		/// <summary>

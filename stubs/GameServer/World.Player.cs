@@ -37,15 +37,22 @@ namespace GameServer
 		public Dictionary<string, p_player> accounts = new Dictionary<string, p_player>();
 		public GuildInfo guild;
 
+		// The player of the connection whose request is being handled.
+		p_player CurrentPlayer
+		{
+			get { return Current.Player ?? player; }
+		}
+
 		static readonly List<PlayerLevelConfig> _PlayerLevels = GameConfigCollection.Rules<PlayerLevelConfig>("player_level");
 
 		/// <summary>
-		/// Adds exp to the world's player. While the exp fills the level and the table has a next
+		/// Adds exp to the connection's player. While the exp fills the level and the table has a next
 		/// one, the player rises a level, takes that row's max exp, max hero level and max energy,
 		/// and gets the new max energy added to the energy.
 		/// </summary>
 		public void AddExp(int exp)
 		{
+			p_player player = CurrentPlayer;
 			player.exp += exp;
 			PlayerLevelConfig next;
 			while (player.exp >= player.exp_max && (next = _PlayerLevels.Find(row => row.lv == player.level + 1)) != null)

@@ -31,7 +31,7 @@ namespace GameServer
 		/// </summary>
 		void ShopsLogin(m_login_toc reply)
 		{
-			player.midas_max_times = _GameConfigs.VipConfigList.Find(vip => vip.level == player.vip_level).midas_times;
+			CurrentPlayer.midas_max_times = _GameConfigs.VipConfigList.Find(vip => vip.level == CurrentPlayer.vip_level).midas_times;
 			if (section_charge == null || section_charge.charged >= section_charge.charge_goal)
 				return;
 			int period = section_charge.days * 86400;
@@ -51,7 +51,7 @@ namespace GameServer
 			ShopConfig config = _GameConfigs.ShopConfigList.Find(item => (int)item.id == request.shop_id);
 			if (config == null)
 				return new m_goods_shop_info_toc { result = Result.NotFound };
-			if (player.level < config.level)
+			if (CurrentPlayer.level < config.level)
 				return new m_goods_shop_info_toc { result = Result.LevelTooLow };
 			int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			t_goods_shop_info shop = shops.Find(item => item.shop_id == request.shop_id);
@@ -64,7 +64,7 @@ namespace GameServer
 			if (shop.refresh_time <= now)
 			{
 				shop.shop_goods.Clear();
-				foreach (GoodsConfig goods in _GameConfigs.GoodsConfigList.Where(item => item.price > 0 && item.lv <= player.level).OrderBy(item => _ShopRandom.Next()).Take(6))
+				foreach (GoodsConfig goods in _GameConfigs.GoodsConfigList.Where(item => item.price > 0 && item.lv <= CurrentPlayer.level).OrderBy(item => _ShopRandom.Next()).Take(6))
 					shop.shop_goods.Add(new p_shop_goods { goods_tid = goods.id, num = goods.max_overlap > 1 ? 5 : 1 });
 				int day = now - now % 86400;
 				int hour = config.refresh_time.FirstOrDefault(h => day + h * 3600 > now, config.refresh_time[0] + 24);
@@ -80,7 +80,7 @@ namespace GameServer
 			m_robpit_challenge_toc reply = new m_robpit_challenge_toc { result = Result.Ok };
 			if (!robpit.AwardsConfig.Exists(item => item.tree_id == request.tree_id && item.pit_id == request.pit_id))
 				reply.result = Result.NotFound;
-			else if (player.level < robpit.CommonConfig.level)
+			else if (CurrentPlayer.level < robpit.CommonConfig.level)
 				reply.result = Result.LevelTooLow;
 			else if (now - robpit_challenge_time < robpit.CommonConfig.challenge_cd * 60)
 				reply.result = Result.CoolingDown;

@@ -101,6 +101,16 @@ public class PeakArenaTests : GameTest
 		RunUntil(() => popup.ChallengeTargets.Items.Count == 3 && ((UIPeakArenaTargetItem)popup.ChallengeTargets.Items[0]).Data != null);
 		// Targets are ranked above the player.
 		Assert.All(popup.ChallengeTargets.Items, item => Assert.True(((UIPeakArenaTargetItem)item).Data.proto_data.rank < 6));
+		// At rank 4 the three above are the targets.
+		lock (World)
+		{
+			World.peak.rank = 4;
+			World.others.Find(other => other.id == 20005).peak_rank = 6;
+		}
+		popup.ButtonChangeTargets.SimulateClick();
+		Func<int[]> ranks = () => popup.ChallengeTargets.Items.Select(item => ((UIPeakArenaTargetItem)item).Data.proto_data.rank).OrderBy(rank => rank).ToArray();
+		RunUntil(() => ranks().SequenceEqual(new[] { 1, 2, 3 }));
+		Assert.Equal(new[] { 1, 2, 3 }, ranks());
 		((UIPeakArenaTargetItem)popup.ChallengeTargets.Items[0]).ButtonChallenge.SimulateClick();
 		UnityPlayer.Frame(0.02f);
 		Embattle(true, new[] { 1 }, new[] { 2 }, new[] { 3, 4 });

@@ -96,8 +96,7 @@ public class PlayerPanelTests : GameTest
 		Assert.Equal(0, UnityPlayer.Errors);
 	}
 
-	[Fact]
-	public void AnUnownedHerosIconAndATakenNameAreRefusedAndAFirstNameIsSentAtOnce()
+	void LoginAsNewcomer()
 	{
 		Environment.SetEnvironmentVariable("GAME_ACCOUNT", "newcomer");
 		try
@@ -108,6 +107,12 @@ public class PlayerPanelTests : GameTest
 		{
 			Environment.SetEnvironmentVariable("GAME_ACCOUNT", null);
 		}
+	}
+
+	[Fact]
+	public void AnUnownedHerosIconAndATakenNameAreRefusedAndAFirstNameIsSentAtOnce()
+	{
+		LoginAsNewcomer();
 		UITextTint tint = mySingleton<MyUIManager>.Instance.UI_TextTint;
 		mySingleton<MyNetManager>.Instance.playerController.ChangeAvatar(1006);
 		RunUntil(() => tint.gameObject.activeSelf);
@@ -132,6 +137,32 @@ public class PlayerPanelTests : GameTest
 			Assert.Equal(1003, World.accounts["newcomer"].head);
 			Assert.Equal("Cora Marsh", World.accounts["newcomer"].name);
 			Assert.Equal("Traveler", World.player.name);
+		}
+	}
+
+	[Fact]
+	public void ASecondAccountPaysAndIsRewardedFromItsOwnPlayer()
+	{
+		LoginAsNewcomer();
+		UIChat chat = Open<UIChat>(UIConfig.ui_Chat);
+		TextMesh tint = mySingleton<MyUIManager>.Instance.UI_TextTint.Text;
+		chat.TextInput.SimulateType("Hello");
+		chat.ButtonSend.SimulateClick();
+		RunUntil(() => tint.text == Notice(GameServer.Result.NotEnoughGold));
+		Assert.Equal(Notice(GameServer.Result.NotEnoughGold), tint.text);
+		chat.Mask.SimulateClick();
+
+		// Task 1's 60 exp fill the newcomer's level 1.
+		mySingleton<MyNetManager>.Instance.todolistController.Finish(1);
+		RunUntil(() => Layer.GetTop() is UILevelUp);
+		UILevelUp levelUp = (UILevelUp)Layer.GetTop();
+		Assert.Equal(new[] { "Level 1", "2" }, new[] { levelUp.OldValues[0].text, levelUp.NewValues[0].text });
+		lock (World)
+		{
+			proto.p_player own = World.accounts["newcomer"];
+			Assert.Equal(new[] { 2, 10, 6000, 0 }, new[] { own.level, own.exp, own.coin, own.gold });
+			Assert.Equal(new[] { 12, 1140, 20000, 500 }, new[] { World.player.level, World.player.exp, World.player.coin, World.player.gold });
+			Assert.Empty(World.chat);
 		}
 	}
 }
