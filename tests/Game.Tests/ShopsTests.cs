@@ -13,8 +13,6 @@ public class ShopsTests : GameTest
 	[Fact]
 	public void DiscoveredShopShowsItsTintAndVanishesWithItsBuilding()
 	{
-		lock (World)
-			World.shops.Add(new t_goods_shop_info { shop_id = (int)ShopID.Mystery, disappear_time = Now + 2 });
 		Login();
 		// The login started the resource manager with its versions and atlases.
 		MyResourceManager resources = mySingleton<MyResourceManager>.Instance;
@@ -39,6 +37,9 @@ public class ShopsTests : GameTest
 		Assert.True(info.ShopData.refresh_time > Now);
 		Assert.NotEmpty(info.GetGoodsList());
 
+		// Once discovered, the shop's info tells that it vanishes in a second.
+		info.ShopData.disappear_time = ServerTime.Time + 1;
+		shops.SetShopInfo(info.ShopData);
 		RunUntil(() => !building.activeSelf);
 		Assert.False(building.activeSelf);
 		Assert.False(shops.ShopAvailable(ShopID.Mystery));
