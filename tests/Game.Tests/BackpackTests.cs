@@ -58,6 +58,14 @@ public class BackpackTests : GameTest
 			Assert.Equal(10, World.CountOf(10001));
 			Assert.Equal(20100, World.player.coin);
 		}
+
+		// The cell that showed a fragment shows no tag for the consumable it shows next.
+		backpack.TabGroup.SelectedIndex = 3;
+		UIGoodsItem cell = (UIGoodsItem)backpack.Goods.Items[0];
+		Assert.True(cell.FragmentTag.gameObject.activeInHierarchy);
+		backpack.TabGroup.SelectedIndex = 1;
+		Assert.Same(cell, backpack.Goods.Items[0]);
+		Assert.False(cell.FragmentTag.gameObject.activeInHierarchy);
 		Assert.Equal(0, UnityPlayer.Errors);
 	}
 
