@@ -75,15 +75,15 @@ namespace GameServer
 			{
 				reply.result = Result.NameEmpty;
 			}
-			else if (players.Exists(other => other != Current.Player && other.name == name))
+			else if (players.Exists(other => other != CurrentPlayer && other.name == name))
 			{
 				reply.result = Result.NameTaken;
 			}
 			else
 			{
-				Current.Player.name = name;
+				CurrentPlayer.name = name;
 				reply.result = Result.Ok;
-				reply.player_change.Add(Current.Player);
+				reply.player_change.Add(CurrentPlayer);
 			}
 			return reply;
 		}
@@ -102,9 +102,9 @@ namespace GameServer
 			}
 			else
 			{
-				Current.Player.head = request.avatar;
+				CurrentPlayer.head = request.avatar;
 				reply.result = Result.Ok;
-				reply.player_change.Add(Current.Player);
+				reply.player_change.Add(CurrentPlayer);
 			}
 			return reply;
 		}
