@@ -75,7 +75,7 @@ public class HeroCard : MonoBehaviour
         // Build, because Build reads its icon.
         SetOutline(_info.heroConfig.color);
         SetStar(_info.heroData.star);
-        SetSkills(_info.heroConfig);
+        SetSkills(_info);
 
         _config = info.heroConfig;
         Build();

@@ -323,7 +323,7 @@ public class MyHeroManager : mySingleton<MyHeroManager>
 	{	
 		HeroGrowthConfig config = null;
 		HeroGrowthConfig[] growthes = null;
-		if (HeroGrowthConfigMap.TryGetValue(color, out growthes) && lv+1 < growthes.Length) {
+		if (HeroGrowthConfigMap.TryGetValue(color, out growthes) && lv < growthes.Length) {
 			config = growthes[lv];
 		}
 		

@@ -105,8 +105,11 @@ public class UIConsumeableHeroListItem : UIGridItem
         }
     else if (UIConsumableHerolist.Instance.GoodsInfo.Config.type == GoodsType.Consumable)
     {
-        // A tap counts one use and commits it to the list immediately.
-        CountUp();
+        // A tap counts one use and commits it to the list immediately; a hold has counted its own.
+        if (_count == _currentCount)
+        {
+            CountUp();
+        }
         UIConsumableHerolist.Instance.SetUsedCount(_Info.id, _count);
         _isDown = false;
         _isHiding = true;
@@ -236,8 +239,7 @@ public class UIConsumeableHeroListItem : UIGridItem
             }
         }
 
-        // When the preview level equals _maxLevel, _currentLevel is left unchanged.
-        if (level < _maxLevel)
+        if (level <= _maxLevel)
         {
             _currentLevel = level;
 

@@ -255,9 +255,9 @@ public class UIHeroes_Details : UIMovingSubBase, IHeroesSubPanel
 
                 // Shows the battle force gain, e.g. 1200 before and 1350 now gives a pop-up with
                 // 150.
-                if (_HeroInfo != null && _HeroInfo.heroData.battle_force > _HeroData.battle_force && _HeroData.id == _HeroInfo.heroData.id)
+                if (_HeroInfo != null && info.heroData.battle_force > _HeroData.battle_force && _HeroData.id == _HeroInfo.heroData.id)
                 {
-                    int power = _HeroInfo.heroData.battle_force - _HeroData.battle_force;
+                    int power = info.heroData.battle_force - _HeroData.battle_force;
                     UITextEffect effect = Instantiate(Prefab_Effect) as UITextEffect;
                     effect.transform.parent = AvatarContainer.transform;
                     effect.transform.localPosition = new Vector3(50, 100, 0);

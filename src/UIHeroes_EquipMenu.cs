@@ -98,7 +98,10 @@ public class UIHeroes_EquipMenu : MonoBehaviour
         _callback = callback;
         Show();
         // Placed at once so the menu does not show one frame at its old position.
-        LateUpdate();
+        if (gameObject.activeInHierarchy)
+        {
+            LateUpdate();
+        }
     }
 
     public void Show()

@@ -152,7 +152,12 @@ public class BackpackTests : GameTest
 		// Swift Archer, level 4 with no exp: two large potions (1000 exp) reach level 5 (400 + 500), the third tap is refused.
 		UIConsumableHerolist list = OpenHeroList(2);
 		UIConsumeableHeroListItem archer = Row(list, 3);
-		for (int i = 0; i < 3; i++)
+		// The first potion's preview lands on the level cap: the bar fills and the level shows 5.
+		archer.UIItem.SimulateClick();
+		for (int i = 0; i < 100; i++)
+			UnityPlayer.Frame(0.02f);
+		Assert.Equal("5", archer.HeroLevel.text);
+		for (int i = 0; i < 2; i++)
 			archer.UIItem.SimulateClick();
 		Assert.Equal(1, list.GoodsInfo.Number);
 		list.ButtonClose.SimulateClick();

@@ -218,6 +218,15 @@ public class HeroesTests : GameTest
 	}
 
 	[Fact]
+	public void TheTopHeroLevelHasItsGrowthConfig()
+	{
+		Heroes.Initialize();
+		HeroGrowthConfig[] green = Heroes.HeroGrowthConfigMap[HeroColor.Green];
+		green[MyHeroManager.MAX_HERO_LEVEL] = green[20];
+		Assert.Same(green[20], Heroes.GetGrowthConfig(HeroColor.Green, MyHeroManager.MAX_HERO_LEVEL));
+	}
+
+	[Fact]
 	public void AHeroCardShowsTheStarsAndSkillsOfItsHero()
 	{
 		Login();
@@ -226,7 +235,8 @@ public class HeroesTests : GameTest
 		card.OnCardCompleted += done => completed = done;
 		card.SetHero(Heroes.getHeroInfo(4));
 		Assert.Equal(new[] { true, true, true, false, false }, card.Stars.Select(star => star.gameObject.activeSelf));
-		Assert.Equal(new[] { "s51", "s52", "s53" }, card.Skills.Select(skill => skill.CurrentSprite.name));
+		// Level 6: the third skill opens at level 10.
+		Assert.Equal(new[] { "s51", "s52", null }, card.Skills.Select(skill => skill.CurrentSprite == null ? null : skill.CurrentSprite.name));
 		Assert.Same(card, completed);
 		Assert.Equal("1005", card.NameSprite.sprite.name);
 		card.SetHero(Heroes.GetHeroConfig(1006));
