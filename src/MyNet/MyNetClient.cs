@@ -52,8 +52,8 @@ namespace MyNet {
 
 
 		/// <summary>
-		/// Countdown in the units of Dispatch's deltaTime. Every Send resets it to 300. Dispatch
-		/// disconnects with step 11 once it drops below zero.
+		/// Countdown in the units of Dispatch's deltaTime. Every Send and Close reset it to 300.
+		/// Dispatch disconnects with step 11 once it drops below zero.
 		/// </summary>
 		private float sendTime = 300;
 		bool Connect()
@@ -69,10 +69,14 @@ namespace MyNet {
 			{
 				myDebug.Log("addressesSet.WaitOne","None");
 				// Blocks until GetHostAddressesCallback has filled addresses, because BeginConnect
-				// needs the resolved list.
+				// needs the resolved list. A host that did not resolve has given up with step 1.
 				addressesSet.WaitOne();
+				if (m_iErrorStep != 0)
+				{
+					return false;
+				}
 			}
-			// Reset before each attempt, since ConnectCallback compares it with addresses.Length.
+			// Reset before each attempt, since ConnectCallback counts its failures.
 			Interlocked.Exchange(ref failedConnectionCount, 0);
 			myDebug.Log("failedConnectionCount : "+failedConnectionCount,"None");
 
@@ -102,12 +106,10 @@ namespace MyNet {
 				myDebug.Log("Unity [myNetClient] ConnectCallback failedConnectionCount : "+failedConnectionCount+" addresses length:"+addresses.Length,"None");
 				Interlocked.Increment(ref failedConnectionCount);
 				
-				// Gives up with step 4 once the failure count reaches the number of resolved
-				// addresses.
-				if (failedConnectionCount >= addresses.Length) {
-					Disconnect(4,true,ex.Message);
-					return;
-				}			
+				// BeginConnect has tried every resolved address before it calls back, so a failure
+				// gives up with step 4.
+				Disconnect(4,true,ex.Message);
+				return;
 			}
 			
 			_NetworkStream = _ClientSocket.GetStream();
@@ -157,6 +159,7 @@ namespace MyNet {
 			this.port = port;
 			try
 			{
+				if (addressesSet != null) addressesSet.Close();
 				addressesSet = new AutoResetEvent(false);
 				Dns.BeginGetHostAddresses(hostNameOrAddress, GetHostAddressesCallback, null);
 			}
@@ -172,12 +175,20 @@ namespace MyNet {
 		
 		void GetHostAddressesCallback(IAsyncResult result)
 		{
-			addresses = Dns.EndGetHostAddresses(result);
+			try
+			{
+				addresses = Dns.EndGetHostAddresses(result);
+			}
+			catch (Exception ex)
+			{
+				Disconnect (1, true, ex.Message);
+			}
 			((AutoResetEvent)addressesSet).Set();			
 		}
 		
 		/// <summary>
-		/// Unlike Disconnect, this clears the error state and discards packets not yet dispatched.
+		/// Unlike Disconnect, this clears the error state, restarts the send countdown and discards
+		/// packets and bytes not yet dispatched.
 		/// </summary>
 		public void Close()
 		{
@@ -186,6 +197,7 @@ namespace MyNet {
 			m_bConnectFailed = false;
 			m_iErrorStep = 0;
 			_bIsConnected = false;
+			sendTime = 300;
 
 			try
 			{
@@ -202,6 +214,7 @@ namespace MyNet {
 
 
 			_ResultQueue.Clear();
+			receiveQueue = new CircularBuffer(128*1024);
 			_ClientSocket = null;
 		}
 		

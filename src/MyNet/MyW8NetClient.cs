@@ -168,7 +168,7 @@ namespace MyNet
 		}
 		
 		/// <summary>
-		/// Clears the error state and discards packets not yet dispatched.
+		/// Clears the error state and discards packets and bytes not yet dispatched.
 		/// </summary>
 		public void Close()
 		{
@@ -192,6 +192,7 @@ namespace MyNet
 			
 			
 			_ResultQueue.Clear();
+			receiveQueue = new CircularBuffer(128*1024);
 			_ClientSocket = null;
 		}
 		

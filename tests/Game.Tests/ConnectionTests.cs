@@ -94,4 +94,48 @@ public class ConnectionTests : IDisposable
 		client.Send(MyNetManager.Pack(new m_hero_get_formation_tos()));
 		Assert.Equal(10, client.m_iErrorStep);
 	}
+
+	[Fact]
+	public void AHostThatDoesNotResolveIsStep1()
+	{
+		MyNetClient client = new MyNetClient();
+		Assert.False(client.Open("no-such-host.invalid", Port));
+		Assert.Equal(1, client.m_iErrorStep);
+	}
+
+	/// <summary>
+	/// A link dropped mid-packet (timed out, or closed by the peer on the Windows Phone client) and
+	/// opened again keeps no countdown and no bytes of the old one.
+	/// </summary>
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void AReopenedLinkFramesOnlyItsOwnBytes(bool w8)
+	{
+		MyNetClient client = new MyNetClient();
+		MyW8NetClient w8Client = new MyW8NetClient();
+		Action open = () => { if (w8) w8Client.Open("127.0.0.1", Port); else client.Open("127.0.0.1", Port); };
+		Action dispatch = () => { if (w8) w8Client.Dispatch(); else client.Dispatch(0.02f); };
+		open();
+		using (Socket peer = _Listener.AcceptSocket())
+		{
+			peer.Send(Formation(1, 11), 6, SocketFlags.None);
+			Thread.Sleep(100);
+			if (w8)
+				peer.Close();
+			else
+				client.Dispatch(301);
+			WaitFor(() => (w8 ? w8Client.m_iErrorStep : client.m_iErrorStep) != 0);
+			Thread.Sleep(100);
+		}
+
+		open();
+		using (Socket peer = _Listener.AcceptSocket())
+		{
+			peer.Send(Formation(2, 22));
+			WaitFor(() => { dispatch(); return _Formations.Count > 0; });
+			Assert.Equal(new[] { 22 }, _Formations[2]);
+			Assert.Equal(0, w8 ? w8Client.m_iErrorStep : client.m_iErrorStep);
+		}
+	}
 }
