@@ -150,8 +150,7 @@ public class MyShopManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Schedules only the shop with the latest disappear time; each call starts a further coroutine
-    /// without stopping earlier ones.
+    /// Schedules the shop that disappears first; each call's coroutine replaces the earlier ones.
     /// </summary>
     void CheckDisapperTime() {
         var maxTime = 0;
@@ -160,7 +159,7 @@ public class MyShopManager : MonoBehaviour {
         var infos = _shopPool.Values;
         foreach (var info in infos) {
             if (info.ShopData.disappear_time > 0) {
-                if (maxTime == 0 || maxTime < info.ShopData.disappear_time) {
+                if (maxTime == 0 || maxTime > info.ShopData.disappear_time) {
                     maxTime = info.ShopData.disappear_time;
                     shopToDisappear = info;
                 }
@@ -171,6 +170,7 @@ public class MyShopManager : MonoBehaviour {
             _infoToDisappear = shopToDisappear;
 
             // A past deadline gives a negative wait, which completes on the next frame.
+            StopAllCoroutines();
             StartCoroutine(InvokeCheckDisappear(maxTime - ServerTime.Time));
         }
     }

@@ -36,14 +36,11 @@ public class UIDungeonNewDifficultyItem : UIGridItem
 			while (linkedListNode2 != null && linkedListNode2.Value.Chapter == _state.Chapter) {
 				if (linkedListNode2.Value.dungeonState != null) {
 					// Only the most recently finished dungeon in the chapter decides the cooldown,
-					// and only nodes that become the newest so far are subtracted from the
-					// attempts.
+					// and every played difficulty is subtracted from the attempts.
 					if (linkedListNode == null || linkedListNode.Value.dungeonState == null || linkedListNode.Value.dungeonState.last_finish_time < linkedListNode2.Value.dungeonState.last_finish_time) {
 						linkedListNode = linkedListNode2;
-						if (linkedListNode != null && linkedListNode.Value.dungeonState != null) {
-							i -= linkedListNode.Value.dungeonState.times;
-						}
 					}
+					i -= linkedListNode2.Value.dungeonState.times;
 				}
 				linkedListNode2 = linkedListNode2.Next;
 				UnityEngine.Debug.Log("timest:" + i);
@@ -66,7 +63,7 @@ public class UIDungeonNewDifficultyItem : UIGridItem
 					}
 				}
 				else {
-					UnityEngine.Debug.Log(mySingleton<MyLanguageManager>.Instance.GetSysText("dungeon_times_locked"));
+					mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetSysText("dungeon_times_locked"));
 				}
 			}
 			else {

@@ -127,7 +127,8 @@ public class UIFragments : UIPanelBase, ITutorialActivator, IGoodsModule
 	}
 	
 	/// <summary>
-	/// Reloads the item shown in the detail pane by Id. If the pane has no item, it closes.
+	/// Reloads the item shown in the detail pane by Id. If the pane has no item, or its item is
+	/// gone, it closes.
 	/// </summary>
 	public void UpdateDetail()
 	{
@@ -140,7 +141,7 @@ public class UIFragments : UIPanelBase, ITutorialActivator, IGoodsModule
 			else
 			{
 				GoodsNode info = MyGoodsManager.Instance.Get(Details.Info.Id);
-				if (Details.Info == null)
+				if (info == null)
 				{
 					Details.Hide();
 				}

@@ -135,7 +135,7 @@ public class UIToDoList : UIPopBase, ITutorialActivator,ITodolistModule
                 MaxId = id;
         }
         TodoAwardListData tla2 = null;
-        // The next milestone is MaxId + 1; if there is none the button state is left unchanged.
+        // The next milestone is MaxId + 1; if there is none the button hides.
         if (_configAward.TryGetValue(MaxId + 1, out tla2))
         {
             if (tla2.data.activity <= state.act_value)
@@ -146,6 +146,10 @@ public class UIToDoList : UIPopBase, ITutorialActivator,ITodolistModule
             {
                 AwardBtn.gameObject.SetActive(false);
             }
+        }
+        else
+        {
+            AwardBtn.gameObject.SetActive(false);
         }
         int i = 0;
         float Value = 0f;

@@ -125,9 +125,9 @@ public class UITodolistItem : UIGridItem
 
         if (_data.config.id == 10)//Monthly
         {
-            // For the monthly card the button is hidden once more than 4320 seconds have passed
-            // since the card ended.
-            bool bvalue = ServerTime.Time - mySingleton<PlayerInfo>.Instance.month_card_end_time > 4320;
+            // For the monthly card the button is hidden once more than three days, counted in
+            // seconds, have passed since the card ended.
+            bool bvalue = ServerTime.Time - mySingleton<PlayerInfo>.Instance.month_card_end_time > 86400 * 3;
             ButtonText.text = bvalue ?
                 mySingleton<MyLanguageManager>.Instance.GetSysText("monthcard_getted") :
                 mySingleton<MyLanguageManager>.Instance.GetSysText("monthcard_renewal");

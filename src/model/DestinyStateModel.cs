@@ -32,11 +32,10 @@ namespace model
             // The list is rebuilt from scratch on each message, so award ids absent from this
             // message are dropped rather than kept from earlier state.
             mySingleton<MyActivityManage>.Instance.DestinyStateList.Clear();
-            foreach (t_destiny_award_state tda in message.award_state_list)
+            foreach (t_destiny_award_state tda in message.award_state_list.OrderBy(o => o.award_id))
             {
                 mySingleton<MyActivityManage>.Instance.DestinyStateList.Add(tda.award_id, tda);
             }
-            mySingleton<MyActivityManage>.Instance.DestinyStateList.OrderBy(o => o.Key);
 
             // The list screen is refreshed only while it is on the current layer; otherwise the
             // stored list is read the next time it opens.
@@ -87,14 +86,16 @@ namespace model
                 // On success the reply carries the full award state list, which replaces the
                 // stored list as in DestinyStateModel.
                 mySingleton<MyActivityManage>.Instance.DestinyStateList.Clear();
-                foreach (t_destiny_award_state tda in message.award_state_list)
+                foreach (t_destiny_award_state tda in message.award_state_list.OrderBy(o => o.award_id))
                 {
                     mySingleton<MyActivityManage>.Instance.DestinyStateList.Add(tda.award_id, tda);
                 }
-                mySingleton<MyActivityManage>.Instance.DestinyStateList.OrderBy(o => o.Key);
 
                 UIDestinyList tUIDestinyList = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_DestinyList) as UIDestinyList;
-                tUIDestinyList.Refresh();
+                if (tUIDestinyList != null)
+                {
+                    tUIDestinyList.Refresh();
+                }
             }
             else
             {

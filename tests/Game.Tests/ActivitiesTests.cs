@@ -49,8 +49,12 @@ public class ActivitiesTests : GameTest
 	public void AClaimedTaskBringsItsPointsBarAndExpFromTheServerAndThenTheMilestone()
 	{
 		Login();
+		// The monthly card ended five hours ago: within three days its task still offers the renewal.
+		mySingleton<PlayerInfo>.Instance.month_card_end_time = ServerTime.Time - 5 * 3600;
 		UIToDoList todolist = Open<UIToDoList>(UIConfig.ui_ToDoList);
 		RunUntil(() => todolist.TotalScore.text == "30");
+		UITodolistItem monthly = (UITodolistItem)todolist.Content.Items.Find(item => ((UITodolistItem)item).Data.config.id == 10);
+		Assert.True(monthly.ButtonItem.gameObject.activeSelf);
 		UITodolistItem dungeonRun = (UITodolistItem)todolist.Content.Items[0];
 		Assert.Equal("Dungeon Run", dungeonRun.TaskName.text);
 		Assert.False(todolist.AwardBtn.gameObject.activeSelf);
@@ -143,6 +147,14 @@ public class ActivitiesTests : GameTest
 		Assert.Equal(stones + 10, Bag(51003));
 		Assert.Equal(Notice(GameServer.Result.AlreadyClaimed), Notice(() => Activities.GetDestinyAward(5)));
 		Assert.Equal(Notice(GameServer.Result.NothingToClaim), Notice(() => Activities.GetDestinyAward(6)));
+
+		// Claimed with the list closed, the award still lands.
+		lock (World)
+			World.destiny.Find(award => award.award_id == 6).state = 1;
+		list.Close();
+		Activities.GetDestinyAward(6);
+		RunUntil(() => mySingleton<MyActivityManage>.Instance.DestinyStateList[6].state == 2);
+		Assert.Equal(2, mySingleton<MyActivityManage>.Instance.DestinyStateList[6].state);
 		Assert.Equal(0, UnityPlayer.Errors);
 	}
 

@@ -72,7 +72,7 @@ public class DungeonsTests : GameTest
 	[InlineData(40102, 0, 0, "dungeon_level_locked")]
 	[InlineData(40101, 1, 0, "dungeon_time_locked")]
 	[InlineData(40101, 1, 600, "embattle")]
-	[InlineData(20102, 3, 0, "no attempts")]
+	[InlineData(20102, 3, 0, "dungeon_times_locked")]
 	public void ADifficultyChecksTheLevelTheCooldownAndTheAttemptsBeforeTheLineUp(int id, int times, int secondsAgo, string expected)
 	{
 		mySingleton<PlayerInfo>.Instance.level = 12;
@@ -89,6 +89,14 @@ public class DungeonsTests : GameTest
 		Assert.Equal(expected.StartsWith("dungeon_"), Tint.gameObject.activeSelf);
 		if (Tint.gameObject.activeSelf)
 			Assert.Equal(string.Format(Texts.GetSysText(expected), row.lv), Tint.Text.text);
+	}
+
+	[Fact]
+	public void ADifficultyCountsTheAttemptsOfEveryPlayedDifficultyOfItsChapter()
+	{
+		// Elite Forest, listed first, was played last: its 2 and Elite Camp's 1 spend the 3 attempts.
+		mySingleton<MyDungeonManager>.Instance.SetDungeonState(20101, 2, ServerTime.Time - 100);
+		ADifficultyChecksTheLevelTheCooldownAndTheAttemptsBeforeTheLineUp(20102, 1, 200, "dungeon_times_locked");
 	}
 
 	[Fact]

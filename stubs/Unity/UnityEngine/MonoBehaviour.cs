@@ -68,6 +68,10 @@ namespace UnityEngine {
 			return c;
 		}
 
+		public void StopAllCoroutines() {
+			m_Coroutines.Clear();
+		}
+
 		internal void RunCoroutines() {
 			foreach (Coroutine c in m_Coroutines.ToArray())
 				if (!m_Destroyed && m_Coroutines.Contains(c) && c.Ready) {
