@@ -224,6 +224,8 @@ public class MyPeakArenaManager : mySingleton<MyPeakArenaManager> {
                         HeroInfo defender = mySingleton<MyHeroManager>.Instance.getHeroInfo(hero_id);
                         if (defender != null) {
                             sigleList.Add(defender);
+                        } else {
+                            sigleList.Add(null);
                         }
                     } else {
                         sigleList.Add(null);

@@ -42,6 +42,7 @@ public class PeakArenaPlayerTips : FloatingTips
         TextRank.text = data.rank.ToString();
         TextSuccTimes.text = data.succ_times.ToString();
         TextScore.text = data.score.ToString();
+        TextGuild.text = data.guild_name;
         Heroes1.SetData(data.heroes1);
         // ManualUpdate lays out each grid right after its data is set, so the three lineups are
         // positioned at once.

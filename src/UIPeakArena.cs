@@ -211,6 +211,7 @@ public class UIPeakArena : UIPanelBase
     {
         base._SetClose();
         _isSwitching = false;
+        ToggleSwitch.IsOn = false;
     }
 
     /// <summary>
@@ -431,13 +432,14 @@ public class UIPeakArena : UIPanelBase
         Defenders[2].ManualUpdate();
         SwitchButtonsUp[2].gameObject.SetActive(defenders.Length > 2);
 
-        // Both labels show TotalAwards.
-        AwardPerHour.text = mySingleton<MyPeakArenaManager>.Instance.TotalAwards.ToString();
+        // The hourly award of the player's rank band, and the awards gathered so far.
+        AwardPerHour.text = mySingleton<MyPeakArenaManager>.Instance.GetPeakArenaAward().ToString();
         TotalAwards.text = mySingleton<MyPeakArenaManager>.Instance.TotalAwards.ToString();
         TimesLeft.text = mySingleton<MyPeakArenaManager>.Instance.TimesLeft + "/" + mySingleton<MyPeakArenaManager>.Instance.MAX_CHALLENGE_TIMES;
 
         // Three states: challenge possible now; attempts left but cooling down (countdown plus
         // cooldown reset cost); no attempts left (attempt reset cost).
+        VipTint.gameObject.SetActive(false);
         if (mySingleton<MyPeakArenaManager>.Instance.ChallengeAvailable)
         {
             TimeLeft.SetActive(false);

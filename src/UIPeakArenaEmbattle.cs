@@ -51,8 +51,9 @@ public class UIPeakArenaEmbattle : UIPanelBase, ITutorialActivator
 
 	void OnNextClick()
 	{
-		// Clamped to 2 because GetBattleType only maps left-tab indices 0 to 2.
-		LeftGroup.SelectedIndex = Mathf.Min(2, LeftGroup.SelectedIndex + 1);
+		// Clamped to the last battle type because GetBattleType only maps left-tab indices of
+		// _battleTypes.
+		LeftGroup.SelectedIndex = Mathf.Min(_battleTypes.Length - 1, LeftGroup.SelectedIndex + 1);
 	}
 	
 	int lastIndex = 0;
@@ -277,13 +278,13 @@ public class UIPeakArenaEmbattle : UIPanelBase, ITutorialActivator
 		// With no explicit index, an out-of-range left tab is reset to 0 as a side effect.
 		if(index < 0)
 		{
-			if(LeftGroup.SelectedIndex < 0 ||  LeftGroup.SelectedIndex >= 3)
+			if(LeftGroup.SelectedIndex < 0 ||  LeftGroup.SelectedIndex >= _battleTypes.Length)
 			{
 				LeftGroup.SelectedIndex = 0;
 				return _battleTypes[0];
 			}
 		}
-		if(index >= 0 && index < 3)
+		if(index >= 0 && index < _battleTypes.Length)
 			 return _battleTypes[index];
 		return _battleTypes[LeftGroup.SelectedIndex];
 	}
@@ -409,9 +410,9 @@ public class UIPeakArenaEmbattle : UIPanelBase, ITutorialActivator
 	int HERO_COUNT = 0;
 	public void SetEmbattle(BattleType[] types, EmbattleCallback callback)
 	{
-		// Sized for three line-ups; SetEmbattle expects at most three types, and each entry starts
-		// as that type's saved formation.
-		_result = new int[3][];
+		// One line-up for each of the at most three types, each starting as that type's saved
+		// formation.
+		_result = new int[types.Length][];
 		_battleTypes = types;
 		lastIndex = 0;
 		for(int i = 0; i < types.Length; i++)

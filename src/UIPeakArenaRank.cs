@@ -47,6 +47,7 @@ public class UIPeakArenaRank : UIPopBase
         Top10Ranks.ScrollableArea.Value = 0;
 		
 		mySingleton<MyNetManager>.Instance.peakArenaController.GetRanklist();
+		ButtonClose.OnClick -= Close;
 		ButtonClose.OnClick += Close;
 	}
 	public override void Dispose ()

@@ -56,9 +56,9 @@ public class UIRankInfo : UIPopBase
         
         // A horizontal swipe of more than 80 with vertical movement under 100 moves one tab;
         // rightward selects the previous tab.
-        if (vector.x > 80 && vector.y < 100) {
+        if (vector.x > 80 && Mathf.Abs(vector.y) < 100) {
             OnLeftClick ();
-        }else if(vector.x < -80 && vector.y < 100){
+        }else if(vector.x < -80 && Mathf.Abs(vector.y) < 100){
             OnRightClick ();
         }
     }
@@ -140,8 +140,8 @@ public class UIRankInfo : UIPopBase
 		
 		RankContainer.SetActive(false);
 		
-		// This handler is added on every activation, so Close is subscribed again each time the
-		// popup opens.
+		// Taken off before it is added, so each activation leaves Close subscribed once.
+		ButtonClose.OnClick -=  Close;
 		ButtonClose.OnClick +=  Close;
         Top20Ranks.ScrollableArea.Value = 0;
         

@@ -620,7 +620,10 @@ namespace model
             if (mySingleton<MyUIManager>.Instance.UI_Control != null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer != null)
             {
                 UIArenaRank tUIArenaRank = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIArenaRank;
-                tUIArenaRank.SetRank(message.rank_players);
+                if (tUIArenaRank != null)
+                {
+                    tUIArenaRank.SetRank(message.rank_players);
+                }
             }
             return false;
         }

@@ -30,6 +30,7 @@ namespace model
 				MyShopManager.Instance.Initialize();
 				mySingleton<MyMidasManager>.Instance.Initialize();
 				mySingleton<MyRobpitManager>.Instance.Initialize();
+				mySingleton<MyPeakArenaManager>.Instance.InitPeakArenaAwardConfig();
 				MyResourceManager resources = mySingleton<MyResourceManager>.Instance;
 				resources.Initialize();
 				resources.SetIconAtlas(Atlas("icon"));

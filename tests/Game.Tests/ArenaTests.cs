@@ -101,6 +101,11 @@ public class ArenaTests : GameTest
 		arena.ButtonTimeReset.SimulateClick();
 		RunUntil(() => player.gold == 70);
 		Assert.Equal(70, player.gold);
+		// A rank list that arrives while the arena, not the rank screen, is on top changes nothing.
+		arena.TextRank.text = "";
+		mySingleton<MyNetManager>.Instance.arenaController.GetRanklist();
+		mySingleton<MyNetManager>.Instance.arenaController.GetArenaInfo();
+		RunUntil(() => arena.TextRank.text == "7");
 		lock (World)
 		{
 			Assert.Equal(3, World.arena.times_resets);
