@@ -126,6 +126,7 @@ public class ConnectionTests : IDisposable
 			else
 				client.Dispatch(301);
 			WaitFor(() => (w8 ? w8Client.m_iErrorStep : client.m_iErrorStep) != 0);
+			// The old link's read ends before the link is opened again, as a player's retry would wait.
 			Thread.Sleep(100);
 		}
 
