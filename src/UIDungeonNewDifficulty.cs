@@ -36,33 +36,33 @@ public class UIDungeonNewDifficulty : UIPopBase
 	{
 		if (_chapter != null) {
 			_listData.Clear();
-			int num = 0;
+			int steps = 0;
 			// Caps the walk at 100 nodes so a malformed chapter list cannot loop forever.
-			int num2 = 100;
-			LinkedListNode<DungeonState> linkedListNode = null;
-			LinkedListNode<DungeonState> linkedListNode2 = _chapter.Value.First;
-			int i = linkedListNode2.Value.dungeonConfig.times;
+			int maxSteps = 100;
+			LinkedListNode<DungeonState> played = null;
+			LinkedListNode<DungeonState> node = _chapter.Value.First;
+			int timesLeft = node.Value.dungeonConfig.times;
 			// Dungeons of all chapters share one list, so the walk stops at the first node that
 			// belongs to another chapter.
-			while (num++ < num2 && linkedListNode2 != null && linkedListNode2.Value.Chapter == _chapter) {
-				_listData.Add(linkedListNode2.Value);
-				if (linkedListNode2.Value.dungeonState != null) {
-					linkedListNode = linkedListNode2;
-					if (linkedListNode != null && linkedListNode.Value.dungeonState != null) {
+			while (steps++ < maxSteps && node != null && node.Value.Chapter == _chapter) {
+				_listData.Add(node.Value);
+				if (node.Value.dungeonState != null) {
+					played = node;
+					if (played != null && played.Value.dungeonState != null) {
 						// Attempts left are the first dungeon's daily times minus the times
 						// recorded on every played difficulty, so 5 allowed with 2 and 1 used
 						// shows 2.
-						i -= linkedListNode.Value.dungeonState.times;
+						timesLeft -= played.Value.dungeonState.times;
 					}
 				}
-				linkedListNode2 = linkedListNode2.Next;
+				node = node.Next;
 			}
-			linkedListNode2 = _chapter.Value.First;
+			node = _chapter.Value.First;
 			Content.SetData(_listData, null);
 			// Scroll resets to the top each time the popup opens, since the list may have changed
 			// length.
 			Content.ScrollableArea.Value = 0f;
-			Desc.text = string.Format(mySingleton<MyLanguageManager>.Instance.GetSysText("dungeonentry_timesleft"), i, _chapter.Value.First.Value.dungeonConfig.times);
+			Desc.text = string.Format(mySingleton<MyLanguageManager>.Instance.GetSysText("dungeonentry_timesleft"), timesLeft, _chapter.Value.First.Value.dungeonConfig.times);
 		}
 	}
 	

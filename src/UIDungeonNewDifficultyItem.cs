@@ -30,29 +30,29 @@ public class UIDungeonNewDifficultyItem : UIGridItem
 				mySingleton<MyUIManager>.Instance.UI_TextTint.Show(string.Format(mySingleton<MyLanguageManager>.Instance.GetSysText("dungeon_level_locked"), _state.dungeonConfig.lv));
 				return;
 			}
-			LinkedListNode<DungeonState> linkedListNode = null;
-			LinkedListNode<DungeonState> linkedListNode2 = _state.Chapter.Value.First;
-			int i = _state.dungeonConfig.times;
-			while (linkedListNode2 != null && linkedListNode2.Value.Chapter == _state.Chapter) {
-				if (linkedListNode2.Value.dungeonState != null) {
+			LinkedListNode<DungeonState> latest = null;
+			LinkedListNode<DungeonState> node = _state.Chapter.Value.First;
+			int timesLeft = _state.dungeonConfig.times;
+			while (node != null && node.Value.Chapter == _state.Chapter) {
+				if (node.Value.dungeonState != null) {
 					// Only the most recently finished dungeon in the chapter decides the cooldown,
 					// and every played difficulty is subtracted from the attempts.
-					if (linkedListNode == null || linkedListNode.Value.dungeonState == null || linkedListNode.Value.dungeonState.last_finish_time < linkedListNode2.Value.dungeonState.last_finish_time) {
-						linkedListNode = linkedListNode2;
+					if (latest == null || latest.Value.dungeonState == null || latest.Value.dungeonState.last_finish_time < node.Value.dungeonState.last_finish_time) {
+						latest = node;
 					}
-					i -= linkedListNode2.Value.dungeonState.times;
+					timesLeft -= node.Value.dungeonState.times;
 				}
-				linkedListNode2 = linkedListNode2.Next;
-				UnityEngine.Debug.Log("timest:" + i);
+				node = node.Next;
+				UnityEngine.Debug.Log("timest:" + timesLeft);
 			}
 			// Cooldown has ended once server time reaches that dungeon's finish time plus its cd;
 			// a chapter never played is always open.
-			if (linkedListNode == null || linkedListNode.Value.dungeonState == null || ServerTime.Time >= linkedListNode.Value.dungeonConfig.cd + linkedListNode.Value.dungeonState.last_finish_time) {
-				if (i > 0) {
-					UIEmbattle uIEmbattle = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Embattle) as UIEmbattle;
+			if (latest == null || latest.Value.dungeonState == null || ServerTime.Time >= latest.Value.dungeonConfig.cd + latest.Value.dungeonState.last_finish_time) {
+				if (timesLeft > 0) {
+					UIEmbattle embattle = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Embattle) as UIEmbattle;
 					// Battle type number is dungeon type times 100 plus chapter, so type 2 chapter
 					// 3 gives 203.
-					_type = (BattleType)(object)Enum.ToObject(typeof(BattleType), (int)_state.dungeonConfig.type * 100 + _state.dungeonConfig.chapter);
+					_type = (BattleType)Enum.ToObject(typeof(BattleType), (int)_state.dungeonConfig.type * 100 + _state.dungeonConfig.chapter);
 					if (_type == BattleType.Blue) {
 						(mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Embattle) as UIEmbattle).SetEmbattle(BattleType.Blue, OnEnterBattle);
 					}
@@ -86,9 +86,9 @@ public class UIDungeonNewDifficultyItem : UIGridItem
 			return;
 		}
 		// Sprite suffix comes from the level: level 40 gives "nan1", "nandu1" and "nantu1".
-		string text = (_state.dungeonConfig.lv / 10 - 3).ToString();
-		Icon.SetSprite("nan" + text);
-		Nandu.SetSprite("nandu" + text);
-		Nantu.SetSprite("nantu" + text);
+		string suffix = (_state.dungeonConfig.lv / 10 - 3).ToString();
+		Icon.SetSprite("nan" + suffix);
+		Nandu.SetSprite("nandu" + suffix);
+		Nantu.SetSprite("nantu" + suffix);
 	}
 }

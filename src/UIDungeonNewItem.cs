@@ -28,8 +28,8 @@ public class UIDungeonNewItem : MonoBehaviour
 	{
 		DungeonState dungeonState = null;
 		if (_dungeonChapter != null && (dungeonState = _dungeonChapter.Value.First.Value) != null) {
-			UIDungeonNewDifficulty uIDungeonNewDifficulty = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_DungeonNewDifficulty) as UIDungeonNewDifficulty;
-			uIDungeonNewDifficulty.SetChapter(_dungeonChapter);
+			UIDungeonNewDifficulty popup = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_DungeonNewDifficulty) as UIDungeonNewDifficulty;
+			popup.SetChapter(_dungeonChapter);
 		}
 	}
 }

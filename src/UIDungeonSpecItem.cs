@@ -26,25 +26,25 @@ public class UIDungeonSpecItem : MonoBehaviour
 	{
 		_dungeonChapter = mySingleton<MyDungeonManager>.Instance.GetChapter(ChapterID, Type);
 		UIItem.OnClick += new Action(OnItemClick);
-		List<IGridDataHolder> list = new List<IGridDataHolder>();
-		HashSet<int> hashSet = new HashSet<int>();
+		List<IGridDataHolder> goods = new List<IGridDataHolder>();
+		HashSet<int> seen = new HashSet<int>();
 		// Gathers at most three distinct positive drop ids across the chapter's dungeons for the
 		// preview grid.
-		for (LinkedListNode<DungeonState> linkedListNode = _dungeonChapter.Value.First; linkedListNode != null && linkedListNode.Value.Chapter == _dungeonChapter; linkedListNode = linkedListNode.Next) {
-			int[] drops = linkedListNode.Value.dungeonConfig.drops;
-			foreach (int num in drops) {
-				if (num > 0 && hashSet.Add(num)) {
-					list.Add(MyGoodsManager.Instance.GetGoodsConfig(num));
+		for (LinkedListNode<DungeonState> node = _dungeonChapter.Value.First; node != null && node.Value.Chapter == _dungeonChapter; node = node.Next) {
+			int[] drops = node.Value.dungeonConfig.drops;
+			foreach (int id in drops) {
+				if (id > 0 && seen.Add(id)) {
+					goods.Add(MyGoodsManager.Instance.GetGoodsConfig(id));
 				}
-				if (list.Count >= 3) {
+				if (goods.Count >= 3) {
 					break;
 				}
 			}
-			if (list.Count >= 3) {
+			if (goods.Count >= 3) {
 				break;
 			}
 		}
-		Drops.SetData(list, null);
+		Drops.SetData(goods, null);
 	}
 	
 	private void OnEnable()
@@ -73,32 +73,32 @@ public class UIDungeonSpecItem : MonoBehaviour
 	
 	private void SetCooldown()
 	{
-		int num = 0;
-		int num2 = 100;
-		LinkedListNode<DungeonState> linkedListNode = null;
-		LinkedListNode<DungeonState> linkedListNode2 = _dungeonChapter.Value.First;
+		int steps = 0;
+		int maxSteps = 100;
+		LinkedListNode<DungeonState> latest = null;
+		LinkedListNode<DungeonState> node = _dungeonChapter.Value.First;
 		// Same 100-node cap and chapter boundary as the difficulty popup; keeps the most recently
 		// finished dungeon.
-		while (num++ < num2 && linkedListNode2 != null && linkedListNode2.Value.Chapter == _dungeonChapter) {
-			if (linkedListNode2.Value.dungeonState != null) {
-				if (linkedListNode == null || linkedListNode.Value.dungeonState == null || linkedListNode.Value.dungeonState.last_finish_time < linkedListNode2.Value.dungeonState.last_finish_time) {
-					linkedListNode = linkedListNode2;
+		while (steps++ < maxSteps && node != null && node.Value.Chapter == _dungeonChapter) {
+			if (node.Value.dungeonState != null) {
+				if (latest == null || latest.Value.dungeonState == null || latest.Value.dungeonState.last_finish_time < node.Value.dungeonState.last_finish_time) {
+					latest = node;
 				}
 			}
-			linkedListNode2 = linkedListNode2.Next;
+			node = node.Next;
 		}
-		linkedListNode2 = _dungeonChapter.Value.First;
-		int timesLeft = linkedListNode2.Value.dungeonConfig.times;
-		int num3 = 0;
-		if (linkedListNode != null && linkedListNode.Value.dungeonState != null) {
-			timesLeft -= linkedListNode.Value.dungeonState.times;
+		node = _dungeonChapter.Value.First;
+		int timesLeft = node.Value.dungeonConfig.times;
+		int seconds = 0;
+		if (latest != null && latest.Value.dungeonState != null) {
+			timesLeft -= latest.Value.dungeonState.times;
 			// Seconds left equal the finish time plus cd minus the current server time; zero or
 			// less hides the timer.
-			num3 = linkedListNode.Value.dungeonState.last_finish_time + linkedListNode.Value.dungeonConfig.cd - ServerTime.Time;
+			seconds = latest.Value.dungeonState.last_finish_time + latest.Value.dungeonConfig.cd - ServerTime.Time;
 		}
-		if (num3 > 0) {
+		if (seconds > 0) {
 			Timer.gameObject.SetActive(true);
-			Timer.StartCountDown(num3, 0, OnTimerDown, null);
+			Timer.StartCountDown(seconds, 0, OnTimerDown, null);
 		}
 		else {
 			Timer.Stop();
@@ -137,8 +137,8 @@ public class UIDungeonSpecItem : MonoBehaviour
 			}
 			// Repeats the weekday check so a click on a closed day does nothing.
 			if (Array.IndexOf(dungeonState.dungeonConfig.open_week, dayOfWeek) >= 0) {
-				UIDungeonNewDifficulty uIDungeonDifficulty = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_DungeonNewDifficulty) as UIDungeonNewDifficulty;
-				uIDungeonDifficulty.SetChapter(_dungeonChapter);
+				UIDungeonNewDifficulty popup = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_DungeonNewDifficulty) as UIDungeonNewDifficulty;
+				popup.SetChapter(_dungeonChapter);
 			}
 		}
 	}

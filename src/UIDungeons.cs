@@ -63,23 +63,23 @@ public class UIDungeons : UIPanelBase, ITutorialActivator, IDungeonModule, ITabb
 	/// </summary>
 	private UIDungeonChapter GetChapter(LinkedListNode<DungeonChapter> chapter)
 	{
-		GameObject gameObject = UIFactory.Instance.CreateDungeonChapter(chapter.Value);
-		UIDungeonChapter component = gameObject.GetComponent<UIDungeonChapter>();
-		if (component.Map.Arrow == null && Prefab_Arrow != null) {
-			component.Map.Arrow = (UnityEngine.Object.Instantiate(Prefab_Arrow) as GameObject);
-			component.Map.Arrow.transform.parent = component.Map.transform;
-			component.Map.Arrow.SetActive(false);
+		GameObject chapterObject = UIFactory.Instance.CreateDungeonChapter(chapter.Value);
+		UIDungeonChapter view = chapterObject.GetComponent<UIDungeonChapter>();
+		if (view.Map.Arrow == null && Prefab_Arrow != null) {
+			view.Map.Arrow = (UnityEngine.Object.Instantiate(Prefab_Arrow) as GameObject);
+			view.Map.Arrow.transform.parent = view.Map.transform;
+			view.Map.Arrow.SetActive(false);
 		}
-		if (component.Map.Hand == null && Prefab_Hand != null) {
-			component.Map.Hand = (UnityEngine.Object.Instantiate(Prefab_Hand) as UIQueryDungeonsHand);
-			component.Map.Hand.transform.parent = component.Map.transform;
-			component.Map.Hand.transform.localPosition = Vector3.zero;
-			component.Map.Hand.gameObject.SetActive(false);
+		if (view.Map.Hand == null && Prefab_Hand != null) {
+			view.Map.Hand = (UnityEngine.Object.Instantiate(Prefab_Hand) as UIQueryDungeonsHand);
+			view.Map.Hand.transform.parent = view.Map.transform;
+			view.Map.Hand.transform.localPosition = Vector3.zero;
+			view.Map.Hand.gameObject.SetActive(false);
 		}
-		component.transform.parent = Container.transform;
-		component.transform.localPosition = Vector3.zero;
-		gameObject.SetActive(true);
-		return component;
+		view.transform.parent = Container.transform;
+		view.transform.localPosition = Vector3.zero;
+		chapterObject.SetActive(true);
+		return view;
 	}
 	
 	protected override void _Awake()
@@ -148,14 +148,13 @@ public class UIDungeons : UIPanelBase, ITutorialActivator, IDungeonModule, ITabb
 	
 	public void SetChapter(int id, DungeonType type)
 	{
-		LinkedListNode<DungeonChapter> linkedListNode = mySingleton<MyDungeonManager>.Instance.GetChapter(id, type);
-		SetChapter(linkedListNode);
+		SetChapter(mySingleton<MyDungeonManager>.Instance.GetChapter(id, type));
 	}
 	
 	private void SetChapter(LinkedListNode<DungeonChapter> chapter)
 	{
-		UIDungeonChapter current = _current;
-		int num = 0;
+		UIDungeonChapter previous = _current;
+		int direction = 0;
 		if (_current != null) {
 			// A click during a slide is ignored until the current chapter's tween finishes.
 			if (!_current.TweenCompleted) {
@@ -165,11 +164,11 @@ public class UIDungeons : UIPanelBase, ITutorialActivator, IDungeonModule, ITabb
 			// moving forward the reverse.
 			if (_current.Chapter.Previous == chapter) {
 				_current.Remove(RightPosition);
-				num = 1;
+				direction = 1;
 			}
 			else if (_current.Chapter.Next == chapter) {
 				_current.Remove(LeftPosition);
-				num = -1;
+				direction = -1;
 			}
 			else {
 				_current.Remove(_current.transform.localPosition);
@@ -180,8 +179,8 @@ public class UIDungeons : UIPanelBase, ITutorialActivator, IDungeonModule, ITabb
 		if (_current != null) {
 			_current.SetQuery(_queryState);
 			_current.SetChapter(chapter);
-			if (current != null && num != 0) {
-				_current.Show((num != -1) ? LeftPosition : RightPosition);
+			if (previous != null && direction != 0) {
+				_current.Show((direction != -1) ? LeftPosition : RightPosition);
 			}
 			else {
 				_current.Show();
@@ -259,14 +258,14 @@ public class UIDungeons : UIPanelBase, ITutorialActivator, IDungeonModule, ITabb
 		}
 	}
 	
-	private void OnSwipe(Vector3 vector)
+	private void OnSwipe(Vector3 swipe)
 	{
 		// Swipes shorter than 15 units either way are ignored; a right swipe goes to the previous
 		// chapter.
-		if (vector.x > 15f) {
+		if (swipe.x > 15f) {
 			OnLeftClick();
 		}
-		else if (vector.x < -15f) {
+		else if (swipe.x < -15f) {
 			OnRightClick();
 		}
 	}
@@ -316,18 +315,18 @@ public class UIDungeons : UIPanelBase, ITutorialActivator, IDungeonModule, ITabb
 	
 	public LinkedListNode<DungeonChapter> GetCurrentChapter(DungeonType type)
 	{
-		LinkedListNode<DungeonChapter> linkedListNode;
+		LinkedListNode<DungeonChapter> chapter;
 		// Uses the next dungeon to play, else the current one, and steps back a chapter if its
 		// level is too high.
-		LinkedListNode<DungeonState> linkedListNode2 = mySingleton<MyDungeonManager>.Instance.GetDungeonNext(type);
-		if (linkedListNode2 == null) {
-			linkedListNode2 = mySingleton<MyDungeonManager>.Instance.GetDungeonCurrent(type);
+		LinkedListNode<DungeonState> dungeon = mySingleton<MyDungeonManager>.Instance.GetDungeonNext(type);
+		if (dungeon == null) {
+			dungeon = mySingleton<MyDungeonManager>.Instance.GetDungeonCurrent(type);
 		}
-		linkedListNode = linkedListNode2.Value.Chapter;
-		if (linkedListNode.Value.Level_Min > mySingleton<PlayerInfo>.Instance.level) {
-			linkedListNode = linkedListNode.Previous;
+		chapter = dungeon.Value.Chapter;
+		if (chapter.Value.Level_Min > mySingleton<PlayerInfo>.Instance.level) {
+			chapter = chapter.Previous;
 		}
-		return linkedListNode;
+		return chapter;
 	}
 	
 	public TutorialActivatorID ActivatorID {
@@ -338,33 +337,32 @@ public class UIDungeons : UIPanelBase, ITutorialActivator, IDungeonModule, ITabb
 	
 	public bool ActiveTutorialUI(TutorialConfig config, TutorialEvent e)
 	{
-		int num = 0;
 		// On feature unlock the tutorial points at the elite tab.
 		if (e.Type == TutorialEventType.FeatureEnabled) {
-			TutorialTrigger_UI tutorialTrigger_UI = mySingleton<MyTutorialManager>.Instance.CreateTrigger<TutorialTrigger_UI>(TutorialTriggerType.UI);
-			tutorialTrigger_UI.TriggerConfig = mySingleton<MyTutorialManager>.Instance.GetTutorialTriggerConfig(config.items[num]);
-			tutorialTrigger_UI.UIItem = TabButton.ToggleBtns[1].uiItem;
-			mySingleton<MyTutorialManager>.Instance.RegisterTrigger(tutorialTrigger_UI);
+			TutorialTrigger_UI eliteTrigger = mySingleton<MyTutorialManager>.Instance.CreateTrigger<TutorialTrigger_UI>(TutorialTriggerType.UI);
+			eliteTrigger.TriggerConfig = mySingleton<MyTutorialManager>.Instance.GetTutorialTriggerConfig(config.items[0]);
+			eliteTrigger.UIItem = TabButton.ToggleBtns[1].uiItem;
+			mySingleton<MyTutorialManager>.Instance.RegisterTrigger(eliteTrigger);
 			return true;
 		}
-		TutorialTrigger_UI tutorialTrigger_UI2 = mySingleton<MyTutorialManager>.Instance.CreateTrigger<TutorialTrigger_UI>(TutorialTriggerType.UI);
-		tutorialTrigger_UI2.TriggerConfig = mySingleton<MyTutorialManager>.Instance.GetTutorialTriggerConfig(config.items[num]);
-		UIDungeonChapterNode_Base uIDungeonChapterNode_Base = null;
+		TutorialTrigger_UI trigger = mySingleton<MyTutorialManager>.Instance.CreateTrigger<TutorialTrigger_UI>(TutorialTriggerType.UI);
+		trigger.TriggerConfig = mySingleton<MyTutorialManager>.Instance.GetTutorialTriggerConfig(config.items[0]);
+		UIDungeonChapterNode_Base node = null;
 		using (List<UIDungeonChapterNode_Base>.Enumerator enumerator = _current.Map.Nodes.GetEnumerator()) {
 			while (enumerator.MoveNext()) {
-				if (enumerator.Current.Data.Value.dungeonConfig.id == tutorialTrigger_UI2.TriggerConfig.param) {
-					uIDungeonChapterNode_Base = enumerator.Current;
+				if (enumerator.Current.Data.Value.dungeonConfig.id == trigger.TriggerConfig.param) {
+					node = enumerator.Current;
 					break;
 				}
 			}
 		}
 		// If the target dungeon is not on this map, asks the tutorial to retry later.
-		if (uIDungeonChapterNode_Base == null) {
+		if (node == null) {
 			mySingleton<MyTutorialManager>.Instance.DelayRefresh(10);
 			return false;
 		}
-		tutorialTrigger_UI2.UIItem = uIDungeonChapterNode_Base.UIItem;
-		mySingleton<MyTutorialManager>.Instance.RegisterTrigger(tutorialTrigger_UI2);
+		trigger.UIItem = node.UIItem;
+		mySingleton<MyTutorialManager>.Instance.RegisterTrigger(trigger);
 		return true;
 	}
 	
@@ -374,8 +372,7 @@ public class UIDungeons : UIPanelBase, ITutorialActivator, IDungeonModule, ITabb
 	
 	public void SetTab(int index)
 	{
-		DungeonType type = (DungeonType)(index + 1);
-		SwitchDungeonType(type);
+		SwitchDungeonType((DungeonType)(index + 1));
 	}
 	
 	/// <summary>

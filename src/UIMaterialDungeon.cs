@@ -14,10 +14,9 @@ public class UIMaterialDungeon : UIPanelBase
 	{
 		base._Awake();
 		ButtonIntro.OnClick += new System.Action(OnIntroClick);
-		UITimerCounter[] timerCounters = TimerCounters;
-		foreach (UITimerCounter uITimerCounter in timerCounters) {
+		foreach (UITimerCounter counter in TimerCounters) {
 			// Every counter gets the cooldown text format once at Awake.
-			uITimerCounter.Format = mySingleton<MyLanguageManager>.Instance.GetSysText("dungeon_coolingdown");
+			counter.Format = mySingleton<MyLanguageManager>.Instance.GetSysText("dungeon_coolingdown");
 		}
 	}
 	
@@ -34,9 +33,8 @@ public class UIMaterialDungeon : UIPanelBase
 	protected override void _OnActived()
 	{
 		base._OnActived();
-		UIDungeonSpecItem[] items = Items;
-		foreach (UIDungeonSpecItem uIDungeonSpecItem in items) {
-			uIDungeonSpecItem.Refresh();
+		foreach (UIDungeonSpecItem item in Items) {
+			item.Refresh();
 		}
 	}
 }
