@@ -100,16 +100,16 @@ public class HeroCard : MonoBehaviour
     private void SetSkills(HeroInfo info)
     {
         int length = Skills.Length;
-        proto.p_hero_skill skId = null;
+        proto.p_hero_skill skill = null;
         for(int i =0;i < length; ++i)
         {
             // The skill table is read from index 1, so Skills[i] shows skill i+1. It needs at
             // least Skills.Length + 1 entries. Slots whose skill_id is 0 or less keep whatever
             // sprite they had before.
-            skId =  info.heroData.skills[i + 1];
-            if(skId.skill_id > 0)
+            skill =  info.heroData.skills[i + 1];
+            if(skill.skill_id > 0)
             {
-                SkillLvConfigInfo skillInfo = mySingleton<MySkillManager>.Instance.GetSkillConfig(skId.skill_id);
+                SkillLvConfigInfo skillInfo = mySingleton<MySkillManager>.Instance.GetSkillConfig(skill.skill_id);
                 Skills[i].SetSprite(mySingleton<MyResourceManager>.Instance.GetSkillAtlas(), "s" + skillInfo.config.icon);
             }
         }

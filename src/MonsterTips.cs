@@ -46,7 +46,7 @@ public class MonsterTips : DockedTips
 
       // Sizing runs on enable because renderer bounds reflect the text only while the object is
       // active; the inner back is the text height plus twice its offset plus 7.
-      Back2.dimensions = new Vector2(Back2.dimensions.x, ((TextMesh)TextDesc).renderer.bounds.size.y + Mathf.Abs(TextDesc.transform.localPosition.y) * 2f + 7f);
+      Back2.dimensions = new Vector2(Back2.dimensions.x, TextDesc.renderer.bounds.size.y + Mathf.Abs(TextDesc.transform.localPosition.y) * 2f + 7f);
       Back.dimensions = new Vector2(Back.dimensions.x, Back2.dimensions.y + Mathf.Abs(Back2.transform.localPosition.y) + 10f);
       // The container sits at the top of the resized back, so the content grows downward from
       // there.

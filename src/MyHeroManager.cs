@@ -77,10 +77,10 @@ public class MyHeroManager : mySingleton<MyHeroManager>
 		}
 	}
 
-	public HeroQualiytConsume GetHerQualityInfo(int start)
+	public HeroQualiytConsume GetHerQualityInfo(int stage)
 	{
 		HeroQualiytConsume quality = null;
-		HeroQualityMap.TryGetValue (start, out quality);
+		HeroQualityMap.TryGetValue (stage, out quality);
 		return quality;
 	}
 
@@ -145,13 +145,13 @@ public class MyHeroManager : mySingleton<MyHeroManager>
 		}
 	}
 	
-	public void InitHeros (m_hero_get_hero_list_toc list)
+	public void InitHeros (m_hero_get_hero_list_toc message)
 	{
 		if (HeroMap.Count > 0) {
 			Debug.LogError("error list");
 		}
 		
-		UpdateHeros(list.hero_list);
+		UpdateHeros(message.hero_list);
 	}
 	
 	public void UpdateHeros (List<p_hero> heroes)
@@ -186,7 +186,7 @@ public class MyHeroManager : mySingleton<MyHeroManager>
 
 							// 如果在英雄升级场景 战斗场景 则稍后显示新技能界面
 							// 其他场景直接显示
-							if (Application.loadedLevel == 2) {
+							if (Application.loadedLevel == MyBattleManager.BATTLE_LEVEL) {
 								_updateTimes = 2;
 								MySystemManager.Instance.UpdateSignal.Connect(ShowSkillUnlock);
 							} else {
@@ -220,7 +220,7 @@ public class MyHeroManager : mySingleton<MyHeroManager>
 	//从登录场景进来 绑定英雄升级通知
 	void ShowSkillUnlock(int level)
 	{
-		if (level == 2) {
+		if (level == MyBattleManager.BATTLE_LEVEL) {
 			_updateTimes = 2;
 			MySystemManager.Instance.LevelLoadedSignal.Disconnect(ShowSkillUnlock);
 			MySystemManager.Instance.UpdateSignal.Connect(ShowSkillUnlock);
@@ -247,19 +247,19 @@ public class MyHeroManager : mySingleton<MyHeroManager>
 		mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_HeroSkillUnlock, 0);
 	}
 	
-	public void InitHeroFormation (m_hero_get_formation_toc list)
+	public void InitHeroFormation (m_hero_get_formation_toc message)
 	{
-		if (list.formation.Count > 0) {
-			foreach (var item in list.formation) {
-				HeroFormations[(int)item.type] = item.heroid.ToArray();
+		if (message.formation.Count > 0) {
+			foreach (var item in message.formation) {
+				HeroFormations[item.type] = item.heroid.ToArray();
 			}
 		}
 
 	}
 	
-	public void SetHeroFormation (BattleType type, int[] list)	
+	public void SetHeroFormation (BattleType type, int[] formation)	
 	{
-		HeroFormations[(int)type] = list;		
+		HeroFormations[(int)type] = formation;		
 	}
 	
 	// 根据战斗模式取阵型
@@ -420,22 +420,22 @@ public class MyHeroManager : mySingleton<MyHeroManager>
 	public p_hero_attr GetHeroAttr (BattleType type, int id)
 	{
 		HeroAttrDelegate func = null;
-		p_hero_attr hero = null;
+		p_hero_attr attr = null;
 		if(_heroAttrDelegates.TryGetValue (type, out func)) {
-			hero = func(id);
+			attr = func(id);
 		}
-		return hero;	
+		return attr;	
 	}
 	
 	// 获取怪物属性
 	public p_hero_attr GetMonsterAttr (BattleType type, int id)
 	{
 		HeroAttrDelegate func = null;
-		p_hero_attr hero = null;
+		p_hero_attr attr = null;
 		if(_monsterAttrDelegates.TryGetValue (type, out func)) {
-			hero = func(id);
+			attr = func(id);
 		}
-		return hero;	
+		return attr;	
 	}
 
 	#region 检测系统

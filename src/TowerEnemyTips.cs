@@ -72,8 +72,8 @@ public class TowerEnemyTips : FloatingTips
         for (int i = 0, imax = _data.team.hero_list.Count; i < imax; i++)
         {
             var hero = _data.team.hero_list[i];
-            var config = mySingleton<MyHeroManager>.Instance.GetHeroConfig((int) hero.hero_tid);
-            var attr = mySingleton<MyHeroManager>.Instance.GetMonsterAttr(BattleType.Tower, (int) hero.id);
+            var config = mySingleton<MyHeroManager>.Instance.GetHeroConfig(hero.hero_tid);
+            var attr = mySingleton<MyHeroManager>.Instance.GetMonsterAttr(BattleType.Tower, hero.id);
             _list.Add(new TowerEnemyHeroData()
             {
                 data = hero,

@@ -53,16 +53,16 @@ public class UIChangeAvatar : UIPopBase
 		{
 			string avatars = mySingleton<MyConfigManager>.Instance.GetGameConfig( "role_create_avatar_list" );
 			avatars = GameUtility.ReplaceJSONArray( avatars );
-			int[] ary = JsonMapper.ToObject<int[]>( avatars );
-			foreach(int i in ary)
+			int[] ids = JsonMapper.ToObject<int[]>( avatars );
+			foreach(int i in ids)
 			{
 				_list_basic.Add( new UIAvatarItemData(){ avatar_id=i } );
 			}
 		}
 		
 		List<IGridDataHolder> list_hero = new List<IGridDataHolder>();
-		Dictionary<int,HeroInfo> list = mySingleton<MyHeroManager>.Instance.GetHeroList();
-		foreach(HeroInfo item in list.Values)
+		Dictionary<int,HeroInfo> heroes = mySingleton<MyHeroManager>.Instance.GetHeroList();
+		foreach(HeroInfo item in heroes.Values)
 		{
 			// Only heroes with a positive id, loaded data and at least one star offer their icon.
 			if(item.id > 0 && item.heroData != null && item.heroData.star >= 1)

@@ -65,9 +65,9 @@ public class UIHeroAwaken : UIPopBase, ITaskModule
         HeroAwakenConsume taskInfo = mySingleton<MyHeroManager>.Instance.GetHeroAwakenInfo(_hero.heroData.avatar);
         // Strips the first and last characters of task_list, taken to be brackets, then splits the
         // rest on commas. This needs a length of at least 2.
-        string _str = taskInfo.task_list.Substring(1, taskInfo.task_list.Length - 2);
-        Debug.Log("taskID : " + _str);
-        string[] strTask = _str.Split(',');
+        string taskIds = taskInfo.task_list.Substring(1, taskInfo.task_list.Length - 2);
+        Debug.Log("taskID : " + taskIds);
+        string[] strTask = taskIds.Split(',');
         mySingleton<MyTaskManager>.Instance.GetAwakenTaskList(_dataList, TaskType.Awaken, strTask);
         content.SetData(_dataList, null);
 
@@ -160,7 +160,7 @@ public class UIHeroAwaken : UIPopBase, ITaskModule
 
     public void onClickExplain()
     {
-        UIHeroAwakenIntro uiHeroAwakenIntro = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_HeroAwakenIntro) as UIHeroAwakenIntro;
-        uiHeroAwakenIntro.setData(_hero);
+        UIHeroAwakenIntro intro = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_HeroAwakenIntro) as UIHeroAwakenIntro;
+        intro.setData(_hero);
     }
 }

@@ -46,11 +46,11 @@ public class UIHeroAwakenIntro : UIPopBase {
 		{
 			if(config.goods_tid[i] != 0)
 			{
-				GoodsTypeCollection goodsConfig = MyGoodsManager.Instance.GetCollection(config.goods_tid[i]);
+				GoodsTypeCollection collection = MyGoodsManager.Instance.GetCollection(config.goods_tid[i]);
 				if(i == 0)
-					UseStone.text += string.Format("{0} :{1}/{2}", goodsConfig.Config.name, goodsConfig.Count.ToString(), config.goods_num[i]);
+					UseStone.text += string.Format("{0} :{1}/{2}", collection.Config.name, collection.Count.ToString(), config.goods_num[i]);
 				else
-					UseStone.text += string.Format("\n{0} :{1}/{2}", goodsConfig.Config.name, goodsConfig.Count.ToString(), config.goods_num[i]);
+					UseStone.text += string.Format("\n{0} :{1}/{2}", collection.Config.name, collection.Count.ToString(), config.goods_num[i]);
 			}
 		}
 	}

@@ -108,12 +108,11 @@ public class UIHeroQualityAdvance : UIPopBase
     }
     public void OnBtnQuality()
     {
-        int needitemnum = 0;
         // This repeats the check from setData against the current count, so a change in stock
         // since then is respected.
-        if (taskQuality.goods_num[needitemnum] <= collection.Count)
+        if (taskQuality.goods_num[0] <= collection.Count)
         {
-            mySingleton<MyUIManager>.Instance.ShowMessageBox(string.Format(mySingleton<MyLanguageManager>.Instance.GetSysText("hero_quality_tint"), taskQuality.goods_num[needitemnum], hero.heroConfig.name), UIMessageBoxType.OkCancel, (type) =>
+            mySingleton<MyUIManager>.Instance.ShowMessageBox(string.Format(mySingleton<MyLanguageManager>.Instance.GetSysText("hero_quality_tint"), taskQuality.goods_num[0], hero.heroConfig.name), UIMessageBoxType.OkCancel, (type) =>
             {
                 if (type == UIMessageBoxConfirmType.OK)
                 {
@@ -121,7 +120,7 @@ public class UIHeroQualityAdvance : UIPopBase
                     tos.hero_id = hero.id;
                     // The request names only the first stack in the collection, with the full
                     // required amount, and expects that stack to exist.
-                    tos.goods_list.Add(new p_goods_list() { goods_id = collection.List.First.Value.Id, num = taskQuality.goods_num[needitemnum] });
+                    tos.goods_list.Add(new p_goods_list() { goods_id = collection.List.First.Value.Id, num = taskQuality.goods_num[0] });
                     mySingleton<MyNetManager>.Instance.heroController.HeroQualityAdvance(tos);
                     // The pop-up closes as soon as the request is sent, without waiting for the
                     // server to reply.

@@ -24,10 +24,10 @@ public class UIHeroQualityIntro : UIPopBase {
 	protected override void _OnActived()
 	{
 		// The first two comma-separated entries of this text are used as the hp and attack labels.
-		string[] list_sys = mySingleton<MyLanguageManager>.Instance.GetSysText("guild_guard_prop").Split(new char[]{','});
+		string[] labels = mySingleton<MyLanguageManager>.Instance.GetSysText("guild_guard_prop").Split(new char[]{','});
 		string color = mySingleton<MyLanguageManager>.Instance.GetSysText("hero_color_" + _Hero.heroData.color.ToString());
 		
-		StrIntro.text = string.Format("{4} : {5}\n\n{0} : {1}\n\n{2} : {3}", list_sys[0], _Hero.heroData.hp.ToString(), list_sys[1], _Hero.heroData.phy_att.ToString(), mySingleton<MyLanguageManager>.Instance.GetSysText("hero_quality"), color);
+		StrIntro.text = string.Format("{4} : {5}\n\n{0} : {1}\n\n{2} : {3}", labels[0], _Hero.heroData.hp.ToString(), labels[1], _Hero.heroData.phy_att.ToString(), mySingleton<MyLanguageManager>.Instance.GetSysText("hero_quality"), color);
 
 		// The next quality is the current colour plus one.
 		HeroColor new_color = (HeroColor) (_Hero.heroData.color+1);
@@ -43,11 +43,11 @@ public class UIHeroQualityIntro : UIPopBase {
 		double new_hp_increment = (config.hp * occupation.hp_coeff + _Hero.heroConfig.hp) * (1 + (_Hero.heroData.star - 1) * config.factor) - _Hero.heroConfig.hp;
 		double new_phy_att_increment = (config.att * occupation.att_coeff + _Hero.heroConfig.phy_att) * (1 + (_Hero.heroData.star - 1) * config.factor) - _Hero.heroConfig.phy_att;
 		
-		string new_hero_level = mySingleton<MyLanguageManager>.Instance.GetSysText("hero_color_" + (_Hero.heroData.color+1).ToString());
+		string new_quality = mySingleton<MyLanguageManager>.Instance.GetSysText("hero_color_" + (_Hero.heroData.color+1).ToString());
 		Debug.Log("hp : " + new_hp_increment.ToString() + " , att : " + new_phy_att_increment.ToString());
 		// The increment is floored before adding base back, so the shown value is a whole number,
 		// 180 in the example.
-		NewStrIntro.text = string.Format("{2}\n\n{0}\n\n{1}", (System.Math.Floor(new_hp_increment) + _Hero.heroConfig.hp).ToString(), (System.Math.Floor(new_phy_att_increment) + _Hero.heroConfig.phy_att).ToString(), new_hero_level);
+		NewStrIntro.text = string.Format("{2}\n\n{0}\n\n{1}", (System.Math.Floor(new_hp_increment) + _Hero.heroConfig.hp).ToString(), (System.Math.Floor(new_phy_att_increment) + _Hero.heroConfig.phy_att).ToString(), new_quality);
 	}
 	
 	public void setData(HeroInfo hero)

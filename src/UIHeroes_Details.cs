@@ -199,7 +199,7 @@ public class UIHeroes_Details : UIMovingSubBase, IHeroesSubPanel
         // needs both the required star and level, otherwise the requirement tips are shown.
         if (this.Btn_TypeQuality)
         {
-            if (this._HeroInfo.heroData.color == 5)
+            if (this._HeroInfo.heroData.color == (int)HeroColor.Orange)
             {
                 mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetSysText("hero_evolve_tips"));
             }
@@ -217,7 +217,7 @@ public class UIHeroes_Details : UIMovingSubBase, IHeroesSubPanel
         {
             // Awaken mode needs level at least AwakenDemand[0], star at least AwakenDemand[1] and
             // color exactly 5.
-            if (this._HeroInfo.heroData.star >= this.AwakenDemand[1] && this._HeroInfo.heroData.level >= this.AwakenDemand[0] && this._HeroInfo.heroData.color == 5)
+            if (this._HeroInfo.heroData.star >= this.AwakenDemand[1] && this._HeroInfo.heroData.level >= this.AwakenDemand[0] && this._HeroInfo.heroData.color == (int)HeroColor.Orange)
             {
                 UIHeroAwaken ui = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_HeroAwaken, 0) as UIHeroAwaken;
                 ui.setData(_HeroInfo);
@@ -246,8 +246,8 @@ public class UIHeroes_Details : UIMovingSubBase, IHeroesSubPanel
                         UIHeroDetails_GoodsItem item = _HeroEquipsPool[i + 10];
                         if (item != null)
                         {
-                            UIEffect ui = UIFactory.Instance.CreateUIEffect(UIEffectType.hero_equipon);
-                            ui.Play(item.transform, new Vector3(0, 0, 0));
+                            UIEffect effect = UIFactory.Instance.CreateUIEffect(UIEffectType.hero_equipon);
+                            effect.Play(item.transform, new Vector3(0, 0, 0));
                         }
                         break;
                     }
@@ -292,7 +292,7 @@ public class UIHeroes_Details : UIMovingSubBase, IHeroesSubPanel
         }
         HeroNameFrame.SetSprite("herodetail_name_frame_" + (UInt16)info.heroConfig.color);
         // The advance button is hidden only above color 5; at color 5 it stays for awakening.
-        if (_HeroInfo.heroData.color > 5)
+        if (_HeroInfo.heroData.color > (int)HeroColor.Orange)
         {
             Btn_QualityAdvance.gameObject.SetActive(false);
         }
@@ -359,13 +359,13 @@ public class UIHeroes_Details : UIMovingSubBase, IHeroesSubPanel
 
     void SetEquips(List<p_hero_equip> equips)
     {
-        UIHeroDetails_GoodsItem dp;
-        p_hero_equip e;
+        UIHeroDetails_GoodsItem slot;
+        p_hero_equip equip;
         for (int i = 0, l = equips.Count; i < l; ++i)
         {
-            dp = _HeroEquipsPool[i + 10];
-            e = equips[i];
-            dp.SetData(e);
+            slot = _HeroEquipsPool[i + 10];
+            equip = equips[i];
+            slot.SetData(equip);
         }
     }
 
@@ -393,8 +393,8 @@ public class UIHeroes_Details : UIMovingSubBase, IHeroesSubPanel
 
     public void SetHeroUpgrade(HeroInfo info, p_hero lastData, p_hero currentData)
     {
-        UIEffect ui = UIFactory.Instance.CreateUIEffect(UIEffectType.hero_upgrade);
-        ui.Play(AvatarContainer.transform, new Vector3(0, 100, 0));
+        UIEffect effect = UIFactory.Instance.CreateUIEffect(UIEffectType.hero_upgrade);
+        effect.Play(AvatarContainer.transform, new Vector3(0, 100, 0));
     }
 
     protected override void _RefreshSubUI()
@@ -433,7 +433,7 @@ public class UIHeroes_Details : UIMovingSubBase, IHeroesSubPanel
         // The awaken condition is read as [level, star], matching how both checks index it.
         AwakenDemand = JsonMapper.ToObject<int[]>(AwakenString);
         // ÕºœÿŒ¥¬˙◊„£¨µ»º∂Œ¥¬˙◊„£¨‘⁄Œª¬÷°¢¡©æß–°”⁄5°™Ω˚Ω¯◊¥Ã¨œ‘ æ°∞¡©æß°±£¨∑Ò‘Úœ‘ æ°∞Ω˚Ω¯°±
-        if (this._HeroInfo.heroData.star >= this.AwakenDemand[1] && this._HeroInfo.heroData.level >= AwakenDemand[0] && this._HeroInfo.heroData.color >= 5)
+        if (this._HeroInfo.heroData.star >= this.AwakenDemand[1] && this._HeroInfo.heroData.level >= AwakenDemand[0] && this._HeroInfo.heroData.color >= (int)HeroColor.Orange)
         {
             this.Btn_QualityAdvance_Label.text = lines_btn_text[1];
             this.Btn_TypeQuality = false;

@@ -39,7 +39,7 @@ public class UILevelUp : UIPopBase
 	{
 		// The feature line uses the config for the new level, yet is written in the old-value
 		// column; with no config that line is left blank.
-		FeatureConfig f = mySingleton<MyFeatureManager>.Instance.GetFeatureConfigByLevel(newInfo.lv);
+		FeatureConfig feature = mySingleton<MyFeatureManager>.Instance.GetFeatureConfigByLevel(newInfo.lv);
 		
 		// Old-value text keys are the prefix plus the row index, e.g. "levelup_oldvalue_2" for max
 		// energy.
@@ -47,8 +47,8 @@ public class UILevelUp : UIPopBase
 		OldValues[1].text = string.Format( mySingleton<MyLanguageManager>.Instance.GetSysText( OldKeyPrefix + 1 ), oldInfo.energy );
 		OldValues[2].text = string.Format( mySingleton<MyLanguageManager>.Instance.GetSysText( OldKeyPrefix + 2 ), oldInfo.energy_max );
 		OldValues[3].text = string.Format( mySingleton<MyLanguageManager>.Instance.GetSysText( OldKeyPrefix + 3 ), oldInfo.hero_level );
-		if( f != null )
-			OldValues[4].text = string.Format( mySingleton<MyLanguageManager>.Instance.GetSysText( OldKeyPrefix + 4 ), f.desc );
+		if( feature != null )
+			OldValues[4].text = string.Format( mySingleton<MyLanguageManager>.Instance.GetSysText( OldKeyPrefix + 4 ), feature.desc );
 		else
 			OldValues[4].text = string.Empty;
 		

@@ -53,9 +53,8 @@ namespace model
 				}
 				if (message.player_change.Count > 0) {
 					DC_MONEY_TYPE.DCStatLost("英雄升星", message.player_change[0]);
-                    p_player info = message.player_change [0];
                     playerModel = new GetPlayerInfoModel();
-                    playerModel.setData(info);
+                    playerModel.setData(message.player_change[0]);
                     mySingleton<MyModelManager>.Instance.AddModel(playerModel);
                 }
 			}
@@ -76,17 +75,17 @@ namespace model
 				(ui_now as UIHeroes).ShowUpgradeEffect(heroInfo,last_hero_info,current_hero_info);
 			}
 			 
-            UIBase layer1 = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop();
-			if( layer1.IsShow )
+            UIBase top = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop();
+			if( top.IsShow )
 			{
-				if( (layer1 as IHeroModule) != null )
+				if( (top as IHeroModule) != null )
 				{
-					(layer1 as IHeroModule).UpdateHeroModule();
+					(top as IHeroModule).UpdateHeroModule();
 				}
 				
-				if( (layer1 as IGoodsModule) != null )
+				if( (top as IGoodsModule) != null )
 				{
-					(layer1 as IGoodsModule).UpdateGoodsModule();
+					(top as IGoodsModule).UpdateGoodsModule();
 				}
 			}
 					
