@@ -67,10 +67,9 @@ public class MyPeakArenaManager : mySingleton<MyPeakArenaManager> {
     /// match.
     /// </summary>
     public int GetPeakArenaAward() {
-        PeakArenaAwardConfig config = null;
-        foreach (var pair in PeakArenaAwardMap) {
-            if (Rank >= pair.rank_start && Rank <= pair.rank_to) {
-                return pair.awards;
+        foreach (var band in PeakArenaAwardMap) {
+            if (Rank >= band.rank_start && Rank <= band.rank_to) {
+                return band.awards;
             }
         }
 
@@ -103,12 +102,12 @@ public class MyPeakArenaManager : mySingleton<MyPeakArenaManager> {
         }
         for (int i = 0; i < _arenaState.defend_formation_list.Count; ++i) {
             // 前端的HeroId应该固定位5个
-            var list = new List<int>(_arenaState.defend_formation_list[i].hero_id);
+            var heroIds = new List<int>(_arenaState.defend_formation_list[i].hero_id);
             // Pads short line-ups with 0 so the formation array always has at least 5 slots.
-            while (list.Count < 5) {
-                list.Add(0);
+            while (heroIds.Count < 5) {
+                heroIds.Add(0);
             }
-            mySingleton<MyHeroManager>.Instance.SetHeroFormation((BattleType)Enum.Parse(typeof(BattleType), "PeakArena_Defend_" + (i + 1)), list.ToArray());
+            mySingleton<MyHeroManager>.Instance.SetHeroFormation((BattleType)Enum.Parse(typeof(BattleType), "PeakArena_Defend_" + (i + 1)), heroIds.ToArray());
         }
     }
 
@@ -204,16 +203,16 @@ public class MyPeakArenaManager : mySingleton<MyPeakArenaManager> {
 
         _arenaState.defend_formation_list.Clear();
 
-        formations.ForEach((hero_id) => _arenaState.defend_formation_list.Add(hero_id));
+        formations.ForEach((formation) => _arenaState.defend_formation_list.Add(formation));
     }
 
     // 列表中为null的话时空位
     public List<IGridDataHolder>[] GetDefenderHeroes() {
         CheckArenaDirty();
-        List<IGridDataHolder>[] list = null;
+        List<IGridDataHolder>[] lineups = null;
         List<IGridDataHolder> sigleList = null;
         if (_arenaState != null) {
-            list = new List<IGridDataHolder>[_arenaState.defend_formation_list.Count];
+            lineups = new List<IGridDataHolder>[_arenaState.defend_formation_list.Count];
             for (int i = 0; i < _arenaState.defend_formation_list.Count; ++i) {
                 sigleList = new List<IGridDataHolder>();
 
@@ -231,11 +230,11 @@ public class MyPeakArenaManager : mySingleton<MyPeakArenaManager> {
                         sigleList.Add(null);
                     }
                 }
-                list[i] = sigleList;
+                lineups[i] = sigleList;
             }
         }
 
-        return list;
+        return lineups;
     }
 
     public List<t_peak_arena_formation_hero_id> GetDefenderList() {
@@ -281,18 +280,18 @@ public class MyPeakArenaManager : mySingleton<MyPeakArenaManager> {
         } else {
             type = BattleType.PeakArena_Attack_3;
         }
-        int[] heroTids = mySingleton<MyHeroManager>.Instance.GetFormation(type);
-        for (int i = 0; i < heroTids.Length; ++i) {
-            if (heroTids[i] > 0) {
-                HeroInfo info = mySingleton<MyHeroManager>.Instance.getHeroInfo(heroTids[i]);
+        int[] heroIds = mySingleton<MyHeroManager>.Instance.GetFormation(type);
+        for (int i = 0; i < heroIds.Length; ++i) {
+            if (heroIds[i] > 0) {
+                HeroInfo info = mySingleton<MyHeroManager>.Instance.getHeroInfo(heroIds[i]);
                 heroIconList.Add(info.heroConfig.icon);
-                string hinst = info.heroConfig.effect_id;
+                string effects = info.heroConfig.effect_id;
                 // An effect_id of "null" means no effects; otherwise it is a comma list of ids
                 // where 0 is ignored.
-                if (hinst != "null") {
-                    string[] temp = hinst.Split(",".ToCharArray());
-                    for (int j = 0; j < temp.Length; ++j) {
-                        int eid = int.Parse(temp[j]);
+                if (effects != "null") {
+                    string[] ids = effects.Split(",".ToCharArray());
+                    for (int j = 0; j < ids.Length; ++j) {
+                        int eid = int.Parse(ids[j]);
                         if (eid != 0) {
                             effectIDs.Add(eid);
                         }
@@ -310,16 +309,16 @@ public class MyPeakArenaManager : mySingleton<MyPeakArenaManager> {
         // asset loads once.
         for (int i = 0; i < defender.Count; ++i) {
             int tid = defender[i].hero_tid;
-            HeroConfig heroInfo = mySingleton<MyHeroManager>.Instance.GetHeroConfig(tid);
-            if (!heroIconList.Contains(heroInfo.icon)) {
-                heroIconList.Add(heroInfo.icon);
+            HeroConfig config = mySingleton<MyHeroManager>.Instance.GetHeroConfig(tid);
+            if (!heroIconList.Contains(config.icon)) {
+                heroIconList.Add(config.icon);
             }
 
-            string hinst = heroInfo.effect_id;
-            if (hinst != "null") {
-                string[] temp = hinst.Split(",".ToCharArray());
-                for (int j = 0; j < temp.Length; ++j) {
-                    int eid = int.Parse(temp[j]);
+            string effects = config.effect_id;
+            if (effects != "null") {
+                string[] ids = effects.Split(",".ToCharArray());
+                for (int j = 0; j < ids.Length; ++j) {
+                    int eid = int.Parse(ids[j]);
                     if (!effectIDs.Contains(eid) && eid != 0) {
                         effectIDs.Add(eid);
                     }

@@ -84,12 +84,12 @@ public class UIArena : UIPanelBase
 	/// </summary>
 	public void SetChallengeTargets(bool reset)
 	{
-		List<IGridDataHolder> list = new List<IGridDataHolder>();
+		List<IGridDataHolder> targets = new List<IGridDataHolder>();
 		foreach (t_arena_target target in mySingleton<MyArenaManager>.Instance.ArenaTargets)
 		{
-			list.Add(new ArenaTargetData() { data = target });
+			targets.Add(new ArenaTargetData() { data = target });
 		}
-		Targets.SetData(list);
+		Targets.SetData(targets);
 		if (reset)
 			Targets.ScrollableArea.Value = 0;
 	}

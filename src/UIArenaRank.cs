@@ -37,12 +37,12 @@ public class UIArenaRank : UIPopBase
 
 	public void SetRank(List<t_arena_rank_player> players)
 	{
-		List<IGridDataHolder> list = new List<IGridDataHolder>();
+		List<IGridDataHolder> ranks = new List<IGridDataHolder>();
 		foreach (t_arena_rank_player player in players)
 		{
-			list.Add(new ArenaTargetData() { data = new t_arena_target() { player_id = player.player_id, nick = player.nick, level = player.level, avatar = player.avatar, rank = player.rank } });
+			ranks.Add(new ArenaTargetData() { data = new t_arena_target() { player_id = player.player_id, nick = player.nick, level = player.level, avatar = player.avatar, rank = player.rank } });
 		}
-		Ranks.SetData(list);
+		Ranks.SetData(ranks);
 	}
 
 	public void ShowPlayerTip(t_arena_target target)

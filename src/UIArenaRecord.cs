@@ -30,11 +30,11 @@ public class UIArenaRecord : UIPopBase
 
 	public void SetRecord(List<t_arena_battle_record> records)
 	{
-		List<IGridDataHolder> list = new List<IGridDataHolder>();
+		List<IGridDataHolder> rows = new List<IGridDataHolder>();
 		foreach (t_arena_battle_record record in records)
 		{
-			list.Add(new ArenaRecordData() { data = record });
+			rows.Add(new ArenaRecordData() { data = record });
 		}
-		Records.SetData(list);
+		Records.SetData(rows);
 	}
 }

@@ -20,14 +20,14 @@ public class UIBattleSucc : UIPopBase
 
 	public void SetHeroes(int[] heroes)
 	{
-		List<IGridDataHolder> list = new List<IGridDataHolder>();
+		List<IGridDataHolder> infos = new List<IGridDataHolder>();
 		foreach (int id in heroes)
 		{
 			HeroInfo info = mySingleton<MyHeroManager>.Instance.getHeroInfo(id);
 			if (info != null)
-				list.Add(info);
+				infos.Add(info);
 		}
-		Heroes.SetData(list);
+		Heroes.SetData(infos);
 	}
 
 	public void SetDropCount(int level, int coin, int exp)

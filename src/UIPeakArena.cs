@@ -267,8 +267,8 @@ public class UIPeakArena : UIPanelBase
         if (item == ButtonChangeDefender)
         {
             mySingleton<MyPeakArenaManager>.Instance.RefreshFormation();
-            UIPeakArenaEmbattle emd = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_PeakArenaEmbattle, 0) as UIPeakArenaEmbattle;
-            emd.SetEmbattle(
+            UIPeakArenaEmbattle embattle = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_PeakArenaEmbattle, 0) as UIPeakArenaEmbattle;
+            embattle.SetEmbattle(
                 new BattleType[]{
                     BattleType.PeakArena_Defend_1,
                     BattleType.PeakArena_Defend_2,
@@ -280,11 +280,11 @@ public class UIPeakArena : UIPanelBase
                     StringBuilder sb = new StringBuilder();
                     for (int i = 0; i < heroes.Length; i++)
                     {
-                        int[] pos = heroes[i];
+                        int[] ids = heroes[i];
                         res.Add(new t_peak_arena_formation_hero_id());
                         // Empty slots (id 0) are dropped here, so each line-up sent holds only
                         // placed heroes; the log line needs getHeroInfo to find every id placed.
-                        foreach (int hid in pos)
+                        foreach (int hid in ids)
                         {
                             if (hid == 0) continue;
                             res[i].hero_id.Add(hid);
@@ -294,7 +294,7 @@ public class UIPeakArena : UIPanelBase
                     }
                     Debug.Log(sb.ToString());
                     mySingleton<MyNetManager>.Instance.peakArenaController.ChangeDefender(res);
-                    emd.Close();
+                    embattle.Close();
                 }
             );
         }
@@ -366,8 +366,8 @@ public class UIPeakArena : UIPanelBase
         {
             if (defender.Count == 0 || defender.TrueForAll((idlist) => { return idlist.hero_id.TrueForAll((id) => { return id == 0; }); }))
             {
-                UIPeakArenaEmbattle emd = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_PeakArenaEmbattle, 0) as UIPeakArenaEmbattle;
-                emd.SetEmbattle(
+                UIPeakArenaEmbattle embattle = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_PeakArenaEmbattle, 0) as UIPeakArenaEmbattle;
+                embattle.SetEmbattle(
                     new BattleType[]{
                         BattleType.PeakArena_Defend_1,
                         BattleType.PeakArena_Defend_2,
@@ -378,14 +378,14 @@ public class UIPeakArena : UIPanelBase
                         List<t_peak_arena_formation_hero_id> res = new List<t_peak_arena_formation_hero_id>(heroes.Length);
                         for (int i = 0; i < heroes.Length; i++)
                         {
-                            int[] pos = heroes[i];
+                            int[] ids = heroes[i];
                             res.Add(new t_peak_arena_formation_hero_id());
                             // Unlike the manual editor path, ids of 0 are kept here, so each
                             // line-up keeps its slot positions.
-                            res[i].hero_id.AddRange(pos);
+                            res[i].hero_id.AddRange(ids);
                         }
                         mySingleton<MyNetManager>.Instance.peakArenaController.ChangeDefender(res);
-                        emd.Close();
+                        embattle.Close();
                     }
                 );
             }

@@ -44,27 +44,27 @@ public class UIPeakArenaChallenge : UIPopBase
     public void Refresh()
     {
         List<t_peak_arena_target> targets = mySingleton<MyPeakArenaManager>.Instance.GetTargets();
-        List<IGridDataHolder> ts = new List<IGridDataHolder>();
+        List<IGridDataHolder> slots = new List<IGridDataHolder>();
         // A null list still fills three empty slots so the grid always has three entries.
         if (targets == null)
         {
-            ts.Add(null);
-            ts.Add(null);
-            ts.Add(null);
-            ChallengeTargets.SetData(ts, null);
+            slots.Add(null);
+            slots.Add(null);
+            slots.Add(null);
+            ChallengeTargets.SetData(slots, null);
             return;
         }
         int index = 0;
         // Picks without repeats by removing each chosen target. This removes items from the list
         // GetTargets returned, so if that is the manager's own list it is left shorter afterwards.
-        while (ts.Count < 3 && targets.Count > 0)
+        while (slots.Count < 3 && targets.Count > 0)
         {
             index = UnityEngine.Random.Range(0, targets.Count);
-            ts.Add(new PeakArenaTargetData() { proto_data = targets[index] });
+            slots.Add(new PeakArenaTargetData() { proto_data = targets[index] });
             targets.RemoveAt(index);
         }
-        while (ts.Count < 3) ts.Add(null);
-        ChallengeTargets.SetData(ts, null);
+        while (slots.Count < 3) slots.Add(null);
+        ChallengeTargets.SetData(slots, null);
     }
 }
 

@@ -208,22 +208,22 @@ public class UIPeakArenaEmbattle : UIPanelBase, ITutorialActivator
         int maxCount = BucketPosition.Length;
         _HeroIdList = new int[maxCount];
         int index = 0;
-        foreach (UIEmbattleHero uieheroItem in _BucketHeroes)
+        foreach (UIEmbattleHero hero in _BucketHeroes)
         {
-            _HeroIdList[index++] = uieheroItem.HeroInfo.id;
+            _HeroIdList[index++] = hero.HeroInfo.id;
         }
         for (; index < maxCount; index++)
         {
             _HeroIdList[index] = 0;
         }
 		mySingleton<MyHeroManager>.Instance.SetHeroFormation(GetBattleType(lastIndex), _HeroIdList);
-		int i = Array.IndexOf(_battleTypes, GetBattleType(lastIndex));
-		if(i >= 0)
-			_result[i] = _HeroIdList;
+		int slot = Array.IndexOf(_battleTypes, GetBattleType(lastIndex));
+		if(slot >= 0)
+			_result[slot] = _HeroIdList;
 		
         // The callback fires only when confirming the last entry of _result, so all three line-ups
         // are sent together.
-        if (callback && (_Callback != null && i >= _result.Length - 1))
+        if (callback && (_Callback != null && slot >= _result.Length - 1))
 		{
 			excuted = true;
 			_Callback(_result);
@@ -360,10 +360,10 @@ public class UIPeakArenaEmbattle : UIPanelBase, ITutorialActivator
 
     void LayoutBucketHeroes()
     {
-        int num = _BucketHeroes.Count;
+        int count = _BucketHeroes.Count;
         // Score shows the summed battle_force of the heroes in the bucket.
         int force = 0;
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < count; i++)
         {
             UIEmbattleHero hero = _BucketHeroes[i];
             Vector3 pos = BucketPosition[i].position;
@@ -441,12 +441,12 @@ public class UIPeakArenaEmbattle : UIPanelBase, ITutorialActivator
 		int index = 0;
 		if(!mySingleton<MyTutorialManager>.Instance.IsFinishedTrigger( config.items[index] ) )
 		{
-			UIEmbattleHero dummy = Content.Items[index] as UIEmbattleHero;
-			if(!BucketHeroExists(dummy.HeroInfo))
+			UIEmbattleHero heroItem = Content.Items[index] as UIEmbattleHero;
+			if(!BucketHeroExists(heroItem.HeroInfo))
 			{
 				TutorialTrigger_UI trigger = mySingleton<MyTutorialManager>.Instance.CreateTrigger<TutorialTrigger_UI>( TutorialTriggerType.UI );
 				trigger.TriggerConfig = mySingleton<MyTutorialManager>.Instance.GetTutorialTriggerConfig( config.items[index] );
-				trigger.UIItem = dummy.UIItem;
+				trigger.UIItem = heroItem.UIItem;
 				mySingleton<MyTutorialManager>.Instance.RegisterTrigger(trigger);
 			}
 		}
@@ -454,12 +454,12 @@ public class UIPeakArenaEmbattle : UIPanelBase, ITutorialActivator
 		index++;
 		if( Content.Items.Count > index && !mySingleton<MyTutorialManager>.Instance.IsFinishedTrigger( config.items[index] ) )
 		{
-			UIEmbattleHero dummy = Content.Items[index] as UIEmbattleHero;
-			if(!BucketHeroExists(dummy.HeroInfo))
+			UIEmbattleHero heroItem = Content.Items[index] as UIEmbattleHero;
+			if(!BucketHeroExists(heroItem.HeroInfo))
 			{
 				TutorialTrigger_UI trigger = mySingleton<MyTutorialManager>.Instance.CreateTrigger<TutorialTrigger_UI>( TutorialTriggerType.UI );
 				trigger.TriggerConfig = mySingleton<MyTutorialManager>.Instance.GetTutorialTriggerConfig( config.items[index] );
-				trigger.UIItem = dummy.UIItem;
+				trigger.UIItem = heroItem.UIItem;
 				mySingleton<MyTutorialManager>.Instance.RegisterTrigger(trigger);
 			}
 		}
@@ -467,12 +467,12 @@ public class UIPeakArenaEmbattle : UIPanelBase, ITutorialActivator
 		index++;
 		if( Content.Items.Count > index && !mySingleton<MyTutorialManager>.Instance.IsFinishedTrigger( config.items[index] ) )
 		{
-			UIEmbattleHero dummy = Content.Items[index] as UIEmbattleHero;
-			if(!BucketHeroExists(dummy.HeroInfo))
+			UIEmbattleHero heroItem = Content.Items[index] as UIEmbattleHero;
+			if(!BucketHeroExists(heroItem.HeroInfo))
 			{
 				TutorialTrigger_UI trigger = mySingleton<MyTutorialManager>.Instance.CreateTrigger<TutorialTrigger_UI>( TutorialTriggerType.UI );
 				trigger.TriggerConfig = mySingleton<MyTutorialManager>.Instance.GetTutorialTriggerConfig( config.items[index] );
-				trigger.UIItem = dummy.UIItem;
+				trigger.UIItem = heroItem.UIItem;
 				mySingleton<MyTutorialManager>.Instance.RegisterTrigger(trigger);
 			}
 		}

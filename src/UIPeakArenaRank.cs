@@ -101,18 +101,18 @@ public class UIPeakArenaRank : UIPopBase
     }
 
 	
-	public void ShowPlayerTip(proto.t_peak_arena_target t_arena_target)
+	public void ShowPlayerTip(proto.t_peak_arena_target target)
 	{
 		PeakArenaPlayerTipData data = new PeakArenaPlayerTipData
 		{
-			id = t_arena_target.player_id,
-			nick = t_arena_target.nick,
-			avatar = t_arena_target.avatar,
-			level = t_arena_target.level,
-			rank = t_arena_target.rank,
-			succ_times = t_arena_target.succ_times,
-			score = t_arena_target.force,				
-			guild_name = t_arena_target.guild_name,
+			id = target.player_id,
+			nick = target.nick,
+			avatar = target.avatar,
+			level = target.level,
+			rank = target.rank,
+			succ_times = target.succ_times,
+			score = target.force,				
+			guild_name = target.guild_name,
 			heroes1 = new List< IGridDataHolder >(),
 			heroes2 = new List< IGridDataHolder >(),
 			heroes3 = new List< IGridDataHolder >()
@@ -121,7 +121,7 @@ public class UIPeakArenaRank : UIPopBase
 		List< IGridDataHolder > heroes = new List< IGridDataHolder >();
 		// Formations fill heroes1, heroes2 and heroes3 in order; a fourth or later formation would
 		// keep adding to heroes3.
-		foreach(proto.t_peak_arena_formation_base formation in t_arena_target.formation_list)
+		foreach(proto.t_peak_arena_formation_base formation in target.formation_list)
 		{
 			switch(i)
 			{

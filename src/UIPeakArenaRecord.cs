@@ -34,8 +34,7 @@ public class UIPeakArenaRecord : UIPopBase
 		int count = value.Count;
 		for (int i = 0; i < count; i++) 
 		{
-			proto.t_peak_arena_battle_record data = value[i];
-			_list.Add(new PeakArenaRecordData{ data = data});
+			_list.Add(new PeakArenaRecordData{ data = value[i]});
 		}
 		Content.SetData( _list, null );
 	}

@@ -54,8 +54,8 @@ public class UIPeakArenaTargetItem : UIGridItem
 		
 		// The embattle screen collects one formation per attack battle type, three in all, and
 		// passes them back as heroes in the same order.
-		UIPeakArenaEmbattle ui = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_PeakArenaEmbattle) as UIPeakArenaEmbattle;
-		ui.SetEmbattle(new BattleType[]
+		UIPeakArenaEmbattle embattle = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_PeakArenaEmbattle) as UIPeakArenaEmbattle;
+		embattle.SetEmbattle(new BattleType[]
 		{
 			BattleType.PeakArena_Attack_1,
 			BattleType.PeakArena_Attack_2,
@@ -79,9 +79,9 @@ public class UIPeakArenaTargetItem : UIGridItem
 					
 					formation.hero_id.AddRange(heroes[i]);
 					
-					foreach(int j in formation.hero_id)
+					foreach(int id in formation.hero_id)
 					{
-						sb.Append(j + " ");
+						sb.Append(id + " ");
 					}
 					sb.AppendLine();
 				}

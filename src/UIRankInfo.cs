@@ -51,14 +51,14 @@ public class UIRankInfo : UIPopBase
 		MySwipe.OnSwipe += MySwipe_OnSwipe;
 	}
 
-    private void MySwipe_OnSwipe (Vector3 vector)
+    private void MySwipe_OnSwipe (Vector3 delta)
     {
         
         // A horizontal swipe of more than 80 with vertical movement under 100 moves one tab;
         // rightward selects the previous tab.
-        if (vector.x > 80 && Mathf.Abs(vector.y) < 100) {
+        if (delta.x > 80 && Mathf.Abs(delta.y) < 100) {
             OnLeftClick ();
-        }else if(vector.x < -80 && Mathf.Abs(vector.y) < 100){
+        }else if(delta.x < -80 && Mathf.Abs(delta.y) < 100){
             OnRightClick ();
         }
     }

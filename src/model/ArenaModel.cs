@@ -137,10 +137,10 @@ namespace model
                 {
                     if (formation[j] > 0)
                     {
-                        HeroInfo em = mySingleton<MyHeroManager>.Instance.getHeroInfo(formation[j]);
-                        mSceneChar.Add(em.heroConfig.icon);
+                        HeroInfo hero = mySingleton<MyHeroManager>.Instance.getHeroInfo(formation[j]);
+                        mSceneChar.Add(hero.heroConfig.icon);
 
-                        string hit_effect = em.heroConfig.effect_id;
+                        string hit_effect = hero.heroConfig.effect_id;
                         // The literal text "null" marks a hero with no hit effects.
                         if (hit_effect != "null")
                         {
@@ -164,9 +164,9 @@ namespace model
                 mySingleton<MyBattleManager>.Instance.DungeonId = 888888;
                 List<proto.p_hero> mBoss = message.heros;
                 DungeonInfo mDungeon = mySingleton<MyBattleManager>.Instance.GetCurrentDungeon();
-                BattleStage item = mySingleton<MyDungeonManager>.Instance.GetBattleStage(mDungeon.stages[0]);
+                BattleStage stage = mySingleton<MyDungeonManager>.Instance.GetBattleStage(mDungeon.stages[0]);
 
-                mScene.Add(item.scene);
+                mScene.Add(stage.scene);
 
                 for (int j = 0; j < mBoss.Count; j++)
                 {
@@ -454,9 +454,9 @@ namespace model
                     mySingleton<MyBattleManager>.Instance.DungeonId = 888888;
                     List<proto.p_hero> mBoss = mySingleton<MyBattleManager>.Instance.ArenaList;
                     DungeonInfo mDungeon = mySingleton<MyBattleManager>.Instance.GetCurrentDungeon();
-                    BattleStage item = mySingleton<MyDungeonManager>.Instance.GetBattleStage(mDungeon.stages[0]);
+                    BattleStage stage = mySingleton<MyDungeonManager>.Instance.GetBattleStage(mDungeon.stages[0]);
 
-                    mScene.Add(item.scene);
+                    mScene.Add(stage.scene);
                     for (int j = 0; j < mBoss.Count; j++)
                     {
                         int hero_id = mBoss[j].hero_tid;

@@ -86,7 +86,7 @@ namespace model
                 // resolves.
                 mySingleton<MyBattleManager>.Instance.DungeonId = 888888;
 			    
-			    List<proto.p_hero> lists = message.formation_list[0].hero_list;				
+			    List<proto.p_hero> opponents = message.formation_list[0].hero_list;				
 				
 				DungeonInfo dungeon = mySingleton<MyBattleManager>.Instance.GetCurrentDungeon();
                 BattleStage battle_stage = mySingleton<MyDungeonManager>.Instance.GetBattleStage(dungeon.stages[0]);
@@ -94,9 +94,9 @@ namespace model
 				
                 // Opponent heroes add icons and effects not already listed, so each asset loads
                 // once.
-                for(int i = 0; i < lists.Count; i++)
+                for(int i = 0; i < opponents.Count; i++)
 				{						
-					int hero_id = lists[i].hero_tid;
+					int hero_id = opponents[i].hero_tid;
 			
 			        HeroConfig heroConfig = mySingleton<MyHeroManager>.Instance.GetHeroConfig(hero_id);
 			        if(!bundleList.Contains(heroConfig.icon))

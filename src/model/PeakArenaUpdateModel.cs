@@ -28,10 +28,10 @@ namespace model
                 else
                 {
                     // Checked only when the arena screen is not on top.
-                    UIPeakArenaChallenge challen = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIPeakArenaChallenge;
-                    if (challen != null)
+                    UIPeakArenaChallenge challenge = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIPeakArenaChallenge;
+                    if (challenge != null)
                     {
-                        challen.Refresh();
+                        challenge.Refresh();
                     }
                 }		
             }
