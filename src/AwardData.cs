@@ -19,15 +19,15 @@ public class AwardData
 	{
 		for (int i = 0; i < goods_tid.Length; i++)
 		{
-			int num = goods_num[i];
+			int count = goods_num[i];
 			switch ((MoneyType)goods_tid[i])
 			{
-				case MoneyType.Exp: exp += num; break;
-				case MoneyType.Coin: coin += num; break;
-				case MoneyType.Gold: gold += num; break;
-				case MoneyType.Power: power += num; break;
-				case MoneyType.TowerCoin: tower_coin += num; break;
-				case MoneyType.ArenaCoin: arena_coin += num; break;
+				case MoneyType.Exp: exp += count; break;
+				case MoneyType.Coin: coin += count; break;
+				case MoneyType.Gold: gold += count; break;
+				case MoneyType.Power: power += count; break;
+				case MoneyType.TowerCoin: tower_coin += count; break;
+				case MoneyType.ArenaCoin: arena_coin += count; break;
 				default: continue;
 			}
 			goods_tid[i] = 0;

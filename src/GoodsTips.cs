@@ -90,7 +90,7 @@ public class GoodsTips : DockedTips
         // AppendLine adds, so one line of text counts as one row, not two.
         int StartRowCount = TextDesc.text.Trim().Split('\n').Length;
         DescBg.dimensions = new Vector2(DescBg.dimensions.x,
-            DescBg.transform.localPosition.y * 2f + (float)StartRowCount * 22f);
+            DescBg.transform.localPosition.y * 2f + StartRowCount * 22f);
         Back.dimensions = new Vector2(Back.dimensions.x,
             88f + DescBg.dimensions.y + 16f);
 		GoodsIcon.SetData(_Info);

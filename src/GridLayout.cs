@@ -33,10 +33,10 @@ public class GridLayout : MonoBehaviour
 		get { return ItemPrefab; }
 	}
 
-	public void SetData(List<IGridDataHolder> list, object param = null)
+	public void SetData(List<IGridDataHolder> data, object param = null)
 	{
 		_data.Clear();
-		_data.AddRange(list);
+		_data.AddRange(data);
 		while (Items.Count > _data.Count)
 		{
 			UIGridItem item = Items[Items.Count - 1];

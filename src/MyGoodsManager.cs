@@ -48,7 +48,7 @@ public class MyGoodsManager
 	/// Replaces the whole bag; equipment that was not in the bag before, after the first list,
 	/// counts as new.
 	/// </summary>
-	public void SetGoodsList(List<GoodsNode> list)
+	public void SetGoodsList(List<GoodsNode> nodes)
 	{
 		var old = new Dictionary<int, GoodsNode>(_Goods);
 		_Goods.Clear();
@@ -57,7 +57,7 @@ public class MyGoodsManager
 			collection.List.Clear();
 			collection.Count = 0;
 		}
-		foreach (var node in list)
+		foreach (var node in nodes)
 		{
 			if (_Loaded && !old.ContainsKey(node.Id) && node.Config != null && node.Config.type == GoodsType.Equip)
 			{
@@ -72,14 +72,14 @@ public class MyGoodsManager
 	/// <summary>
 	/// Sets the number of the node with this id; 0 or less removes it.
 	/// </summary>
-	public void ChangeGoodsNumber(int id, int num)
+	public void ChangeGoodsNumber(int id, int number)
 	{
 		GoodsNode node = Get(id);
 		if (node == null)
 		{
 			return;
 		}
-		if (num <= 0)
+		if (number <= 0)
 		{
 			_Goods.Remove(id);
 			_NewEquips.Remove(id);
@@ -87,7 +87,7 @@ public class MyGoodsManager
 		}
 		else
 		{
-			node.Number = num;
+			node.Number = number;
 			GetCollection(node.TypeId).Recount();
 		}
 	}

@@ -52,7 +52,7 @@ public class MyLauncher : MonoBehaviour {
 		HOTween.defUpdateType = UpdateType.TimeScaleIndependentUpdate;
 		// 初始化系统语言
 		mySingleton<MyLanguageManager>.Instance.InitSysText();
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		bool isMuted = (0 == PlayerPrefs.GetInt("mute_sound")? false: true);
 		// Initialize the SE and BGM

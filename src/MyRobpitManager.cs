@@ -23,7 +23,7 @@ public class MyRobpitManager : mySingleton<MyRobpitManager> {
     public RobpitCommonConfig RobpitConfig {
         get { return robpitConfig; }
     }
-    private int[,] key;
+    private int[,] contentIndex;
     private bool isFight = false;
     private int seed;
     private int challenge_time = 0;
@@ -53,11 +53,11 @@ public class MyRobpitManager : mySingleton<MyRobpitManager> {
     /// </summary>
     private void InitAwardsContentConfigList(RobpitConfigCollection collection) {
         RobpitAwardContentConfig singleConfig = collection.AwardContentConfig[collection.AwardContentConfig.Count - 1];
-        key = new int[singleConfig.award_id + 1, singleConfig.award_level + 1];
+        contentIndex = new int[singleConfig.award_id + 1, singleConfig.award_level + 1];
         int i = 0;
         foreach (RobpitAwardContentConfig item in collection.AwardContentConfig) {
             // Unset cells stay 0 and map to the first content entry.
-            key[item.award_id, item.award_level] = i;//行=awardsID，列=Level，值为awardContentConfig中的序号
+            contentIndex[item.award_id, item.award_level] = i;//行=awardsID，列=Level，值为awardContentConfig中的序号
 
             awardContentConfig[i] = item;//awardContentConfig是一个字典类型为keyinteger，value是config
             i++;
@@ -65,7 +65,7 @@ public class MyRobpitManager : mySingleton<MyRobpitManager> {
     }
 
     /// <summary>
-    /// Depends on key being sized, so InitAwardsContentConfigList must follow; here it is
+    /// Depends on contentIndex being sized, so InitAwardsContentConfigList must follow; here it is
     /// independent but ordered after.
     /// </summary>
     private void InitAwardsConfigList(RobpitConfigCollection collection) {
@@ -79,7 +79,7 @@ public class MyRobpitManager : mySingleton<MyRobpitManager> {
     }
 
     public RobpitAwardContentConfig GetAwardContent(int award_id, int award_level) {
-        return awardContentConfig[key[award_id, award_level]];
+        return awardContentConfig[contentIndex[award_id, award_level]];
     }
 
     /// <summary>
@@ -99,7 +99,7 @@ public class MyRobpitManager : mySingleton<MyRobpitManager> {
     /// in reverse slot order.
     /// </summary>
     public List<IGridDataHolder> GetDefenderHeroes(int[] hero_ids, out int score) {
-        List<IGridDataHolder> list = new List<IGridDataHolder>();
+        List<IGridDataHolder> defenders = new List<IGridDataHolder>();
         score = 0;
         for (int i = 0, lenth = hero_ids.Length; i < lenth; ++i) {
             int hero_id = 0;
@@ -107,12 +107,12 @@ public class MyRobpitManager : mySingleton<MyRobpitManager> {
                 HeroInfo defender = mySingleton<MyHeroManager>.Instance.getHeroInfo(hero_id);
                 if (defender != null) {
                     score += defender.heroData.battle_force;
-                    list.Add(new HeroBaseData() { color = (HeroColor)defender.heroData.color, id = defender.heroData.id, config = defender.heroConfig, level = defender.heroData.level, star = defender.heroData.star, tid = defender.heroData.hero_tid });
+                    defenders.Add(new HeroBaseData() { color = (HeroColor)defender.heroData.color, id = defender.heroData.id, config = defender.heroConfig, level = defender.heroData.level, star = defender.heroData.star, tid = defender.heroData.hero_tid });
                 }
             }
         }
-        list.Reverse();
-        return list;
+        defenders.Reverse();
+        return defenders;
     }
 
     /// <summary>

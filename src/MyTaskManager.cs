@@ -6,14 +6,14 @@ public class MyTaskManager : mySingleton<MyTaskManager>
 	/// Fills the list with the given tasks that are not done yet; a task's progress is the
 	/// player's daily task of that id.
 	/// </summary>
-	public void GetAwakenTaskList(List<IGridDataHolder> list, TaskType type, string[] taskIds)
+	public void GetAwakenTaskList(List<IGridDataHolder> tasks, TaskType type, string[] taskIds)
 	{
-		list.Clear();
+		tasks.Clear();
 		foreach (string taskId in taskIds)
 		{
 			int id;
 			if (int.TryParse(taskId.Trim(), out id) && !mySingleton<MyTodolistManager>.Instance.IsDone(id))
-				list.Add(new TaskData() { id = id, type = type });
+				tasks.Add(new TaskData() { id = id, type = type });
 		}
 	}
 }

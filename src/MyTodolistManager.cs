@@ -36,7 +36,7 @@ public class MyTodolistManager : mySingleton<MyTodolistManager>
 	/// <summary>
 	/// Tasks done and not yet claimed come first, then by task id.
 	/// </summary>
-	public void GetListHolders(List<IGridDataHolder> list)
+	public void GetListHolders(List<IGridDataHolder> holders)
 	{
 		List<TodolistItem> items = new List<TodolistItem>();
 		foreach (t_daily_activity data in _activities)
@@ -46,7 +46,7 @@ public class MyTodolistManager : mySingleton<MyTodolistManager>
 				items.Add(new TodolistItem() { config = config, data = data });
 		}
 		items.Sort((a, b) => a.data.state == 1 && b.data.state != 1 ? -1 : b.data.state == 1 && a.data.state != 1 ? 1 : a.config.id - b.config.id);
-		list.Clear();
-		list.AddRange(items);
+		holders.Clear();
+		holders.AddRange(items);
 	}
 }

@@ -11,11 +11,11 @@ public class UIActivityGoodsList : MonoBehaviour
 
 	private UIDayLoginGoodsItem _selected;
 
-	public void SetDate(List<IGridDataHolder> list)
+	public void SetDate(List<IGridDataHolder> goods)
 	{
 		Tips.Hide();
 		_selected = null;
-		Goods.SetData(list);
+		Goods.SetData(goods);
 	}
 
 	public void ClickItem(UIDayLoginGoodsItem item)

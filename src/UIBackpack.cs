@@ -79,9 +79,8 @@ public class UIBackpack : UIPanelBase, ITutorialActivator, IGoodsModule
     {
         GoodsNode gx = x as GoodsNode;
         GoodsNode gy = y as GoodsNode;
-        int diff = gy.TypeId - gx.TypeId;
 
-        return diff;
+        return gy.TypeId - gx.TypeId;
     }
 
     public void UpdateList()
@@ -201,7 +200,7 @@ public class UIBackpack : UIPanelBase, ITutorialActivator, IGoodsModule
 			trigger.TriggerConfig = mySingleton<MyTutorialManager>.Instance.GetTutorialTriggerConfig(config.items[0]);
 			foreach (UIGoodsItem item in Goods.Items)
 			{
-				if(item.GoodsData.Config.type == GoodsType.Consumable && item.GoodsData.Config.subtype == 11)
+				if(item.GoodsData.Config.type == GoodsType.Consumable && item.GoodsData.Config.subtype == (int)GoodsSubType.Consumable_Exp)
 				{
 					trigger.UIItem = item.UIItem;
 					mySingleton<MyTutorialManager>.Instance.RegisterTrigger(trigger);

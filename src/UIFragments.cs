@@ -89,9 +89,8 @@ public class UIFragments : UIPanelBase, ITutorialActivator, IGoodsModule
     {
         GoodsNode gx = x as GoodsNode;
         GoodsNode gy = y as GoodsNode;
-        int diff = gy.TypeId - gx.TypeId;
         
-        return diff;
+        return gy.TypeId - gx.TypeId;
     }
     
     public void UpdateList()

@@ -81,16 +81,16 @@ public class UIGoodsDetail : MonoBehaviour
             switch (func)
             {
                 case ButtonFunc.backpack_equip:
-                    UIConsumableHerolist ccons = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_ConsumableHeroList) as UIConsumableHerolist;
-                    ccons.SetGoodsInfo(_Info);
+                    UIConsumableHerolist heroList = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_ConsumableHeroList) as UIConsumableHerolist;
+                    heroList.SetGoodsInfo(_Info);
                     break;
                 case ButtonFunc.backpack_sell:
-                    UIGoodsSell cell = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_GoodsSell) as UIGoodsSell;
-                    cell.SetGoodsInfo(_Info);
+                    UIGoodsSell sell = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_GoodsSell) as UIGoodsSell;
+                    sell.SetGoodsInfo(_Info);
                     break;
 				// Subtype 11 opens the hero list instead of asking the server to use one item.
 				case ButtonFunc.backpack_use_consumable://使用消耗品
-		                if(_Info.Config.subtype == 11)
+		                if(_Info.Config.subtype == (int)GoodsSubType.Consumable_Exp)
 						{
 							mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Heroes);
 						}
@@ -201,7 +201,7 @@ public class UIGoodsDetail : MonoBehaviour
                 SetButtonFunc(ButotnRight, ButtonFunc.backpack_compose);       
                 break;
             case GoodsType.Consumable:
-                 if(_Info.Config.subtype == 10 || _Info.Config.subtype == 11)
+                 if(_Info.Config.subtype == (int)GoodsSubType.Consumable_HpAndEnergy || _Info.Config.subtype == (int)GoodsSubType.Consumable_Exp)
                  {
                     builder.AppendLine(StringUtil.WarpWord(Regex.Unescape(_Info.Config.attr_desc), 34));
                     SetDoubleButton();

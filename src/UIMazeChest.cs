@@ -40,7 +40,7 @@ public class UIMazeChest : MonoBehaviour
 
 
     Transform Tran;
-    Vector3 save;
+    Vector3 savedPosition;
     UIMazeCellTips _tip;
     string Desc;
     private void Awake()
@@ -95,17 +95,17 @@ public class UIMazeChest : MonoBehaviour
     {
         Body.SetSprite("chest_close");
     }
-    public void InitState(Transform T, MazeChestState state, int id, bool SavePosition, string desc, UIMazeCellTips m_tips)
+    public void InitState(Transform target, MazeChestState state, int id, bool SavePosition, string desc, UIMazeCellTips m_tips)
     {
         // Clears any effect, shows the body, and allows clicks only in Activate. With
         // SavePosition, the current position is stored for OpenedState to restore.
         ID = id;
-        Tran = T;
+        Tran = target;
         Desc=desc;
         _tip=m_tips;
         if (SavePosition)
         {
-            this.save = transform.position;
+            this.savedPosition = transform.position;
         }
         Body.gameObject.SetActive(true);
         if (_effect != null)
@@ -150,7 +150,7 @@ public class UIMazeChest : MonoBehaviour
     {
         // Puts back the saved position, which is Vector3.zero if InitState never saved one. It
         // then re-enters Opened so clicks stay blocked.
-        transform.position = save;
+        transform.position = savedPosition;
         InitState(Tran, MazeChestState.Opened, ID, false, Desc, _tip);
 
     }

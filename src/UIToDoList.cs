@@ -134,11 +134,11 @@ public class UIToDoList : UIPopBase, ITutorialActivator,ITodolistModule
             if (id > MaxId)
                 MaxId = id;
         }
-        TodoAwardListData tla2 = null;
+        TodoAwardListData next = null;
         // The next milestone is MaxId + 1; if there is none the button hides.
-        if (_configAward.TryGetValue(MaxId + 1, out tla2))
+        if (_configAward.TryGetValue(MaxId + 1, out next))
         {
-            if (tla2.data.activity <= state.act_value)
+            if (next.data.activity <= state.act_value)
             {
                 AwardBtn.gameObject.SetActive(true);
             }
@@ -152,7 +152,7 @@ public class UIToDoList : UIPopBase, ITutorialActivator,ITodolistModule
             AwardBtn.gameObject.SetActive(false);
         }
         int i = 0;
-        float Value = 0f;
+        float progress = 0f;
         // Relies on the dictionary enumerating in id order and on the Goods and Score arrays being
         // at least as long as the number of milestones.
         foreach (KeyValuePair<int, TodoAwardListData> tla in _configAward)
@@ -178,11 +178,11 @@ public class UIToDoList : UIPopBase, ITutorialActivator,ITodolistModule
                 {
                     // Milestone 1 fills up to 0.2 of the bar in proportion, e.g. 30 of 60 activity
                     // gives 0.1.
-                    Value += 0.2f / (float)(tla.Value.data.activity) * (float)state.act_value;
+                    progress += 0.2f / (float)(tla.Value.data.activity) * (float)state.act_value;
                 }
                 else
                 {
-                    Value += 0.2f;
+                    progress += 0.2f;
                 }
             }
             else
@@ -193,14 +193,14 @@ public class UIToDoList : UIPopBase, ITutorialActivator,ITodolistModule
                     // activity; with five milestones a full bar is 0.2 + 4 * 0.18 = 0.92.
                     int apply = state.act_value - _configAward[tla.Value.data.id - 1].data.activity;
                     if (apply > 0)
-                        Value += 0.18f / (float)(tla.Value.data.activity - _configAward[tla.Value.data.id - 1].data.activity) * (float)apply;
+                        progress += 0.18f / (float)(tla.Value.data.activity - _configAward[tla.Value.data.id - 1].data.activity) * (float)apply;
                 }
                 else
                 {
-                    Value += 0.18f;
+                    progress += 0.18f;
                 }
             }
-            ProBar.Value = Value;
+            ProBar.Value = progress;
             Score[i].text = tla.Value.data.activity.ToString();
             i++;
         }

@@ -40,8 +40,8 @@ public class UITodolistItem : UIGridItem
     {
         if (_data != null && _data.config != null)
         {
-            UIConfig id = _data.config.module;
-            Debug.Log(id + " " + _data.config.module);
+            UIConfig module = _data.config.module;
+            Debug.Log(module + " " + _data.config.module);
             switch (_data.config.id)
             {
                 case 10:
@@ -62,7 +62,7 @@ public class UITodolistItem : UIGridItem
                     break;
             }
             // Tabbed screens open on the tab named in module_args; a failure is only logged.
-            UIBase ubase = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(id) ;
+            UIBase ubase = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(module) ;
             if (ubase is ITabbed)
             {
                 try

@@ -32,9 +32,9 @@ namespace model
             // The list is rebuilt from scratch on each message, so award ids absent from this
             // message are dropped rather than kept from earlier state.
             mySingleton<MyActivityManage>.Instance.DestinyStateList.Clear();
-            foreach (t_destiny_award_state tda in message.award_state_list.OrderBy(o => o.award_id))
+            foreach (t_destiny_award_state state in message.award_state_list.OrderBy(o => o.award_id))
             {
-                mySingleton<MyActivityManage>.Instance.DestinyStateList.Add(tda.award_id, tda);
+                mySingleton<MyActivityManage>.Instance.DestinyStateList.Add(state.award_id, state);
             }
 
             // The list screen is refreshed only while it is on the current layer; otherwise the
@@ -86,9 +86,9 @@ namespace model
                 // On success the reply carries the full award state list, which replaces the
                 // stored list as in DestinyStateModel.
                 mySingleton<MyActivityManage>.Instance.DestinyStateList.Clear();
-                foreach (t_destiny_award_state tda in message.award_state_list.OrderBy(o => o.award_id))
+                foreach (t_destiny_award_state state in message.award_state_list.OrderBy(o => o.award_id))
                 {
-                    mySingleton<MyActivityManage>.Instance.DestinyStateList.Add(tda.award_id, tda);
+                    mySingleton<MyActivityManage>.Instance.DestinyStateList.Add(state.award_id, state);
                 }
 
                 UIDestinyList tUIDestinyList = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_DestinyList) as UIDestinyList;

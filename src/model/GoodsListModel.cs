@@ -19,12 +19,12 @@ namespace model
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
 			myDebug.ProtoLog(13001, message, 2);
 
-			List<GoodsNode> list = new List<GoodsNode>();
+			List<GoodsNode> nodes = new List<GoodsNode>();
 			foreach (p_goods goods in message.goods_list)
 			{
-				list.Add(new GoodsNode().Init(goods.id, goods.type_id, goods.num, goods.hero_id, goods.star, goods.strengthen, MyGoodsManager.Instance.GetGoodsConfig(goods.type_id), -1));
+				nodes.Add(new GoodsNode().Init(goods.id, goods.type_id, goods.num, goods.hero_id, goods.star, goods.strengthen, MyGoodsManager.Instance.GetGoodsConfig(goods.type_id), -1));
 			}
-			MyGoodsManager.Instance.SetGoodsList(list);
+			MyGoodsManager.Instance.SetGoodsList(nodes);
 		}
 
 		public override bool Update ()

@@ -13,10 +13,10 @@ namespace model
 		
 		public override bool Update ()
 		{
-			UIMailbox mail = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIMailbox;
-			if(mail != null)
+			UIMailbox mailbox = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIMailbox;
+			if(mailbox != null)
 			{
-				mail.UpdateMailbox();
+				mailbox.UpdateMailbox();
 			}
 			return false;
 		}
