@@ -273,11 +273,11 @@ namespace MyNet {
 					receiveQueue.Read(headData, headerSize);
 					byte[] bodyData = new byte[packet.body_size];
 					receiveQueue.Read(bodyData, packet.body_size);
-					MyNetReceiveResult re = new MyNetReceiveResult(packet.type,bodyData);
+					MyNetReceiveResult received = new MyNetReceiveResult(packet.type,bodyData);
 					myDebug.Log("收到消息: type(" + packet.type + ") size(" + packet.body_size + ")","None");
 					lock (_LockResult)
 					{
-						_ResultQueue.Enqueue(re);
+						_ResultQueue.Enqueue(received);
 					}
 				}
 			}
@@ -307,14 +307,14 @@ namespace MyNet {
 					Disconnect(11,true,"timeout");
 				}
 
-				MyNetReceiveResult re=null;
+				MyNetReceiveResult received=null;
 
 				lock (_LockResult)
 				{
-					if(0<_ResultQueue.Count) re=_ResultQueue.Dequeue();
+					if(0<_ResultQueue.Count) received=_ResultQueue.Dequeue();
 				}
 
-				if(re!=null) MyNetManager.FindControllerHandler(re);
+				if(received!=null) MyNetManager.FindControllerHandler(received);
 			}
 			
 			return true;

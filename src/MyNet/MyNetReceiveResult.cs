@@ -10,10 +10,10 @@ using mypacket;
 		public int m_iType;
 		public byte[] m_Data;
 		
-		public MyNetReceiveResult(int t,byte[] d)
+		public MyNetReceiveResult(int type,byte[] data)
 		{
-			m_iType = t;
-			m_Data = d;
+			m_iType = type;
+			m_Data = data;
 		}
 		
 	}

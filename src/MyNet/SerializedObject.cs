@@ -43,9 +43,9 @@ namespace MyNet
 					ret = default(ushort);
 					// Reversed so the value reads as big-endian on a little-endian device. For
 					// example, bytes 01 02 give 258. The other types keep native order.
-					byte[] _str16 = buffer.Read(2);
-					Array.Reverse(_str16);
-					return BitConverter.ToUInt16(_str16, 0);
+					byte[] bytes = buffer.Read(2);
+					Array.Reverse(bytes);
+					return BitConverter.ToUInt16(bytes, 0);
 				case "Int16":
 					ret = default(short);
 					return BitConverter.ToInt16(buffer.Read(2), 0);
@@ -96,9 +96,9 @@ namespace MyNet
 					break;
 				case "UInt16":
 					// Mirrors Deserialize, so a UInt16 is written big-endian.
-					byte[] _str16 = BitConverter.GetBytes((ushort)obj);
-					Array.Reverse(_str16);
-					temBuffer = new ByteStream(_str16);
+					byte[] bytes = BitConverter.GetBytes((ushort)obj);
+					Array.Reverse(bytes);
+					temBuffer = new ByteStream(bytes);
 					break;
 				case "Int16":
 					temBuffer = new ByteStream(BitConverter.GetBytes((short)obj));
