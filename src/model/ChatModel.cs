@@ -247,8 +247,8 @@ namespace model
 
         public override bool Update()
         {
-            // While loaded level 1 is active, the new-message flag is not set.
-            if (Application.loadedLevel == 1) return false;
+            // While the main scene is loaded, the new-message flag is not set.
+            if (Application.loadedLevel == (int)MySystemManager.LevelLevel.Scene) return false;
             mySingleton<MyChatManager>.Instance.SetNewMessage(true);
             return false;
         }

@@ -25,7 +25,7 @@ namespace model
 		    }
 			
 			UILoading loading = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading) as UILoading;	
-			loading.LoadScene(2);
+			loading.LoadScene(MyBattleManager.BATTLE_LEVEL);
 		}
 		
 		public override bool Update ()

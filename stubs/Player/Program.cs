@@ -31,8 +31,8 @@ public static class Program
 	// The first scene holds objects of this slice; of the main scene (an engine scene that is not written) only its buildings.
 	static void BuildScene(int level)
 	{
-		if (level == 1) BuildBuildings();
-		if (level != 0) return;
+		if (level == (int)MySystemManager.LevelLevel.Scene) BuildBuildings();
+		if (level != (int)MySystemManager.LevelLevel.Launcher) return;
 		new GameObject("MyLauncher").AddComponent<MyLauncher>();
 		GameObject staticUI = new GameObject("StaticGameUI");
 		if (_Amazon)
@@ -192,8 +192,8 @@ public static class Program
 	{
 		if (!node.gameObject.activeSelf) return;
 		tk2dTextMesh tk2dText = node.GetComponent<tk2dTextMesh>();
-		TextMesh text = node.GetComponent<TextMesh>();
-		string label = tk2dText != null ? tk2dText.text : text != null ? text.text : null;
+		TextMesh textMesh = node.GetComponent<TextMesh>();
+		string label = tk2dText != null ? tk2dText.text : textMesh != null ? textMesh.text : null;
 		if (label != null) Console.WriteLine("  " + path + ": " + label.TrimEnd('\n').Replace("\n", "\n      "));
 		tk2dBaseSprite sprite = node.GetComponent<tk2dBaseSprite>();
 		if (sprite != null && sprite.CurrentSprite != null) Console.WriteLine("  " + path + " [sprite]: " + sprite.CurrentSprite.name);

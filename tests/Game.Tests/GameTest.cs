@@ -22,8 +22,8 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + Server.Port);
 		UnityPlayer.SceneBuilder = level =>
 		{
-			if (level == 1) Program.BuildBuildings();
-			if (level != 0) return;
+			if (level == (int)MySystemManager.LevelLevel.Scene) Program.BuildBuildings();
+			if (level != (int)MySystemManager.LevelLevel.Launcher) return;
 			new GameObject("MyLauncher").AddComponent<MyLauncher>();
 			new GameObject("StaticGameUI").AddComponent<O4GameEventListener>();
 		};
@@ -69,7 +69,7 @@ public abstract class GameTest : IDisposable
 		RunUntil(() =>
 		{
 			MyGoodsManager.Instance.ForEach(node => goods++);
-			return Application.loadedLevel == 1 && mySingleton<MyHeroManager>.Instance.HeroMap.Count > 0 && goods > 0 && mySingleton<MyMailManager>.Instance.MailList.Count > 0;
+			return Application.loadedLevel == (int)MySystemManager.LevelLevel.Scene && mySingleton<MyHeroManager>.Instance.HeroMap.Count > 0 && goods > 0 && mySingleton<MyMailManager>.Instance.MailList.Count > 0;
 		});
 		UnityPlayer.Frame(0.02f);
 	}

@@ -33,8 +33,8 @@ public class StartTests : GameTest
 		Assert.True(mySingleton<MyUIManager>.Instance.UI_MainMenu.gameObject.activeInHierarchy);
 
 		// Loading the first scene again disposes the managers instead of starting over.
-		Application.LoadLevel(0);
-		RunUntil(() => Application.loadedLevel == 0);
+		Application.LoadLevel((int)MySystemManager.LevelLevel.Launcher);
+		RunUntil(() => Application.loadedLevel == (int)MySystemManager.LevelLevel.Launcher);
 		UnityPlayer.Frame(0.02f);
 		Assert.Empty(mySingleton<MyHeroManager>.Instance.HeroMap);
 	}
