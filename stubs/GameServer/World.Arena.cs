@@ -251,12 +251,12 @@ namespace GameServer
 		/// </summary>
 		object On(m_rank_list_tos request)
 		{
-			List<t_rank_info> list = others.ConvertAll(other => RankInfo(request.type, other.id, other.nick, other.wins, other.fights, other.power, other.level, other.stars));
+			List<t_rank_info> rows = others.ConvertAll(other => RankInfo(request.type, other.id, other.nick, other.wins, other.fights, other.power, other.level, other.stars));
 			t_rank_info own = RankInfo(request.type, CurrentPlayer.id, CurrentPlayer.name, arena.wins, arena.fights, PlayerPower(), CurrentPlayer.level, heroes.Sum(hero => hero.star));
-			list.Add(own);
-			list.ForEach(info => info.rank = 1 + list.Count(item => item.data1 > info.data1));
+			rows.Add(own);
+			rows.ForEach(info => info.rank = 1 + rows.Count(item => item.data1 > info.data1));
 			m_rank_list_toc reply = new m_rank_list_toc { type = request.type, player_rank = own };
-			reply.rank_list.AddRange(list.OrderBy(info => info.rank).ThenBy(info => info.player_id));
+			reply.rank_list.AddRange(rows.OrderBy(info => info.rank).ThenBy(info => info.player_id));
 			return reply;
 		}
 

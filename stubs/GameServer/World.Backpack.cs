@@ -42,9 +42,9 @@ namespace GameServer
 				GoodsConfig config = stack == null ? null : ConfigOf(stack.type_id);
 				if (stack == null)
 					reply.result = Result.NotFound;
-				else if (config.type != GoodsType.Consumable || (config.subtype != 10 && config.subtype != 11))
+				else if (config.type != GoodsType.Consumable || (config.subtype != (int)GoodsSubType.Consumable_HpAndEnergy && config.subtype != (int)GoodsSubType.Consumable_Exp))
 					reply.result = Result.CannotUse;
-				else if (config.subtype == 11 && !heroes.Exists(hero => hero.id == use.hero_id))
+				else if (config.subtype == (int)GoodsSubType.Consumable_Exp && !heroes.Exists(hero => hero.id == use.hero_id))
 					reply.result = Result.NotFound;
 				else if (use.num < 1 || request.goods_list.FindAll(other => other.goods_id == use.goods_id).Sum(other => other.num) > stack.num)
 					reply.result = Result.NotEnoughGoods;
@@ -56,7 +56,7 @@ namespace GameServer
 				p_goods stack = goods.Find(item => item.id == use.goods_id);
 				GoodsConfig config = ConfigOf(stack.type_id);
 				Changed(reply.goods_change, Take(stack, use.num));
-				if (config.subtype == 11)
+				if (config.subtype == (int)GoodsSubType.Consumable_Exp)
 				{
 					p_hero hero = heroes.Find(item => item.id == use.hero_id);
 					AddHeroExp(hero, use.num * config.other_data);

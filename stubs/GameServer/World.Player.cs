@@ -52,17 +52,17 @@ namespace GameServer
 		/// </summary>
 		public void AddExp(int exp)
 		{
-			p_player player = CurrentPlayer;
-			player.exp += exp;
+			p_player current = CurrentPlayer;
+			current.exp += exp;
 			PlayerLevelConfig next;
-			while (player.exp >= player.exp_max && (next = _PlayerLevels.Find(row => row.lv == player.level + 1)) != null)
+			while (current.exp >= current.exp_max && (next = _PlayerLevels.Find(row => row.lv == current.level + 1)) != null)
 			{
-				player.exp -= player.exp_max;
-				player.level = next.lv;
-				player.exp_max = next.exp_max;
-				player.hero_level = next.hero_level;
-				player.energy_max = next.energy_max;
-				player.energy += next.energy_max;
+				current.exp -= current.exp_max;
+				current.level = next.lv;
+				current.exp_max = next.exp_max;
+				current.hero_level = next.hero_level;
+				current.energy_max = next.energy_max;
+				current.energy += next.energy_max;
 			}
 		}
 

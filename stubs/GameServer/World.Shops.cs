@@ -64,8 +64,8 @@ namespace GameServer
 			if (shop.refresh_time <= now)
 			{
 				shop.shop_goods.Clear();
-				foreach (GoodsConfig goods in _GameConfigs.GoodsConfigList.Where(item => item.price > 0 && item.lv <= CurrentPlayer.level).OrderBy(item => _ShopRandom.Next()).Take(6))
-					shop.shop_goods.Add(new p_shop_goods { goods_tid = goods.id, num = goods.max_overlap > 1 ? 5 : 1 });
+				foreach (GoodsConfig ware in _GameConfigs.GoodsConfigList.Where(item => item.price > 0 && item.lv <= CurrentPlayer.level).OrderBy(item => _ShopRandom.Next()).Take(6))
+					shop.shop_goods.Add(new p_shop_goods { goods_tid = ware.id, num = ware.max_overlap > 1 ? 5 : 1 });
 				int day = now - now % 86400;
 				int hour = config.refresh_time.FirstOrDefault(h => day + h * 3600 > now, config.refresh_time[0] + 24);
 				shop.refresh_time = day + hour * 3600;

@@ -76,9 +76,9 @@ public class BackpackTests : GameTest
 		GoodsController goods = mySingleton<MyNetManager>.Instance.goodsController;
 		TextMesh notice = mySingleton<MyUIManager>.Instance.UI_TextTint.Text;
 		// More than owned, a worn sword, a quality stone used as a consumable.
-		foreach (var refused in new[] { new { Send = (System.Action)(() => goods.Shop_Sell(1, 13)), Code = 4 },
-			new { Send = (System.Action)(() => goods.Shop_Sell(6, 1)), Code = 30 },
-			new { Send = (System.Action)(() => goods.UseGoodsConsumables(3, 1)), Code = 31 } })
+		foreach (var refused in new[] { new { Send = (System.Action)(() => goods.Shop_Sell(1, 13)), Code = GameServer.Result.NotEnoughGoods },
+			new { Send = (System.Action)(() => goods.Shop_Sell(6, 1)), Code = GameServer.Result.GoodsWorn },
+			new { Send = (System.Action)(() => goods.UseGoodsConsumables(3, 1)), Code = GameServer.Result.CannotUse } })
 		{
 			notice.text = "";
 			refused.Send();
@@ -129,7 +129,7 @@ public class BackpackTests : GameTest
 		Pick(backpack, 40003);
 		backpack.Details.ButotnRight.SimulateClick();
 		RunUntil(() => notice.text != "");
-		Assert.Equal(mySingleton<MyLanguageManager>.Instance.GetServerNotice(3), notice.text);
+		Assert.Equal(mySingleton<MyLanguageManager>.Instance.GetServerNotice(GameServer.Result.NotEnoughCoin), notice.text);
 		Assert.Equal(14, Count(40003));
 
 		lock (World)

@@ -63,7 +63,7 @@ public class DungeonsTests : GameTest
 		UnityPlayer.Frame(0.02f);
 		Start((UIEmbattle)Layer.GetTop());
 		RunUntil(() => Tint.gameObject.activeSelf);
-		Assert.Equal(Texts.GetServerNotice(5), Tint.Text.text);
+		Assert.Equal(Texts.GetServerNotice(GameServer.Result.NoTimesLeft), Tint.Text.text);
 		Assert.Equal(nineLeft, popup.Desc.text);
 		Assert.Equal(0, UnityPlayer.Errors);
 	}

@@ -64,7 +64,7 @@ public class UIFrameworkTests : GameTest
 		// The backpack tutorial (feature 2, reached at level 3) points at an exp potion, then at its use button.
 		UIBackpack backpack = Open<UIBackpack>(UIConfig.ui_Backpack);
 		Assert.True(tutorials.IsTutoring());
-		UIGoodsItem potion = (UIGoodsItem)backpack.Goods.Items.Find(item => ((UIGoodsItem)item).GoodsData.Config.subtype == 11 && ((UIGoodsItem)item).GoodsData.Config.type == GoodsType.Consumable);
+		UIGoodsItem potion = (UIGoodsItem)backpack.Goods.Items.Find(item => ((UIGoodsItem)item).GoodsData.Config.subtype == (int)GoodsSubType.Consumable_Exp && ((UIGoodsItem)item).GoodsData.Config.type == GoodsType.Consumable);
 		potion.UIItem.SimulateClick();
 		Assert.True(tutorials.IsTutoring());
 		backpack.Details.ButotnRight.SimulateClick();

@@ -156,8 +156,7 @@ namespace Holoville.HOTween
 		/// <summary>Called once a frame by the engine's loop.</summary>
 		internal static void Tick(float dt)
 		{
-			Tweener[] tweens = _Tweens.ToArray();
-			foreach (Tweener tweener in tweens)
+			foreach (Tweener tweener in _Tweens.ToArray())
 			{
 				if (tweener.m_bKilled) continue;
 				if (tweener.TargetDestroyed || tweener.Update(dt))

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources, TextAsset and AssetBundle: texts and views (DESIGN section 4) from Resources/, blank art.
+// Stand-in for UnityEngine.Resources, TextAsset and AssetBundle: texts and views from Resources/, blank art.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,7 +50,7 @@ namespace UnityEngine {
 			return blank;
 		}
 
-		// A view is an asset: an object tree that is not in the scene until it is instantiated (DESIGN section 4).
+		// A view is an asset: an object tree that is not in the scene until it is instantiated.
 		static GameObject BuildView(string name, JsonData data, string path) {
 			var go = new GameObject(name);
 			go.m_IsAsset = true;
