@@ -107,7 +107,7 @@ public class UIPeakArenaRecordItem : UIGridItem
 	}
 	
 	
-	public PeakArenaRecordData RankData { get {
+	public PeakArenaRecordData RecordData { get {
 		return _data;
 		}}
 
